@@ -1,0 +1,564 @@
+using System;
+using System.Text;
+using System.Runtime.InteropServices;
+using System.Drawing;
+using System.Windows.Forms;
+using System.Security;
+using System.Collections.Generic;
+
+namespace DalvoTro
+{
+    /*class Global.cs
+	在整个工程里面的公共方法，公共变量，公共资源的定义等
+    */
+    public interface IUndoHandler
+    {
+        /// <summary>
+        /// Builds the data an undo step needs; nType selects the kind of change and extraInfo holds
+        /// whatever that kind needs.
+        /// </summary>
+        object PrepareInfo(int nType, object extraInfo);
+
+        /// <summary>
+        /// Takes a pack that PrepareInfo or an earlier Redo built and returns the pack that Redo
+        /// will later need to reverse it.
+        /// </summary>
+        object Undo(object undoPack);
+
+        /// <summary>
+        /// Mirror of Undo: takes a pack that Undo returned and returns the pack for the next Undo.
+        /// </summary>
+        object Redo(object redoPack);
+
+        /// <summary>
+        /// Called after the undo or redo stack changes so the buttons match what can still be
+        /// undone or redone.
+        /// </summary>
+        void UpdateUndoRedoBtnStatus();
+    }
+
+    /// <summary>
+    /// 笔记移动的方向类型
+    /// </summary>
+    public enum EDirection
+    {
+        ToChild,    // 向子孙移动
+        ToSibling,  // 向兄弟移动
+        ToParent    // 向父移动
+    }
+
+    /// <summary>
+    /// Last follows the real gradient kinds and can serve as a count or an upper bound.
+    /// </summary>
+    public enum GradientType
+    {
+        None,
+        Linear,
+        Radius,
+        Last
+    }
+
+    public enum GridFitMethod
+    {
+        StretchFit,
+        FitHeight,
+        FitWidth
+    }
+
+    /// <summary>
+    /// Extra geometry for a shape. CShapCache compares it field by field to decide whether a cached
+    /// bitmap is still valid.
+    /// </summary>
+    public class CShapeExtraData
+    {
+        public float m_fCallOutX;
+        public float m_fCallOutY;
+        public float m_fStartX;
+        public float m_fStartY;
+        public float m_fOpenOffset;
+        public float m_fStartAngle;
+        public float m_fSweepAngle;
+        public int m_nRadius;
+        /// <summary>
+        /// Defaults to 0.5, so a new instance never compares equal to one whose offset was left at
+        /// 0.
+        /// </summary>
+        public float m_fVertexXOffset;  //锯齿的突起比例
+
+        public CShapeExtraData()
+        {
+            m_fCallOutX = 0f;
+            m_fCallOutY = 0f;
+            m_fStartX = 0f;
+            m_fStartY = 0f;
+            m_fOpenOffset = 0f;
+            m_fStartAngle = 0f;
+            m_fSweepAngle = 0f;
+            m_nRadius = 0;
+            m_fVertexXOffset = 0.5f;
+        }
+        /// <summary>
+        /// Uses exact float equality, so a value that differs only by rounding counts as changed
+        /// and discards the cache. A null argument throws.
+        /// </summary>
+        public bool IsDataTheSame(CShapeExtraData data)
+        {
+            return m_fCallOutX == data.m_fCallOutX &&
+                  m_fCallOutY == data.m_fCallOutY &&
+                  m_fStartX == data.m_fStartX &&
+                  m_fStartY == data.m_fStartY &&
+                  m_fOpenOffset == data.m_fOpenOffset &&
+                  m_fStartAngle == data.m_fStartAngle &&
+                  m_fSweepAngle == data.m_fSweepAngle &&
+                  m_nRadius == data.m_nRadius &&
+                  m_fVertexXOffset == data.m_fVertexXOffset;
+        }
+    }
+
+    /// <summary>
+    /// 形状流作为缓存的结构 
+    /// </summary>
+    public class CShapCache
+    {
+        private Bitmap m_bmpCache;
+        private Color m_clrBKColor;
+        private GradientType m_gtGradientType;
+        private Color m_clrGradientEnd;
+        private int m_nGradientDirection;
+        private CShapeExtraData m_ExtraData;
+
+        public CShapCache()
+        {
+            m_bmpCache = null;
+            // These defaults only matter while m_bmpCache is null, and GetCache returns before
+            // comparing them in that case.
+            m_clrBKColor = Color.Yellow;
+            m_gtGradientType = GradientType.None;
+            m_clrGradientEnd = Color.Black;
+            m_nGradientDirection = 0;
+            m_ExtraData = new CShapeExtraData();
+        }
+
+
+        /// <summary>
+        /// Returns the cached bitmap only if every style input matches and the size is within 1
+        /// pixel. Otherwise it disposes the cached bitmap and returns null, so the caller must
+        /// redraw and call SetCache.
+        /// </summary>
+        public Bitmap GetCache(Rectangle rcCur,
+                               Color clrBKColor,
+                               GradientType gtGradientType,
+                               Color clrGradientEnd,
+                               int nGradientDirection,
+                               CShapeExtraData ExtraData)
+        {
+            if (m_bmpCache == null)
+            {
+                return null;
+            }
+
+            // Colors are compared by ARGB value, so a named color and the same color built from
+            // numbers count as equal.
+            if (clrBKColor.ToArgb() != m_clrBKColor.ToArgb() ||
+                gtGradientType != m_gtGradientType ||
+                clrGradientEnd.ToArgb() != m_clrGradientEnd.ToArgb() ||
+                nGradientDirection != m_nGradientDirection ||
+                !m_ExtraData.IsDataTheSame(ExtraData))
+            {
+                // The cache owns this bitmap, so it is freed here. A caller that still holds the
+                // returned reference from an earlier call must not use it after this.
+                m_bmpCache.Dispose();
+                m_bmpCache = null;
+                return null;
+            }
+
+            // A difference of up to 1 pixel is tolerated. For example, a cached width of 100 is
+            // reused for 99 to 101, but at 102 it is discarded.
+            if (Math.Abs(rcCur.Width - m_bmpCache.Width) >= 2 ||
+                Math.Abs(rcCur.Height - m_bmpCache.Height) >= 2)
+            {
+                m_bmpCache.Dispose();
+                m_bmpCache = null;
+                return null;
+            }
+            return m_bmpCache;
+        }
+
+        /// <summary>
+        /// Takes ownership of bmpCache. Any previous bitmap is disposed, so the caller must not
+        /// pass in the bitmap that is already cached.
+        /// </summary>
+        public void SetCache(Bitmap bmpCache,
+                             Color clrBKColor,
+                             GradientType gtGradientType,
+                             Color clrGradientEnd,
+                             int nGradientDirection,
+                             CShapeExtraData ExtraData)
+        {
+            if (m_bmpCache != null)
+            {
+                m_bmpCache.Dispose();
+                m_bmpCache = null;
+            }
+            m_bmpCache = bmpCache;
+            m_clrBKColor = clrBKColor;
+            m_gtGradientType = gtGradientType;
+            m_clrGradientEnd = clrGradientEnd;
+            m_nGradientDirection = nGradientDirection;
+            // Stores the reference, not a copy. If the caller later changes ExtraData, the
+            // comparison in GetCache sees the new values.
+            m_ExtraData = ExtraData;
+        }
+    }
+
+    /// <summary>
+    /// CNoteDefaultValue类主要用于保存各种笔记对象的默认状态，这样用户自定义的笔记对象在绘制时就可以直接从此类中取得。
+    /// </summary>
+    public class CNoteDefaultValue
+    {
+        //各种笔记对象的默认状态都保存在一个CNoteObject对象中。
+        public CNoteTextBox m_noteTextBox;//文本对象
+        public CNoteShape m_noteShape; //形状对象
+        public CNoteLine m_noteLine;   //线对象
+        public CNoteLine m_noteArrow;  //箭头对象
+        public CNoteGrid m_noteGrid;   //表格对象
+        public CNoteTextBox m_noteLayoutTextBox; // 默认布局文本对象
+
+        //初始化默认状态。
+        public CNoteDefaultValue()
+        {
+            m_noteTextBox = new CNoteTextBox();
+            // Every shape default starts out as a rectangle. The note type is restored in
+            // CopyDefaultValue, so only the style is shared between shapes.
+            m_noteShape = new CNoteRect(TypeOfNote.Rect);
+            m_noteLine = new CNoteLine(TypeOfNote.Line);
+
+            // An arrow is a line with m_bArrow set and an open-arrow end cap, kept apart so that
+            // lines and arrows remember their styles separately.
+            m_noteArrow = new CNoteLine(TypeOfNote.Line);
+            m_noteArrow.m_bArrow = true;
+            m_noteArrow.m_penEndCap = TypeOfPenCap.OpenArrow;
+
+            m_noteGrid = new CNoteGrid();
+            //设置布局对象默认状态
+            m_noteLayoutTextBox = new CNoteTextBox();
+            m_noteLayoutTextBox.m_bLayoutObj = true;
+            m_noteLayoutTextBox.m_clrBorderColor = Color.White;
+            m_noteLayoutTextBox.m_BorderDashType = NotePenDashType.Dash;
+            m_noteLayoutTextBox.m_nBorderWidth = 1;
+            // Layout text boxes get a dashed white 1-pixel border and a 28-point font so they
+            // stand apart from ordinary text boxes.
+            m_noteLayoutTextBox.m_ntNoteText.m_fFontSize = 28f;//布局对象的默认字体的大小
+            m_noteLayoutTextBox.m_ntNoteText.m_strText = Lang.GetResource("Global", "DefaultLayoutText", "");
+
+        }
+
+        //根据含有默认状态属性的note对象中的属性去设置内部保存的note对象中的属性。
+        public void SetDefaultValue(CNoteObject note)
+        {
+            if (note is CNoteTextBox)
+            {
+                m_noteTextBox.CopyData(note, false);
+                m_noteTextBox.m_ntNoteText.m_strText = "";
+            }
+            else if (note is CNoteShape)
+            {
+                m_noteShape.CopyData(note, false);
+                m_noteShape.m_ntNoteText.m_strText = "";
+            }
+            else if (note is CNoteLine)
+            {
+                if (((CNoteLine)note).m_bArrow)
+                {
+                    m_noteArrow.CopyData(note, false);
+                }
+                else
+                {
+                    m_noteLine.CopyData(note, false);
+                }
+            }
+        }
+
+        //从内部保存的note对象中获取属性并赋给传入的note对象。
+        public void CopyDefaultValue(CNoteObject note)
+        {
+            // The type and layout flag are saved first because CopyData overwrites them with those
+            // of the default object. Restoring them keeps, for example, an ellipse from turning
+            // into the default Rect.
+            TypeOfNote type = note.m_type;
+            bool bLayout = note.m_bLayoutObj;
+            if (note is CNoteTextBox)
+            {
+                if (note.m_bLayoutObj)
+                    note.CopyData(m_noteLayoutTextBox, false);
+                else
+                    note.CopyData(m_noteTextBox, false);
+            }
+            else if (note is CNoteGrid)
+            {
+                note.CopyData(m_noteGrid, false);
+            }
+            else if (note is CNoteShape)
+            {
+                note.CopyData(m_noteShape, false);
+            }
+            else if (note is CNoteLine)
+            {
+                if (((CNoteLine)note).m_bArrow)
+                {
+                    note.CopyData(m_noteArrow, false);
+                }
+                else
+                {
+                    note.CopyData(m_noteLine, false);
+
+                }
+            }
+            note.m_bLayoutObj = bLayout;
+            note.m_type = type;
+        }
+
+        /// <summary>
+        /// Returns false for null and for any type that SetDefaultValue does not store.
+        /// </summary>
+        public bool SupportSetDefualtValue(CNoteObject note)
+        {
+            if (note == null)
+            {
+                return false;
+            }
+            if (note is CNoteTextBox || note is CNoteShape || note is CNoteLine)
+            {
+                return true;
+            }
+            return false;
+        }
+    }
+
+
+    public struct AVDevice
+    {
+        public string Category;
+        public string Name;
+    }
+
+    /// <summary>
+    /// P/Invoke declarations for the native capture, encoding, conversion and image libraries. Most
+    /// return an int status.
+    /// </summary>
+    public class FsApi
+    {
+        #region define
+
+        /// <summary>
+        /// Playback states; 99 marks a state that is not known.
+        /// </summary>
+        public const int PS_STOP = 0;
+        public const int PS_PLAY = 1;
+        public const int PS_PAUSE = 2;
+        public const int PS_END_OF_STREAM = 3;
+        public const int PS_UNKNOWN = 99;
+
+
+        public const int PACKET_LEN = 64;
+
+        public struct ChromaKeyInfo
+        {
+            public int nChromaKey;
+            public int nTolerance;
+            public int nHueTolerance;
+        };
+        #endregion
+
+        #region Razor Lib
+
+        /// <summary>
+        /// Fills deviceStr with up to nSize characters describing the available devices.
+        /// </summary>
+        [DllImport("fsLib.dll", EntryPoint = "fsQueryVideoDevice")]
+        public static extern int fsQueryVideoDevice(StringBuilder deviceStr, int nSize);
+        [DllImport("fsLib.dll", EntryPoint = "fsQueryAudioDevice")]
+        public static extern int fsQueryAudioDevice(StringBuilder deviceStr, int nSize);
+
+        [DllImport("fsLib.dll", EntryPoint = "fsSetVideoDevice")]
+        public static extern int fsSetVideoDevice(string deviceName);
+        [DllImport("fsLib.dll", EntryPoint = "fsSetAudioDevice")]
+        public static extern int fsSetAudioDevice(string deviceName);
+
+        [DllImport("fsLib.dll", EntryPoint = "fsResetAVDevice")]
+        public static extern int fsResetAVDevice();
+
+        [DllImport("fsLib.dll", EntryPoint = "CheckAudioDevice")]
+        public static extern int CheckAudioDevice([In, Out] char[] lpBuffer, string fsFileStr, int nAudioBitrate);
+        [DllImport("fsLib.dll", EntryPoint = "CheckAVDevice")]
+        public static extern int CheckAVDevice(IntPtr hwnd, int width, int height, [In, Out] char[] lpBuffer);
+        [DllImport("fsLib.dll", EntryPoint = "CloseAVDevice")]
+        public static extern int CloseAVDevice();
+
+        [DllImport("fsLib.dll", EntryPoint = "GetAudioVolume")]
+        public static extern int GetAudioVolume();
+
+        [DllImport("fsLib.dll", EntryPoint = "StartRecordAudio")]
+        public static extern int StartRecordAudio();
+
+        [DllImport("fsLib.dll", EntryPoint = "StopRecordAudio")]
+        public static extern int StopRecordAudio();
+
+        [DllImport("fsLib.dll", EntryPoint = "CloseAudioDevice")]
+        public static extern int CloseAudioDevice();
+
+        // For native editor
+        [DllImport("fsLib.dll", EntryPoint = "GetFileFormatVersion")]
+        public static extern int GetFileFormatVersion(string fsPath);
+
+        [DllImport("fsLib.dll", EntryPoint = "GetECTState")]
+        public static extern int GetECTState(string fsPath);
+
+        //校验时调用
+        [DllImport("fsLib.dll", EntryPoint = "verifyFsFile")]
+        public static extern int verifyFsFile(string fsPath);
+
+        [DllImport("fsLib.dll", EntryPoint = "verifyWholeFsFile")]
+        public static extern int verifyWholeFsFile(string fsPath);
+
+        [DllImport("fsLib.dll", EntryPoint = "ListIndex")]
+        public static extern bool ListIndex(string txtFileName, string fsPath);
+
+        [DllImport("fsLib.dll", EntryPoint = "GetAudioBitrate")]
+        public static extern int GetAudioBitrate(string strFileName);
+
+        [DllImport("fsLib.dll", EntryPoint = "GetLength")]
+        public static extern int GetLength(string fileName);
+
+        [DllImport("fsLib.dll", EntryPoint = "GetFileHeaderDim")]
+        public static extern int GetFileHeaderDim(string fileName, ref int width, ref int height);
+
+        [DllImport("fsLib.dll", EntryPoint = "GetKeyframeDim")]
+        public static extern int GetKeyframeDim(string fileName, int nPos, ref int nWidth, ref int nHeight);
+
+        /// <summary>
+        /// The only entry point here marked Unicode. The others use the default ANSI marshalling
+        /// for strings.
+        /// </summary>
+        [DllImport("fsLib.dll", EntryPoint = "fsVideoExists", CharSet = CharSet.Unicode)]
+        public static extern int fsVideoExists(string filename, int nPos, ref int nWidth, ref int nHeight);   // for seamless
+
+        [DllImport("fsLib.dll", EntryPoint = "GetPrevFrameTs")]
+        public static extern int GetPrevFrameTs(string filename, int nSrcPos);
+        [DllImport("fsLib.dll", EntryPoint = "GetNextFrameTs")]
+        public static extern int GetNextFrameTs(string filename, int nSrcPos);
+
+        [DllImport("fsLib.dll", EntryPoint = "EncoderState")]
+        public static extern int EncoderState();
+
+        [DllImport("fsLib.dll", EntryPoint = "EncoderSetFilename")]
+        public static extern int EncoderSetFilename(string fileName);
+
+        [DllImport("fsLib.dll", EntryPoint = "SetCaptureArea")]
+        public static extern int SetCaptureArea(int left, int top, int right, int bottom);
+
+        [DllImport("fsLib.dll", EntryPoint = "SetCaptureFrameRate")]
+        public static extern int SetCaptureFrameRate(int frameRate);
+
+        [DllImport("fsLib.dll", EntryPoint = "EncoderInitDevice")]
+        public static extern int EncoderInitDevice();
+
+        [DllImport("fsLib.dll", EntryPoint = "EncoderQueryDevice")]
+        public static extern int EncoderQueryDevice();
+
+        [DllImport("fsLib.dll", EntryPoint = "EncoderCloseDevice")]
+        public static extern int EncoderCloseDevice();
+
+        [DllImport("fsLib.dll", EntryPoint = "EncoderStart")]
+        public static extern int EncoderStart(int time);
+
+        [DllImport("fsLib.dll", EntryPoint = "EncoderStop")]
+        public static extern int EncoderStop(int skipTime);
+
+        [DllImport("fsLib.dll", EntryPoint = "EncoderSetAllWhiteFrameMode")]
+        public static extern void EncoderSetAllWhiteFrameMode(bool bAllWhiteFrameMode);
+
+        [DllImport("fsLib.dll", EntryPoint = "SetVolumeMeter")]
+        public static extern int SetVolumeMeter(IntPtr hWnd);
+
+        [DllImport("fsLib.dll", EntryPoint = "CreateThumbNail")]
+        public static extern int CreateThumbNail(string fsFilename, string thumbFilename, int nKeyframePosInMs, int thumbWidth, int thumbHeight);
+
+        // for advanced editor
+        [DllImport("fsAdvEdit.dll", EntryPoint = "fsaGetDuration")]
+        public static extern int fsaGetDuration(string fileName);
+
+        [DllImport("fsAdvEdit.dll", EntryPoint = "fsAudioReEncode")]
+        public static extern int fsAudioReEncode(string strSrcFile, string strDstFile, int nBitRate);
+
+        [DllImport("fsAdvEdit.dll", EntryPoint = "fsGetAudioReEncodeState")]
+        public static extern int fsGetAudioReEncodeState();
+
+        // for generate mp4 file
+        [DllImport("fsOptimize.dll", EntryPoint = "SetMp4Filename")]
+        public static extern void SetMp4Filename(string strMp4Filename);
+
+        [DllImport("fsOptimize.dll", EntryPoint = "SetCustomBitrate")]
+        public static extern void SetCustomBitrate(int nCustomBitrate);
+
+        [DllImport("fsOptimize.dll", EntryPoint = "fs2mp4")]
+        public static extern int fs2mp4(string strFsPath, string strDstPath, string strExecPath,
+                                        string strNotePath, string strEptPath, int w, int h, int pro,
+                                        int freeTag, int realCursor, int endTime);
+
+        [DllImport("fsOptimize.dll", EntryPoint = "fs2MiddleFile")]
+        public static extern int fs2MiddleFile(string strFsPath, string strDstPath, string strExecPath,
+                                              string strNotePath, string strEptPath, int w, int h, int pro, int freeTag,
+                                              int realCursor, int endTime);
+
+        [DllImport("fsOptimize.dll", EntryPoint = "getFs2mp4Status")]
+        public static extern int getFs2mp4Status();
+
+        [DllImport("fsOptimize.dll", EntryPoint = "stopFs2mp4")]
+        public static extern int stopFs2mp4();
+
+        // for Spinning Image
+        [DllImport("3DRotate.dll", EntryPoint = "Initialize")]
+        public static extern int Initialize(int canvasWidth, int canvasHeight);
+
+        [DllImport("3DRotate.dll", EntryPoint = "PrepareImage")]
+        public static extern int PrepareImage(IntPtr image, int width, int height, int type);
+
+        [DllImport("3DRotate.dll", EntryPoint = "TransformRotate")]
+        public static extern IntPtr TransformRotate(float degree, IntPtr image);
+
+        [DllImport("3DRotate.dll", EntryPoint = "Finalize")]
+        public static extern int Finalize();
+
+        // for MP4 seek (seek audio/video in sync)
+        [DllImport("mp4GetKeyframe.dll", CharSet = CharSet.Unicode)]
+        public static extern int mp4GetKeyframeW(string strMp4File, string strKeyTxtFile);
+
+        #endregion
+
+        // for Chroma Key
+        [DllImport("ChromaKey.dll")]
+        public static extern void ChromaKey(IntPtr pSrcBuff, int nSrcWidth, int nSrcHeight, int nSrcStride, int nSrcColorBits,
+        IntPtr pDstBuff, ChromaKeyInfo[] nChromaKey, int nChromaKeyCount, int nColorSpaceType, IntPtr pTempResultBuff);
+    }
+
+    /// <summary>
+    /// RibbonHelper类为对Ribbon的一些工具方法
+    /// </summary>
+    public class RibbonHelper
+    {
+        /// <summary>
+        /// 初始化RibbonComboBox控件
+        /// </summary>
+        public static void InitComboBoxItem(RibbonComboBox comboBox, List<string> listItem, RibbonButtonStyle btnStyle)
+        {
+            comboBox.DropDownItems.Clear();
+            foreach (string item in listItem)
+            {
+                RibbonButton rbtn = new RibbonButton(item);
+                rbtn.Style = btnStyle;
+                comboBox.DropDownItems.Add(rbtn);
+            }
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using System.Windows.Forms;
+
+namespace DalvoTro
+{
+    [Serializable]
+    public class MyHotKeys
+    {
+        public System.Windows.Forms.Keys m_nKeys;
+        public int m_nModifiers;
+        public string m_strHotkeyName;
+
+        public MyHotKeys(System.Windows.Forms.Keys nKeys, int nModifiers, string strHotkeyName)
+        {
+            m_nKeys = nKeys;
+            m_nModifiers = nModifiers;
+            m_strHotkeyName = strHotkeyName;
+        }
+    }
+}
