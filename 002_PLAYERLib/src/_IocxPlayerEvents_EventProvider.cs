@@ -479,12 +479,12 @@ namespace PLAYERLib
         }
 
         /// <summary>
-        /// Runs the cleanup in Finalize, then suppresses finalization so it does not run a second
-        /// time.
+        /// Runs the cleanup that the finalizer also runs, then suppresses finalization so it does
+        /// not run a second time.
         /// </summary>
         public void Dispose()
         {
-            this.Finalize();
+            this.Cleanup();
             GC.SuppressFinalize(this);
         }
     }

@@ -1,0 +1,12 @@
+namespace DalvoTro
+{
+    /// <summary>
+    /// Licence state worked out by PointConfig.CheckRegStatus.
+    /// </summary>
+    public enum RegStatus
+    {
+        Free,
+        OnTrial,
+        Registered
+    }
+}
