@@ -7,10 +7,6 @@ using System.Drawing.Text;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
-using FsSciP2Lib;
-using FSEDITORLib;
-using DalvoTro.Blackboardlib;
-using DalvoTro.ScreenCapture;
 
 namespace DalvoTro
 {

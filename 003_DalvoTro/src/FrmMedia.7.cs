@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Drawing;
 using System.Windows.Forms;
-using DalvoTro.Edit.Layer;
 
 namespace DalvoTro
 {

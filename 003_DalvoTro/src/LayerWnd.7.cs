@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.Xml;
-using FsPlayer;
 using System.IO;
 using System.Diagnostics;
 

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
-using McPhail.Serialization;
 using AxPLAYERLib;
 using System.Timers;
 
