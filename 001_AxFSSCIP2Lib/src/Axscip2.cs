@@ -61,13 +61,13 @@ namespace AxFSSCIP2Lib
     [DefaultEvent("OnPutFileFinished"),
      System.Windows.Forms.AxHost.ClsidAttribute("{7CBF1125-AEAF-4D83-9D4E-2FB2D7E447AE}"),
      DesignTimeVisible(true)]
-    public class Axscip2 : System.Windows.Forms.AxHost
+    public class Axscip2 : Stubs.AxHost
     {
         private FSSCIP2Lib.Iscip2 ocx = null;
 
         private Axscip2EventMulticaster eventMulticaster = null;
 
-        private System.Windows.Forms.AxHost.ConnectionPointCookie cookie = null;
+        private Stubs.AxHost.ConnectionPointCookie cookie = null;
 
         public Axscip2()
             : base("7cbf1125-aeaf-4d83-9d4e-2fb2d7e447ae")
@@ -250,7 +250,7 @@ namespace AxFSSCIP2Lib
                 eventMulticaster = new Axscip2EventMulticaster(this);
                 // Subscribes the multicaster to the component's _Iscip2Events connection point;
                 // the cookie is kept so DetachSink can unsubscribe the same connection.
-                cookie = new System.Windows.Forms.AxHost.ConnectionPointCookie(ocx, eventMulticaster, typeof(FSSCIP2Lib._Iscip2Events));
+                cookie = new Stubs.AxHost.ConnectionPointCookie(ocx, eventMulticaster, typeof(FSSCIP2Lib._Iscip2Events));
             }
             catch (Exception )
             {
