@@ -3,9 +3,9 @@
 // members the program uses. It decodes nothing: SetFile reads the header of the .fs (FsHeader.cs
 // has the layout: "FSSI", duration ms, screen width/height, webcam width/height), the position
 // follows seeks and runs with the clock while playing, and every frame it exports is a plain white
-// rectangle drawn into the target. It draws no cursor and no notes, so SetNoteBuffer,
-// LoadCursorFile, SetPreviewCanvasSize, DrawCursor and DrawNoteCursor accept their arguments and
-// do nothing with them.
+// rectangle drawn into the target at the target's viewport origin (ViewportOrg.cs). It draws no
+// cursor and no notes, so SetNoteBuffer, LoadCursorFile, SetPreviewCanvasSize, DrawCursor and
+// DrawNoteCursor accept their arguments and do nothing with them.
 using System;
 using System.ComponentModel;
 using System.Diagnostics;
@@ -198,13 +198,16 @@ namespace AxPLAYERLib
         }
 
         /// <summary>
-        /// An empty rectangle fills all of the target that can be drawn on (a bitmap's whole area).
+        /// Draws at the target's viewport origin (ViewportOrg.cs); an empty rectangle fills all of
+        /// the target that can be drawn on (a bitmap's whole area).
         /// </summary>
         private static void DrawFrame(IntPtr hdc, Rectangle rc)
         {
             using (Graphics g = Graphics.FromHdc(hdc))
             using (SolidBrush brush = new SolidBrush(s_clrFrame))
             {
+                Point ptOrg = ViewportOrg.Get(hdc);
+                g.TranslateTransform(ptOrg.X, ptOrg.Y);
                 if (rc.IsEmpty)
                 {
                     g.FillRectangle(brush, g.VisibleClipBounds);
