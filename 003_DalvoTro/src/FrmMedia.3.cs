@@ -122,7 +122,7 @@ namespace DalvoTro
             List<int> selectedIndexList = new List<int>();
             foreach (int selIndex in m_SlideListView.SelectedIndices)
                 selectedIndexList.Add(selIndex);
-            Global.FrmMediaUndoMgr.CheckInUndo(UndoType.DelSlide, selectedIndexList);
+            Global.FrmMediaUndoMgr.CheckInUndo((int)UndoType.RemoveSlide, selectedIndexList);
 
             if (m_CurEditWnd != null)
                 m_CurEditWnd.UnSelectAll();
@@ -228,7 +228,7 @@ namespace DalvoTro
                 {
                     // The undo entry is checked in before the image is added, so that undo
                     // restores the note list as it was without the image.
-                    Global.FrmMediaUndoMgr.CheckInUndo(UndoType.AddNote, null);
+                    Global.FrmMediaUndoMgr.CheckInUndo((int)UndoType.NoteAdjust, null);
                     m_CurEditWnd.AddImage(resultBmp, resultRect, true);
                 }
             }
@@ -373,7 +373,7 @@ namespace DalvoTro
                 switch (ucStage.CurrSlide.SlideType)
                 {
                     case TypeOfSlide.material:
-                    case TypeOfSlide.dalvotro:
+                    case TypeOfSlide.point:
                         m_CurEditWnd = ucStage;
                         break;
                     case TypeOfSlide.dalvotro:

@@ -260,7 +260,7 @@ namespace DalvoTro
             List<int> listItemIndex = new List<int>();
             listItemIndex.Add(nNewItemIndex);
 
-            Global.FrmMediaUndoMgr.CheckInUndo(FrmMain.UndoOperationEnum.OperateNewSlide, listItemIndex);
+            Global.FrmMediaUndoMgr.CheckInUndo((int)UndoType.AddSlide, listItemIndex);
 
             // A blank thumbnail bitmap is attached now and drawn later.
             Bitmap bmpThumb = new Bitmap(Global.SlideThumbSize.Width, Global.SlideThumbSize.Height);

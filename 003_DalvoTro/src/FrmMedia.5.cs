@@ -63,11 +63,11 @@ namespace DalvoTro
                 }
                 string type = itemEle.GetAttribute("type");
 
-                if ((TypeOfSlide.dalvotro.ToString() == type) || (TypeOfSlide.material.ToString() == type))
+                if ((TypeOfSlide.point.ToString() == type) || (TypeOfSlide.material.ToString() == type))
                 {
-                    if (TypeOfSlide.dalvotro.ToString() == type)
+                    if (TypeOfSlide.point.ToString() == type)
                     {
-                        this.slideList[newSldIdx].SlideType = TypeOfSlide.dalvotro;
+                        this.slideList[newSldIdx].SlideType = TypeOfSlide.point;
                     }
                     else
                     {
@@ -304,7 +304,7 @@ namespace DalvoTro
 
                 switch (item.SlideType)
                 {
-                    case TypeOfSlide.dalvotro:
+                    case TypeOfSlide.point:
                     case TypeOfSlide.material:
                         {
                             XmlElement analysisFileEle = doc.CreateElement("recdate");
@@ -450,7 +450,7 @@ namespace DalvoTro
             foreach (Slide slide in slideList)
             {
                 if (slide.SlideType == TypeOfSlide.dalvotro ||
-                    slide.SlideType == TypeOfSlide.dalvotro ||
+                    slide.SlideType == TypeOfSlide.point ||
                     slide.SlideType == TypeOfSlide.material)
                 {
                     return false;
@@ -586,7 +586,7 @@ namespace DalvoTro
 
             // The undo entry holds only the step, so undo can move the same slides back by the
             // opposite amount.
-            Global.FrmMediaUndoMgr.CheckInUndo(UndoRedoManager.UndoRedoCommandType.CHANGE_SLIDE_POS,
+            Global.FrmMediaUndoMgr.CheckInUndo((int)UndoType.MoveSlide,
                 nStep);
             List<int> idxList = new List<int>();
             foreach (int nIdx in m_SlideListView.SelectedIndices)
@@ -613,7 +613,7 @@ namespace DalvoTro
             Global.WriteLog("Act: Move Slide " + toPos.ToString() + " down");
             int nStep = 1;
 
-            Global.FrmMediaUndoMgr.CheckInUndo(UndoRedoManager.UndoRedoCommandType.CHANGE_SLIDE_POS,
+            Global.FrmMediaUndoMgr.CheckInUndo((int)UndoType.MoveSlide,
                 nStep);
             List<int> idxList = new List<int>();
             foreach (int nIdx in m_SlideListView.SelectedIndices)

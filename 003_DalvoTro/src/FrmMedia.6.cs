@@ -572,7 +572,7 @@ namespace DalvoTro
             int index = 0;
             switch (ucStage.CurrSlide.SlideType)
             {
-                case TypeOfSlide.dalvotro:
+                case TypeOfSlide.point:
                 case TypeOfSlide.material:
                 case TypeOfSlide.dalvotro:
                     foreach (CNoteObject note in ucStage.CurrSlide.ThemeBKList)
@@ -696,7 +696,7 @@ namespace DalvoTro
                 Global.WriteLog("Act: open Start Animation Setting");
                 // Undo is checked in before the dialog opens, so a change made in the dialog can
                 // be undone; one entry is recorded even if nothing changes.
-                Global.FrmMediaUndoMgr.CheckInUndo((int)UndoAction.UndoActionType.ActionChangeAnimation, null);
+                Global.FrmMediaUndoMgr.CheckInUndo((int)UndoType.NoteAdjust, null);
 
                 FrmAniSetting wnd = new FrmAniSetting(true, m_CurEditWnd.GetSelectedNote());
                 Point p = RightPanel.PointToScreen(StartAniSettingBtn.Location);
@@ -715,7 +715,7 @@ namespace DalvoTro
             if (m_CurEditWnd != null)
             {
                 Global.WriteLog("Act: open End Animation Setting");
-                Global.FrmMediaUndoMgr.CheckInUndo((int)UndoAction.UndoActionType.ActionChangeAnimation, null);
+                Global.FrmMediaUndoMgr.CheckInUndo((int)UndoType.NoteAdjust, null);
 
                 FrmAniSetting wnd = new FrmAniSetting(false, m_CurEditWnd.GetSelectedNote());
                 Point p = RightPanel.PointToScreen(EndAniSettingBtn.Location);
@@ -772,7 +772,7 @@ namespace DalvoTro
                 CNoteObject note = m_CurEditWnd.GetSelectedNote();
                 if (note != null)
                 {
-                    Global.FrmMediaUndoMgr.CheckInUndo((int)UndoAction.UndoActionType.ActionChangeAnimation, null);
+                    Global.FrmMediaUndoMgr.CheckInUndo((int)UndoType.NoteAdjust, null);
                     // Spin values are relative to the slider minimum, and note times are absolute,
                     // so the minimum is added back.
                     note.m_nStartTime = StartTimeSpinEdit.TimespanInMs + progressSlider.MinValue;
@@ -795,7 +795,7 @@ namespace DalvoTro
                 CNoteObject note = m_CurEditWnd.GetSelectedNote();
                 if (note != null)
                 {
-                    Global.FrmMediaUndoMgr.CheckInUndo((int)UndoAction.UndoActionType.ActionChangeAnimation, null);
+                    Global.FrmMediaUndoMgr.CheckInUndo((int)UndoType.NoteAdjust, null);
                     note.m_nEndTime = EndTimeSpinEdit.TimespanInMs + progressSlider.MinValue;
                     Global.WriteLog("Act: End Time Spin value change to " + note.m_nEndTime);
                     UpdateStartEndSpinBoundary();
@@ -933,7 +933,7 @@ namespace DalvoTro
             }
 
             // One undo entry is made before the theme is applied to every slide.
-            Global.FrmMediaUndoMgr.CheckInUndo((int)UndoAction.UndoActionType.ActionChangeTheme, null);
+            Global.FrmMediaUndoMgr.CheckInUndo((int)UndoType.EditTheme, null);
 
             if (wnd.m_bSetDefaultTheme)
             {
@@ -967,7 +967,7 @@ namespace DalvoTro
             foreach (Slide sld in slideList)
             {
                 if (sld.SlideType == TypeOfSlide.dalvotro ||
-                    sld.SlideType == TypeOfSlide.dalvotro ||
+                    sld.SlideType == TypeOfSlide.point ||
                     sld.SlideType == TypeOfSlide.material)
                 {
                     bHasAnimi = true;
@@ -1001,7 +1001,7 @@ namespace DalvoTro
             if (m_CurEditWnd != null && ucStage.CurrSlide != null)
             {
                 if (ucStage.CurrSlide.SlideType == TypeOfSlide.dalvotro ||
-                    ucStage.CurrSlide.SlideType == TypeOfSlide.dalvotro ||
+                    ucStage.CurrSlide.SlideType == TypeOfSlide.point ||
                     ucStage.CurrSlide.SlideType == TypeOfSlide.material)
                 {
                     m_CurEditWnd.Invalidate();

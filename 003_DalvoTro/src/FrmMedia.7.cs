@@ -96,7 +96,7 @@ namespace DalvoTro
             posList.Add(nInsertPos);
             // The undo entry is checked in before the insert, using the position the slide is
             // about to take.
-            Global.FrmMediaUndoMgr.CheckInUndo((int)FmrMediaUndoMgr.EditType.adding_slide, posList);
+            Global.FrmMediaUndoMgr.CheckInUndo((int)UndoType.AddSlide, posList);
             InsertThemeSlide(nInsertPos, "layout " + (nInsertPos + 1).ToString());
             m_SlideListView.SelectedItems.Clear();
             m_SlideListView.Items[nInsertPos].Selected = true;

@@ -91,7 +91,7 @@ namespace DalvoTro
             List<int> rInsertSlideIndexes = new List<int>();
             rInsertSlideIndexes.Add(nSlideInsertIndex);
             // The undo checkpoint records the target indexes before any slide is inserted.
-            Global.FrmMediaUndoMgr.CheckInUndo((int)emImportType.EmImportTypeFsp, rInsertSlideIndexes);
+            Global.FrmMediaUndoMgr.CheckInUndo((int)UndoType.AddSlide, rInsertSlideIndexes);
 
             //  insert slide
             nSlideInsertIndex = InsertSlide(nSlideInsertIndex);
@@ -383,7 +383,7 @@ namespace DalvoTro
             // One undo index per selected item, in consecutive order from the insertion point.
             for (int i = 0; i < fspSelSlides.Count; ++i)
                 rInsertSlideIndexes.Add(nSlideInsertIndex + i);
-            Global.FrmMediaUndoMgr.CheckInUndo((int)emImportType.EmImportTypeFsp, rInsertSlideIndexes);
+            Global.FrmMediaUndoMgr.CheckInUndo((int)UndoType.AddSlide, rInsertSlideIndexes);
 
             CItemIndex emItem = new CItemIndex();
             string strThumbMediaPath = null;

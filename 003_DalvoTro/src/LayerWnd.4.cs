@@ -811,7 +811,7 @@ namespace DalvoTro
             if (m_curUndoMgr != null)
             {
                 // The undo snapshot is taken before the lists are reordered.
-                m_curUndoMgr.CheckInUndo(UndoAct.BringToFront);
+                m_curUndoMgr.CheckInUndo((int)UndoType.NoteAdjust, null);
             }
 
             // The normal notes and the theme background notes each reorder only within their own

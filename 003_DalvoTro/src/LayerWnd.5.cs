@@ -21,7 +21,7 @@ namespace DalvoTro
 
             if (m_curUndoMgr != null)
             {
-                m_curUndoMgr.CheckInUndo(Def.UNDO_TYPE.EDIT_OBJ, null);
+                m_curUndoMgr.CheckInUndo((int)UndoType.NoteAdjust, null);
             }
 
             SendSelectedNoteToBack(m_listNote);
@@ -98,7 +98,7 @@ namespace DalvoTro
 
             if (m_curUndoMgr != null)
             {
-                m_curUndoMgr.CheckInUndo(Def.UNDO_TYPE.EDIT_OBJ, null);
+                m_curUndoMgr.CheckInUndo((int)UndoType.NoteAdjust, null);
             }
 
             BringSelectedNoteForward(m_listNote);
@@ -163,7 +163,7 @@ namespace DalvoTro
 
             if (m_curUndoMgr != null)
             {
-                m_curUndoMgr.CheckInUndo(Def.UNDO_TYPE.EDIT_OBJ, null);
+                m_curUndoMgr.CheckInUndo((int)UndoType.NoteAdjust, null);
             }
 
             SendSelectedNoteBackward(m_listNote);
@@ -225,7 +225,7 @@ namespace DalvoTro
                 // directly and undo needs the state from before it.
                 if (m_curUndoMgr != null)
                 {
-                    m_curUndoMgr.CheckInUndo(Def.UNDO_TYPE.EDIT_OBJ, null);
+                    m_curUndoMgr.CheckInUndo((int)UndoType.NoteAdjust, null);
                 }
 
                 // Maps the note rectangle from source coordinates into preview coordinates so the
@@ -338,7 +338,7 @@ namespace DalvoTro
         {
             if (m_curUndoMgr != null)
             {
-                m_curUndoMgr.CheckInUndo(Def.UNDO_TYPE.EDIT_OBJ, null);
+                m_curUndoMgr.CheckInUndo((int)UndoType.NoteAdjust, null);
             }
 
             SetNoteFontFamily(m_listNote, fontFamily);
@@ -422,7 +422,7 @@ namespace DalvoTro
 
             if (m_curUndoMgr != null)
             {
-                m_curUndoMgr.CheckInUndo(Def.UNDO_TYPE.EDIT_OBJ, null);
+                m_curUndoMgr.CheckInUndo((int)UndoType.NoteAdjust, null);
             }
 
             SetNoteFontSize(m_listNote, fFontSize);
@@ -460,7 +460,7 @@ namespace DalvoTro
         {
             if (m_curUndoMgr != null)
             {
-                m_curUndoMgr.CheckInUndo(Def.UNDO_TYPE.EDIT_OBJ, null);
+                m_curUndoMgr.CheckInUndo((int)UndoType.NoteAdjust, null);
             }
 
             SetNoteBold(m_listNote, bBold);
@@ -498,7 +498,7 @@ namespace DalvoTro
         {
             if (m_curUndoMgr != null)
             {
-                m_curUndoMgr.CheckInUndo(Def.UNDO_TYPE.EDIT_OBJ, null);
+                m_curUndoMgr.CheckInUndo((int)UndoType.NoteAdjust, null);
             }
 
             SetNoteItalic(m_listNote, bItalic);
@@ -530,7 +530,7 @@ namespace DalvoTro
         {
             if (m_curUndoMgr != null)
             {
-                m_curUndoMgr.CheckInUndo(Def.UNDO_TYPE.EDIT_OBJ, null);
+                m_curUndoMgr.CheckInUndo((int)UndoType.NoteAdjust, null);
             }
 
             SetNoteUnderline(m_listNote, bUnderline);
@@ -562,7 +562,7 @@ namespace DalvoTro
         {
             if (m_curUndoMgr != null)
             {
-                m_curUndoMgr.CheckInUndo(Def.UNDO_TYPE.EDIT_OBJ, null);
+                m_curUndoMgr.CheckInUndo((int)UndoType.NoteAdjust, null);
             }
 
             SetNoteTextColor(m_listNote, clrText);
@@ -594,7 +594,7 @@ namespace DalvoTro
         {
             if (m_curUndoMgr != null)
             {
-                m_curUndoMgr.CheckInUndo(Def.UNDO_TYPE.EDIT_OBJ, null);
+                m_curUndoMgr.CheckInUndo((int)UndoType.NoteAdjust, null);
             }
 
             SetNoteTextAlign(m_listNote, Alignment);

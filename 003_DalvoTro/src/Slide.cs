@@ -16,6 +16,8 @@ namespace DalvoTro
 		private List<MouseEvent> mouseEventList;
 		private List<CNoteObject> m_NoteList;
 		private List<CNoteObject> m_ThemeBKList;
+		private List<CNoteObject> m_MainRoleList;
+		private List<CNoteObject> m_TopMostList;
 		private CItemIndex dalvoTroItem;
 		private string videoFileName;
 
@@ -88,6 +90,23 @@ namespace DalvoTro
 		}
 
 		/// <summary>
+		/// The latest end time of the slide's theme and slide notes; 0 without notes.
+		/// </summary>
+		internal int GetNoteEndTime()
+		{
+			int nEndTime = 0;
+			foreach (CNoteObject note in m_ThemeBKList)
+			{
+				nEndTime = System.Math.Max( nEndTime, note.m_nEndTime );
+			}
+			foreach (CNoteObject note in m_NoteList)
+			{
+				nEndTime = System.Math.Max( nEndTime, note.m_nEndTime );
+			}
+			return nEndTime;
+		}
+
+		/// <summary>
 		/// Background theme notes are written before slide notes, so loading keeps them underneath.
 		/// The alias attribute is written only when bSaveTitle is true.
 		/// </summary>
@@ -120,6 +139,10 @@ namespace DalvoTro
 		internal List<CNoteObject> NoteList { get { return m_NoteList; } set { m_NoteList = value; } }
 
 		internal List<CNoteObject> ThemeBKList { get { return m_ThemeBKList; } set { m_ThemeBKList = value; } }
+
+		internal List<CNoteObject> MainRoleList { get { return m_MainRoleList; } set { m_MainRoleList = value; } }
+
+		internal List<CNoteObject> TopMostList { get { return m_TopMostList; } set { m_TopMostList = value; } }
 
 		internal List<int> ClickEventList { get { return clickEventList; } set { clickEventList = value; } }
 

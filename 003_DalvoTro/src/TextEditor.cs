@@ -812,7 +812,7 @@ namespace DalvoTro
                                 m_bNeedChecking = false;
                                 if (m_curUndoMgr != null)
                                 {
-                                    m_curUndoMgr.CheckInUndo((int)UNDO_GROUP.NOTE_KEY, null);
+                                    m_curUndoMgr.CheckInUndo((int)UndoType.NoteAdjust, null);
                                 }
                             }
                             m_noteTarget.m_ntNoteText.m_strText = m_noteTarget.m_ntNoteText.m_strText.Remove(m_SelBegin, 1);
@@ -926,7 +926,7 @@ namespace DalvoTro
                             // cut text.
                             if (m_curUndoMgr != null)
                             {
-                                m_curUndoMgr.CheckInUndo((int)UNDO_GROUP.NOTE_KEY, null);
+                                m_curUndoMgr.CheckInUndo((int)UndoType.NoteAdjust, null);
                             }
 
                             CopySelectText(nSelBegin, nSelEnd);
@@ -953,7 +953,7 @@ namespace DalvoTro
                         {
                             if (m_curUndoMgr != null)
                             {
-                                m_curUndoMgr.CheckInUndo((int)UNDO_GROUP.NOTE_KEY, null);
+                                m_curUndoMgr.CheckInUndo((int)UndoType.NoteAdjust, null);
                             }
 
                             if (nSelBegin != nSelEnd)
@@ -1019,7 +1019,7 @@ namespace DalvoTro
                 m_bNeedChecking = false;
                 if( m_curUndoMgr != null )
                 {
-                    m_curUndoMgr.CheckInUndo((int)UNDO_GROUP.NOTE_KEY, null);                
+                    m_curUndoMgr.CheckInUndo((int)UndoType.NoteAdjust, null);                
                 }
             }
 
