@@ -33,7 +33,7 @@ namespace DalvoTro
         Bitmap m_bmpThumb, m_bmpMarker, m_bmpMarkerSel;
 
         CNoteMultiPos m_RefMultiPosNote;
-        int m_nSelectedMarkerIndex;
+        public int m_nSelectedMarkerIndex;
 
         /// <summary>
         /// Drag anchors captured on mouse press.

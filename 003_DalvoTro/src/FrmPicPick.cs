@@ -17,10 +17,10 @@ namespace DalvoTro
 
         private int m_nStartX;
         private int m_nStartY;
-        private int m_nCursorX;
-        private int m_nCursorY;
+        protected int m_nCursorX;
+        protected int m_nCursorY;
         private bool m_bSelecting;
-        private Bitmap m_bmpScreen;
+        protected Bitmap m_bmpScreen;
         private Point m_ptZoomDisplay;
 
         public FrmPicPick(Bitmap bmpScreen)
