@@ -3,14 +3,16 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using Stubs;
 
 namespace DalvoTro
 {
     /// <summary>
     /// The user32/gdi32/dwmapi calls the program makes. Under Mono only gdi32's BitBlt exists (in
     /// libgdiplus, where an HDC is the pointer Graphics.GetHdc returns); the rest is done here with
-    /// WinForms and GDI+: the viewport origin and the selected bitmap are kept per HDC, windows are
-    /// the program's own forms and controls, and there is no desktop composition.
+    /// WinForms and GDI+: the viewport origin (in Stubs.ViewportOrg) and the selected bitmap are
+    /// kept per HDC, windows are the program's own forms and controls, and there is no desktop
+    /// composition.
     /// </summary>
     public static class Win32API
     {
@@ -72,8 +74,7 @@ namespace DalvoTro
             public uint flags;
         }
 
-        // viewport origin and selected bitmap of each HDC that has one
-        static Dictionary<IntPtr, POINT> m_dicViewportOrg = new Dictionary<IntPtr, POINT>();
+        // selected bitmap of each HDC that has one
         static Dictionary<IntPtr, IntPtr> m_dicSelected = new Dictionary<IntPtr, IntPtr>();
 
         [DllImport("gdi32.dll", EntryPoint = "BitBlt")]
@@ -83,31 +84,14 @@ namespace DalvoTro
         static extern int GdipDisposeImage(IntPtr image);
 
         /// <summary>
-        /// Moves the HDC's viewport origin by (nX, nY); lpPoint gets the origin before. Whoever
-        /// draws through the HDC reads the origin with GetViewportOrgEx.
+        /// Moves the HDC's viewport origin by (nX, nY); lpPoint gets the origin before. The origin
+        /// is kept in Stubs.ViewportOrg, where the player stand-in reads it.
         /// </summary>
         public static bool OffsetViewportOrgEx(IntPtr hdc, int nX, int nY, out POINT lpPoint)
         {
-            lock (m_dicViewportOrg)
-            {
-                m_dicViewportOrg.TryGetValue(hdc, out lpPoint);
-                POINT pt;
-                pt.X = lpPoint.X + nX;
-                pt.Y = lpPoint.Y + nY;
-                if (pt.X == 0 && pt.Y == 0)
-                    m_dicViewportOrg.Remove(hdc);
-                else
-                    m_dicViewportOrg[hdc] = pt;
-            }
-            return true;
-        }
-
-        public static bool GetViewportOrgEx(IntPtr hdc, out POINT lpPoint)
-        {
-            lock (m_dicViewportOrg)
-            {
-                m_dicViewportOrg.TryGetValue(hdc, out lpPoint);
-            }
+            Point ptOld = ViewportOrg.Offset(hdc, nX, nY);
+            lpPoint.X = ptOld.X;
+            lpPoint.Y = ptOld.Y;
             return true;
         }
 
@@ -140,9 +124,8 @@ namespace DalvoTro
         /// </summary>
         public static bool BitBlt(IntPtr hdcDest, int nXDest, int nYDest, int nWidth, int nHeight, IntPtr hdcSrc, int nXSrc, int nYSrc, CONSTANTS_SRC dwRop)
         {
-            POINT ptDest, ptSrc;
-            GetViewportOrgEx(hdcDest, out ptDest);
-            GetViewportOrgEx(hdcSrc, out ptSrc);
+            Point ptDest = ViewportOrg.Get(hdcDest);
+            Point ptSrc = ViewportOrg.Get(hdcSrc);
             IntPtr hBmp;
             lock (m_dicSelected)
             {
