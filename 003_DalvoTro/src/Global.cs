@@ -407,6 +407,21 @@ namespace DalvoTro
         [DllImport("fsLib.dll", EntryPoint = "CloseAudioDevice")]
         public static extern int CloseAudioDevice();
 
+        [DllImport("fsLib.dll", EntryPoint = "GetVolumeScale")]
+        public static extern int GetVolumeScale();
+
+        [DllImport("fsLib.dll", EntryPoint = "SetVolumeScale")]
+        public static extern int SetVolumeScale(int nScale);
+
+        [DllImport("fsLib.dll", EntryPoint = "MixerGet")]
+        public static extern int MixerGet(int nIndex);
+
+        [DllImport("fsLib.dll", EntryPoint = "MixerSet")]
+        public static extern int MixerSet(int nIndex, int nOn);
+
+        [DllImport("fsLib.dll", EntryPoint = "SetHardAcceleration")]
+        public static extern int SetHardAcceleration(int nLevel);
+
         // For native editor
         [DllImport("fsLib.dll", EntryPoint = "GetFileFormatVersion")]
         public static extern int GetFileFormatVersion(string fsPath);
@@ -430,6 +445,9 @@ namespace DalvoTro
         [DllImport("fsLib.dll", EntryPoint = "GetLength")]
         public static extern int GetLength(string fileName);
 
+        [DllImport("fsLib.dll", EntryPoint = "GetFreeTag")]
+        public static extern int GetFreeTag(string fileName);
+
         [DllImport("fsLib.dll", EntryPoint = "GetFileHeaderDim")]
         public static extern int GetFileHeaderDim(string fileName, ref int width, ref int height);
 
@@ -443,6 +461,9 @@ namespace DalvoTro
         [DllImport("fsLib.dll", EntryPoint = "fsVideoExists", CharSet = CharSet.Unicode)]
         public static extern int fsVideoExists(string filename, int nPos, ref int nWidth, ref int nHeight);   // for seamless
 
+        [DllImport("fsLib.dll", EntryPoint = "fsVideoExists2", CharSet = CharSet.Unicode)]
+        public static extern int fsVideoExists2(string filename, int nPos, ref int nWidth, ref int nHeight);
+
         [DllImport("fsLib.dll", EntryPoint = "GetPrevFrameTs")]
         public static extern int GetPrevFrameTs(string filename, int nSrcPos);
         [DllImport("fsLib.dll", EntryPoint = "GetNextFrameTs")]
@@ -453,6 +474,9 @@ namespace DalvoTro
 
         [DllImport("fsLib.dll", EntryPoint = "EncoderSetFilename")]
         public static extern int EncoderSetFilename(string fileName);
+
+        [DllImport("fsLib.dll", EntryPoint = "EncoderSetFilename")]
+        public static extern int EncoderSetFilename(string fileName, string prjFileName, string indexFileName);
 
         [DllImport("fsLib.dll", EntryPoint = "SetCaptureArea")]
         public static extern int SetCaptureArea(int left, int top, int right, int bottom);
@@ -483,6 +507,19 @@ namespace DalvoTro
 
         [DllImport("fsLib.dll", EntryPoint = "CreateThumbNail")]
         public static extern int CreateThumbNail(string fsFilename, string thumbFilename, int nKeyframePosInMs, int thumbWidth, int thumbHeight);
+
+        // for serial screen capture
+        [DllImport("fsLib.dll", EntryPoint = "FsToFrame")]
+        public static extern int FsToFrame(string fsFilename, string txtFilename);
+
+        [DllImport("fsLib.dll", EntryPoint = "GetTotalFrames")]
+        public static extern int GetTotalFrames();
+
+        [DllImport("fsLib.dll", EntryPoint = "GetFrameProcessing")]
+        public static extern int GetFrameProcessing();
+
+        [DllImport("fsLib.dll", EntryPoint = "StopFsToFrame")]
+        public static extern int StopFsToFrame();
 
         // for advanced editor
         [DllImport("fsAdvEdit.dll", EntryPoint = "fsaGetDuration")]
@@ -516,6 +553,16 @@ namespace DalvoTro
 
         [DllImport("fsOptimize.dll", EntryPoint = "stopFs2mp4")]
         public static extern int stopFs2mp4();
+
+        [DllImport("fsOptimize.dll", EntryPoint = "Ept2mp4")]
+        public static extern int Ept2mp4(string strEptPath, string strExecPath, int pro, int freeTag, int realCursor,
+                                         int nBitrate, float fFrameRate, string strMp4Path, int w, int h);
+
+        [DllImport("fsOptimize.dll", EntryPoint = "GetEpt2mp4Status")]
+        public static extern int GetEpt2mp4Status();
+
+        [DllImport("fsOptimize.dll", EntryPoint = "stopEpt2mp4")]
+        public static extern int stopEpt2mp4();
 
         // for Spinning Image
         [DllImport("3DRotate.dll", EntryPoint = "Initialize")]
