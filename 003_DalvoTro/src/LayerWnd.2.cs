@@ -148,10 +148,10 @@ namespace DalvoTro
             // Call Event
             if (m_curEditNote != null)
             {
-                if (SelectObjectEvent != null)
+                if (OnNoteSelectChange != null)
                 {
                     EventArgs e = new EventArgs();
-                    SelectObjectEvent(this, e);
+                    OnNoteSelectChange(this, e);
                 }
             }
 
@@ -529,15 +529,15 @@ namespace DalvoTro
                         if (m_bModifyFsObj)
                         {
                             m_bModifyFsObj = false;
-                            if (this.EndModifyFsObjKeyEvent != null)
+                            if (this.OnNoteFsObjEdited != null)
                             {
-                                this.EndModifyFsObjKeyEvent(this, new EventArgs());
+                                this.OnNoteFsObjEdited(this, new EventArgs());
                             }
                         }
 
-                        if (this.EndModifyKeyEvent != null)
+                        if (this.OnNoteAdjustFinished != null)
                         {
-                            this.EndModifyKeyEvent(this, new EventArgs());
+                            this.OnNoteAdjustFinished(this, new EventArgs());
                         }
                     }
 
@@ -643,9 +643,9 @@ namespace DalvoTro
             }
             this.Refresh();
 
-            if (EndModifyMouseEvent != null)
+            if (OnNoteAdjusting != null)
             {
-                EndModifyMouseEvent(this, new EventArgs());
+                OnNoteAdjusting(this, new EventArgs());
             }
         }
 
@@ -699,7 +699,7 @@ namespace DalvoTro
             // Original PT may be out of range
             Point ptOri = new Point(e.X - m_ptPreview.X, e.Y - m_ptPreview.Y);
 
-            if (m_EditMode == LayerWndEditMode.Edit_Idle)
+            if (m_EditMode == LayerWndEditMode.Edit_Normal)
             {
                 m_handleType = TypeOfHandle.None;
 
@@ -794,10 +794,10 @@ namespace DalvoTro
                 }
 
                 // Call MD Event
-                if (SelectObjectEvent != null)
+                if (OnNoteSelectChange != null)
                 {
                     EventArgs evt = new EventArgs();
-                    SelectObjectEvent(this, evt);
+                    OnNoteSelectChange(this, evt);
                 }
 
                 if (m_curEditNote is CNoteFsPlayer
@@ -862,10 +862,10 @@ namespace DalvoTro
             }
             else
             {
-                if (OpenMenuEvent != null)
+                if (OnNoteAddCancel != null)
                 {
                     EventArgs evt = new EventArgs();
-                    OpenMenuEvent(this, evt);
+                    OnNoteAddCancel(this, evt);
                 }
             }
                 
@@ -903,7 +903,7 @@ namespace DalvoTro
                 return;
             }
 
-            if (m_EditMode == LayerWndEditMode.Edit_Idle)
+            if (m_EditMode == LayerWndEditMode.Edit_Normal)
             {
                 TypeOfHandle nHandleType = TypeOfHandle.None;
                 int nObjIndex = 0;

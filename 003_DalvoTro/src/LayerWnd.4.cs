@@ -14,7 +14,7 @@ namespace DalvoTro
         private void HandleObjAdjust(CNoteObject curEditNote, CNoteObject OriginalNote, int nOffsetX, int nOffsetY, float fRatioX, float fRatioY, Point pt)
         {
             // Move
-            if (m_handleType == TypeOfHandle.Move)
+            if (m_handleType == TypeOfHandle.All)
             {
                 // pt is relative to the preview, so the preview origin is added back to test
                 // against the control bounds. A move whose cursor has left the control is ignored,
@@ -635,7 +635,7 @@ namespace DalvoTro
             }
             // Normal Note
             int nTemp1 = m_nStartPos;
-            if (m_listNote != null && m_DrawMode == NoteDrawMode.DrawAllMode)
+            if (m_listNote != null && m_DrawMode == NoteDrawMode.Draw_Normal)
             {
                 foreach (CNoteObject note in m_listNote)
                 {
@@ -649,7 +649,7 @@ namespace DalvoTro
 
 
 
-            if (m_DrawMode == NoteDrawMode.DrawAllMode && nTemp1 <= m_nCurPos && FrmMedia.m_FormType == FormType.Edit)
+            if (m_DrawMode == NoteDrawMode.Draw_Normal && nTemp1 <= m_nCurPos && FrmMedia.m_FormType == TypeOfMediaForm.EditMedia)
             {
                 // The player draws through a GDI handle, which ignores the Graphics transform. The
                 // viewport is shifted by hand and set back before the handle is released.
@@ -664,7 +664,7 @@ namespace DalvoTro
             }
             if (m_listNote != null)
             {
-                if (m_DrawMode != NoteDrawMode.DrawAllMode)
+                if (m_DrawMode != NoteDrawMode.Draw_Normal)
                 {
                     foreach (CNoteObject note in m_listNote)
                     {
@@ -707,7 +707,7 @@ namespace DalvoTro
                         }
                     }
 
-                    if (nTemp1 <= m_nCurPos && FrmMedia.m_FormType == FormType.Edit)
+                    if (nTemp1 <= m_nCurPos && FrmMedia.m_FormType == TypeOfMediaForm.EditMedia)
                     {
                         IntPtr pEditDC = e.Graphics.GetHdc();
                         Win32API.OffsetViewportOrgEx(pEditDC, m_ptPreview.X, m_ptPreview.Y, out pp);
@@ -819,13 +819,13 @@ namespace DalvoTro
             BringSelectedNoteToFront(m_listThemeBK);
 
             Invalidate();
-            if (ab != null)
+            if (OnNoteZOrderChanged != null)
             {
-                ab(this, new System.EventArgs());
+                OnNoteZOrderChanged(this, new System.EventArgs());
             }
-            if (t != null)
+            if (OnNoteAdjusting != null)
             {
-                t(this, new System.EventArgs());
+                OnNoteAdjusting(this, new System.EventArgs());
             }
         }
 

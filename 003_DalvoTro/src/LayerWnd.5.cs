@@ -29,8 +29,8 @@ namespace DalvoTro
 
             Invalidate();
 
-            if (ab != null) ab(this, new EventArgs());
-            if (t != null) t(this, new EventArgs());
+            if (OnNoteZOrderChanged != null) OnNoteZOrderChanged(this, new EventArgs());
+            if (OnNoteAdjusting != null) OnNoteAdjusting(this, new EventArgs());
         }
 
         /// <summary>
@@ -106,8 +106,8 @@ namespace DalvoTro
 
             Invalidate();
 
-            if (ab != null) ab(this, new EventArgs());
-            if (t != null) t(this, new EventArgs());
+            if (OnNoteZOrderChanged != null) OnNoteZOrderChanged(this, new EventArgs());
+            if (OnNoteAdjusting != null) OnNoteAdjusting(this, new EventArgs());
         }
 
         /// <summary>
@@ -171,8 +171,8 @@ namespace DalvoTro
 
             Invalidate();
 
-            if (ab != null) ab(this, new EventArgs());
-            if (t != null) t(this, new EventArgs());
+            if (OnNoteZOrderChanged != null) OnNoteZOrderChanged(this, new EventArgs());
+            if (OnNoteAdjusting != null) OnNoteAdjusting(this, new EventArgs());
         }
 
         /// <summary>
@@ -273,7 +273,7 @@ namespace DalvoTro
                 dlg.ShowDialog();
 
                 // Raised only after the modal dialog has closed.
-                if (t != null) t(this, new EventArgs());
+                if (OnNoteAdjusting != null) OnNoteAdjusting(this, new EventArgs());
             }
         }
 
@@ -346,7 +346,7 @@ namespace DalvoTro
 
             Invalidate();
 
-            if (t != null) t(this, new EventArgs());
+            if (OnNoteAdjusting != null) OnNoteAdjusting(this, new EventArgs());
             FrmMain.ProjectDirty = true;
         }
 
@@ -430,7 +430,7 @@ namespace DalvoTro
 
             Invalidate();
 
-            if (t != null) t(this, new EventArgs());
+            if (OnNoteAdjusting != null) OnNoteAdjusting(this, new EventArgs());
             FrmMain.ProjectDirty = true;
         }
 
@@ -468,7 +468,7 @@ namespace DalvoTro
 
             Invalidate();
 
-            if (t != null) t(this, new EventArgs());
+            if (OnNoteAdjusting != null) OnNoteAdjusting(this, new EventArgs());
             FrmMain.ProjectDirty = true;
         }
 
@@ -506,7 +506,7 @@ namespace DalvoTro
 
             Invalidate();
 
-            if (t != null) t(this, new EventArgs());
+            if (OnNoteAdjusting != null) OnNoteAdjusting(this, new EventArgs());
             FrmMain.ProjectDirty = true;
         }
 
@@ -538,7 +538,7 @@ namespace DalvoTro
 
             Invalidate();
 
-            if (t != null) t(this, new EventArgs());
+            if (OnNoteAdjusting != null) OnNoteAdjusting(this, new EventArgs());
             FrmMain.ProjectDirty = true;
         }
 
@@ -570,7 +570,7 @@ namespace DalvoTro
 
             Invalidate();
 
-            if (t != null) t(this, new EventArgs());
+            if (OnNoteAdjusting != null) OnNoteAdjusting(this, new EventArgs());
             FrmMain.ProjectDirty = true;
         }
 
@@ -602,7 +602,7 @@ namespace DalvoTro
 
             Invalidate();
 
-            if (t != null) t(this, new EventArgs());
+            if (OnNoteAdjusting != null) OnNoteAdjusting(this, new EventArgs());
             FrmMain.ProjectDirty = true;
         }
 

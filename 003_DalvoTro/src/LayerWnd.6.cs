@@ -81,7 +81,7 @@ namespace DalvoTro
                     case (int)TypeOfNote.Line:
                         noteObj = new CNoteLine(TypeOfNote.Line);
                         break;
-                    case (int)TypeOfNote.TextBox:
+                    case (int)TypeOfNote.Text:
                         noteObj = new CNoteTextBox();
                         break;
                     case (int)TypeOfNote.Ellipse:
@@ -105,16 +105,16 @@ namespace DalvoTro
                     case (int)TypeOfNote.RoundedRectCallout:
                         noteObj = new CNoteRoundedRectCallout();
                         break;
-                    case (int)TypeOfNote.Teacher:
+                    case (int)TypeOfNote.TeacherVideo:
                         noteObj = new CNoteTeacher();
                         break;
-                    case (int)TypeOfNote.RobotPlayer:
+                    case (int)TypeOfNote.FsPlayer:
                         noteObj = new CNoteFsPlayer();
                         break;
                     case (int)TypeOfNote.Video:
                         noteObj = new CNoteVideo(strImageReferencePath);
                         break;
-                    case (int)TypeOfNote.VidePlayer:
+                    case (int)TypeOfNote.VideoPlayer:
                         noteObj = new CNoteVideoPlayer();
                         break;
                     case (int)TypeOfNote.Grid:
@@ -569,10 +569,10 @@ namespace DalvoTro
             m_EditMode = EditMode;
 
             UnSelectAll();
-            if (q != null)
+            if (OnNoteSelectChange != null)
             {
                 EventArgs ev = new EventArgs();
-                q(this, ev);
+                OnNoteSelectChange(this, ev);
             }
             CloseAudioVolume();
 
@@ -678,14 +678,14 @@ namespace DalvoTro
                 m_curEditNote = videoNote;
                 m_listNote.Add(m_curEditNote);
                 Invalidate();
-                if (l != null)
+                if (OnNoteAdd != null)
                 {
                     EventArgs ev = new EventArgs();
-                    l(this, ev);
+                    OnNoteAdd(this, ev);
                 }
-                if (z != null)
+                if (OnNoteVideoAdd != null)
                 {
-                    z(this, new EventArgs());
+                    OnNoteVideoAdd(this, new EventArgs());
                 }
 
                 parent.Enabled = bPreEnable;
@@ -795,9 +795,9 @@ namespace DalvoTro
                 
                 m_curEditNote = null;
                 Invalidate();
-                if (o != null)
+                if (OnNoteRemove != null)
                 {
-                    o(this, new EventArgs());
+                    OnNoteRemove(this, new EventArgs());
                 }
             }
         }

@@ -232,10 +232,10 @@ namespace DalvoTro
             m_listOriginalNote.Clear();
             m_listOriginalNote.Add(m_curEditNote.Duplicate());
 
-            if (l != null)
+            if (OnNoteAdd != null)
             {
                 EventArgs e = new EventArgs();
-                l(this, e);
+                OnNoteAdd(this, e);
             }
         }
 
@@ -270,17 +270,17 @@ namespace DalvoTro
             int nTemplateIndex = dialog.m_ThemeInfo.m_listTemplateInfo.IndexOf(dialog.m_TemplateInfo);
             //refresh UI
             UpdateTemplate(dialog.m_ThemeInfo, dialog.m_TemplateInfo);
-            if (aa != null)
+            if (OnTemplateChanged != null)
             {
-                aa(this, new TemplateIndexEventArgs(nTemplateIndex));
+                OnTemplateChanged(this, new TemplateIndexEventArgs(nTemplateIndex));
             }
             Invalidate();
 
             FrmMain.ProjectDirty = true;
 
-            if (o != null)
+            if (OnNoteRemove != null)
             {
-                o(this, new EventArgs());
+                OnNoteRemove(this, new EventArgs());
             }
         }
         /// <summary>
@@ -700,14 +700,14 @@ namespace DalvoTro
 
             Invalidate();
 
-            if (ab != null)
+            if (OnNoteZOrderChanged != null)
             {
-                ab(this, new EventArgs());
+                OnNoteZOrderChanged(this, new EventArgs());
             }
 
-            if (t != null)
+            if (OnNoteAdjusting != null)
             {
-                t(this, new EventArgs());
+                OnNoteAdjusting(this, new EventArgs());
             }
 
             FrmMain.ProjectDirty = true;

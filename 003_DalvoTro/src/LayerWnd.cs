@@ -37,6 +37,10 @@ public enum NoteDrawMode
 	DrawMode_Text, //畫文字方塊
 	DrawMode_Teacher, //畫講師影片
 	DrawMode_Mask, //畫全螢幕遮色片
+	Draw_Normal, //投影片沒有 FS object，LayerWnd 自己畫整個畫面與游標
+	Draw_FsObject, //投影片有 FS object，由它畫畫面與游標
+	Draw_Thumbnail, //畫縮圖
+	Draw_CropImage, //裁切圖片
 }
 
 public enum VolumeControl
@@ -48,7 +52,26 @@ public enum VolumeControl
 //layer window 編輯模式
 public enum LayerWndEditMode
 {
-	Edit_Normal
+	Edit_Normal,
+	Edit_DragSel, //拖曳框選
+	Edit_EditNoteBezier, //正在畫曲線
+	Edit_AddNoteText,
+	Edit_AddNoteLayoutText,
+	Edit_AddNoteLine,
+	Edit_AddNoteArrow,
+	Edit_AddNoteRect,
+	Edit_AddNoteEllipse,
+	Edit_AddNoteMosaic,
+	Edit_AddNoteRoundedRect,
+	Edit_AddNoteRectCallout,
+	Edit_AddNoteRoundedRectCallout,
+	Edit_AddNoteEllipseCallout,
+	Edit_AddNoteGrid,
+	Edit_AddNoteTriangle,
+	Edit_AddNoteBezier,
+	Edit_AddNoteImage,
+	Edit_AddNoteVideo,
+	Edit_slideshowPen //播放時用畫筆
 };
 #endregion
 
@@ -589,6 +612,18 @@ namespace DalvoTro
 		internal event System.EventHandler OnTemplateChanged;
 
 		internal event System.EventHandler OnNoteZOrderChanged;
+
+		//目前編輯的 note object 換了 (貼上、新增) 時激發此事件
+		internal event System.EventHandler OnCurNoteChanged;
+
+		//note object 被修改時激發此事件
+		internal event System.EventHandler OnNoteModified;
+
+		//目前 note object 的屬性 (聲音、去背、位置...) 改變時激發此事件
+		internal event System.EventHandler CurNotePropertyChanged;
+
+		//講師影片顯示/隱藏/位置改變時激發此事件
+		internal event System.EventHandler TeacherStatusChanged;
 
 		#region construct / destruct
 		
