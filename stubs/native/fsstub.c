@@ -817,7 +817,7 @@ int EncoderStop(int nSkipTime)
     info.nWidth = (g_nCapRight - g_nCapLeft + 1) & ~3;
     info.nHeight = g_nCapBottom - g_nCapTop + 1;
     nPeriod = 1000 / g_nFrameRate;
-    nCount = nElapsed / nPeriod + 1;
+    nCount = nElapsed > 0 ? (nElapsed + nPeriod - 1) / nPeriod : 1;
     info.pFrameTs = (int *)realloc(info.pFrameTs, sizeof(int) * (info.nFrameCount + nCount));
     for (i = 0, t = 0; i < nCount; i++, t += nPeriod)
     {
