@@ -6,7 +6,7 @@ using System.Drawing.Drawing2D;
  * 
  * *************************************/
 
-namespace DalvoTro
+namespace DalvoTro.Notes
 {
     /// <summary>
     /// Box note. The outline is the given rectangle itself, and text is laid out inside it with
@@ -23,7 +23,7 @@ namespace DalvoTro
         }
 
         // 사각형 그래픽 Path얻기
-        protected override GraphicsPath GetGraphicsPath(Rectangle rect, float fRatio)
+        protected override GraphicsPath GetGraphicsPath(Rectangle rect, float fRatio, bool bForFillPath)
         {
             GraphicsPath path = new GraphicsPath();
 

@@ -5,7 +5,7 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 
-namespace DalvoTro
+namespace DalvoTro.Notes
 {
     /// <summary>
     /// Base note shape with fill, border, optional gradient and aligned text; subclasses supply the
@@ -36,6 +36,7 @@ namespace DalvoTro
             int nAlpha = 255;
             m_clrBKColor = Color.FromArgb(nAlpha, 255, 255, 0);
             m_ntNoteText   = new CNoteText();
+            m_ntNoteText.m_TextShadow = new CNoteTextShadow(this, m_ntNoteText);
             m_nBorderWidth  = 3;
             m_clrBorderColor = Color.Red;
             m_BorderDashType = NotePenDashType.Solid;
@@ -60,16 +61,16 @@ namespace DalvoTro
         }
 
         /// <summary>
-        /// The base draws and fills nothing; a subclass that overrides neither shows only its text.
+        /// The base draws and fills the shape's path; a shape without a path shows only its text.
         /// </summary>
-        protected virtual void  DrawShape(Graphics g, Pen pen, Rectangle rect, float fRatio) { }
-        protected virtual void  FillShape(Graphics g, Brush brush, Rectangle rect, float fRatio) { }
+        protected virtual void  DrawShape(Graphics g, Pen pen, Rectangle rect, float fRatio) { GraphicsPath path = GetGraphicsPath(rect, fRatio, false); if (path != null) g.DrawPath(pen, path); }
+        protected virtual void  FillShape(Graphics g, Brush brush, Rectangle rect, float fRatio) { GraphicsPath path = GetGraphicsPath(rect, fRatio, true); if (path != null) g.FillPath(brush, path); }
         protected virtual Rectangle ExtentCallOutPos(Rectangle rc) { return rc; }
         protected virtual void PrepareShapeExtraData(CShapeExtraData shapeExtraData) { }
         /// <summary>
         /// A null path makes hit testing fall back to the plain rectangle test in BasicPtInObject.
         /// </summary>
-        protected virtual GraphicsPath GetGraphicsPath(Rectangle rect, float fRatio)
+        protected virtual GraphicsPath GetGraphicsPath(Rectangle rect, float fRatio, bool bForFillPath)
         {
             return null;
         }
@@ -270,7 +271,7 @@ namespace DalvoTro
         #endregion
         public override void DrawNoteRect(Graphics g,
             long   lCurTime, int nOffsetX, int nOffsetY,
-            int nWidth, int nHeight, int nSrcWidth, int nSrcHeight)
+            int nWidth, int nHeight, int nSrcWidth, int nSrcHeight, int nBasicAlpha)
         {
             float fRatioX = (float)(nWidth - nOffsetX * 2) / (float)nSrcWidth;
             float fRatioY = (float)(nHeight - nOffsetY * 2) / (float)nSrcHeight;
@@ -278,7 +279,7 @@ namespace DalvoTro
             Area rcDrawPos = new Area(0, 0, 0, 0);
             ResizeRect(m_rcRect, ref rcDrawPos, nOffsetX, nOffsetY, fRatioX, fRatioY);
 
-            int alpha = GetCurAlpha((int)lCurTime);
+            int alpha = GetCurAlpha((int)lCurTime) * nBasicAlpha / 255;
             // Fully faded notes skip all drawing, including text.
             if(alpha == 0) // Not visible.
                 return;
@@ -400,7 +401,7 @@ namespace DalvoTro
         {
             TypeOfHandle HitState = base.HitTest(pt,nOffsetX,nOffsetY,nWidth,nHeight,nSrcWidth,nSrcHeight,nCurPos);
 
-            if (HitState == TypeOfHandle.Inner || HitState == TypeOfHandle.None)
+            if (HitState == TypeOfHandle.All || HitState == TypeOfHandle.None)
             {
                 RectangleF rect = GetResizedTextRect(nOffsetX, nOffsetY, nWidth, nHeight, nSrcWidth, nSrcHeight);
                 float      fRatio = (float)(nWidth - nOffsetX * 2) / (float)nSrcWidth;
@@ -464,7 +465,7 @@ namespace DalvoTro
             ResizeRect(GetObjPosition(nCurPos), ref rcDrawPos, nOffsetX, nOffsetY, fRatioX, fRatioY);
             Rectangle rect = new Rectangle(rcDrawPos.left, rcDrawPos.top,
                     rcDrawPos.right - rcDrawPos.left, rcDrawPos.bottom - rcDrawPos.top);
-            GraphicsPath gPath = GetGraphicsPath(rect, fRatioX);
+            GraphicsPath gPath = GetGraphicsPath(rect, fRatioX, m_bFillBackground);
             if (gPath == null)
             {
                 return BasicPtInObject(pt, nOffsetX, nOffsetY, fRatioX, fRatioY, nCurPos);
@@ -498,6 +499,7 @@ namespace DalvoTro
                 m_bFillBackground = node.m_bFillBackground;
                 m_clrBKColor = node.m_clrBKColor;
                 m_ntNoteText.CopyData(node.m_ntNoteText, bApplyAttribute);
+                m_ntNoteText.m_TextShadow.SetOwner(this);
                 m_nBorderWidth = node.m_nBorderWidth;
                 m_clrBorderColor = node.m_clrBorderColor;
                 m_BorderDashType = node.m_BorderDashType;

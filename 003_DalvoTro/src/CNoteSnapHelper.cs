@@ -690,7 +690,7 @@ namespace DalvoTro
                 DrawSnapGuildLineTool(TopGuideLine, selectedArea, selectedArea.top, area, LineDirection.Horizontal);
                 DrawSnapGuildLineTool(BottomGuideLine, selectedArea, selectedArea.bottom, area, LineDirection.Horizontal);
                 //determine is center align
-                if (typeOfHandle == TypeOfHandle.StraightLine)//for center, straight for existing
+                if (typeOfHandle == TypeOfHandle.All)//for center, straight for existing
                 {
                     DrawSnapGuildLineTool(VerticalCenterGuideLine, selectedArea, (selectedArea.left + selectedArea.right) / 2, area, LineDirection.Vertical, true);
                     DrawSnapGuildLineTool(HorizontalCenterGuideLine, selectedArea, (selectedArea.top + selectedArea.bottom) / 2, area, LineDirection.Horizontal, true);

@@ -5,11 +5,10 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
 
-namespace DalvoTro
+namespace DalvoTro.Notes
 {
 	public class CNoteVideo : CNoteMultiPos
 	{
-		public string m_strReferencePath;
 		public string m_strFilePath;
 		public int m_nVideoWidth;
 		public int m_nVideoHeight;
@@ -24,9 +23,8 @@ namespace DalvoTro
 		public Bitmap m_bmpThumbnail;
 		public static AxPLAYERLib.AxocxPlayer fsplayer = null;
 
-		public CNoteVideo( string strReferencePath ) : base( TypeOfNote.Video )
+		public CNoteVideo( string strReferencePath ) : base( strReferencePath, TypeOfNote.Video )
 		{
-			m_strReferencePath = strReferencePath;
 			m_bUseAudio = true;
 		}
 

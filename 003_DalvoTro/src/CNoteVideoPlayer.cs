@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 
-namespace DalvoTro
+namespace DalvoTro.Notes
 {
     /// <summary>
     /// A note that shows frames from an embedded video. The note size is stretched from the video's

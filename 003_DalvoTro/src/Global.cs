@@ -38,6 +38,65 @@ namespace DalvoTro
     }
 
     /// <summary>
+    /// The project's shared methods and values.
+    /// </summary>
+    internal static class Global
+    {
+        /// <summary>
+        /// Turns a rectangle with a negative width or height into the same area with positive
+        /// ones.
+        /// </summary>
+        public static void NormalizeRectangle(ref Rectangle rect)
+        {
+            rect = Rectangle.FromLTRB(Math.Min(rect.Left, rect.Right), Math.Min(rect.Top, rect.Bottom),
+                                      Math.Max(rect.Left, rect.Right), Math.Max(rect.Top, rect.Bottom));
+        }
+
+        public static void NormalizeRectangle(ref RectangleF rect)
+        {
+            rect = RectangleF.FromLTRB(Math.Min(rect.Left, rect.Right), Math.Min(rect.Top, rect.Bottom),
+                                       Math.Max(rect.Left, rect.Right), Math.Max(rect.Top, rect.Bottom));
+        }
+
+        /// <summary>
+        /// The smallest rectangle that holds both rc and pt (a callout's tail tip).
+        /// </summary>
+        public static Rectangle ExtentRectBound(Rectangle rc, Point pt)
+        {
+            return Rectangle.FromLTRB(Math.Min(rc.Left, pt.X), Math.Min(rc.Top, pt.Y),
+                                      Math.Max(rc.Right, pt.X), Math.Max(rc.Bottom, pt.Y));
+        }
+
+        /// <summary>
+        /// Distance in pixels, rounded down, from pt to the segment ptStart-ptEnd.
+        /// </summary>
+        public static int DistanceToLine(Point pt, Point ptStart, Point ptEnd)
+        {
+            double dx = ptEnd.X - ptStart.X;
+            double dy = ptEnd.Y - ptStart.Y;
+            double dLen2 = dx * dx + dy * dy;
+            double t = dLen2 == 0 ? 0 : ((pt.X - ptStart.X) * dx + (pt.Y - ptStart.Y) * dy) / dLen2;
+            t = Math.Max(0, Math.Min(1, t));
+            double ex = ptStart.X + t * dx - pt.X;
+            double ey = ptStart.Y + t * dy - pt.Y;
+            return (int)Math.Sqrt(ex * ex + ey * ey);
+        }
+
+        /// <summary>
+        /// Loads an image into memory and closes the file, so the file can be replaced or deleted
+        /// while the bitmap is in use.
+        /// </summary>
+        public static Bitmap LoadUnlockedBitmap(string strFile)
+        {
+            using (System.IO.FileStream stream = System.IO.File.OpenRead(strFile))
+            using (Image image = Image.FromStream(stream))
+            {
+                return new Bitmap(image);
+            }
+        }
+    }
+
+    /// <summary>
     /// 笔记移动的方向类型
     /// </summary>
     public enum EDirection
@@ -45,74 +104,6 @@ namespace DalvoTro
         ToChild,    // 向子孙移动
         ToSibling,  // 向兄弟移动
         ToParent    // 向父移动
-    }
-
-    /// <summary>
-    /// Last follows the real gradient kinds and can serve as a count or an upper bound.
-    /// </summary>
-    public enum GradientType
-    {
-        None,
-        Linear,
-        Radius,
-        Last
-    }
-
-    public enum GridFitMethod
-    {
-        StretchFit,
-        FitHeight,
-        FitWidth
-    }
-
-    /// <summary>
-    /// Extra geometry for a shape. CShapCache compares it field by field to decide whether a cached
-    /// bitmap is still valid.
-    /// </summary>
-    public class CShapeExtraData
-    {
-        public float m_fCallOutX;
-        public float m_fCallOutY;
-        public float m_fStartX;
-        public float m_fStartY;
-        public float m_fOpenOffset;
-        public float m_fStartAngle;
-        public float m_fSweepAngle;
-        public int m_nRadius;
-        /// <summary>
-        /// Defaults to 0.5, so a new instance never compares equal to one whose offset was left at
-        /// 0.
-        /// </summary>
-        public float m_fVertexXOffset;  //锯齿的突起比例
-
-        public CShapeExtraData()
-        {
-            m_fCallOutX = 0f;
-            m_fCallOutY = 0f;
-            m_fStartX = 0f;
-            m_fStartY = 0f;
-            m_fOpenOffset = 0f;
-            m_fStartAngle = 0f;
-            m_fSweepAngle = 0f;
-            m_nRadius = 0;
-            m_fVertexXOffset = 0.5f;
-        }
-        /// <summary>
-        /// Uses exact float equality, so a value that differs only by rounding counts as changed
-        /// and discards the cache. A null argument throws.
-        /// </summary>
-        public bool IsDataTheSame(CShapeExtraData data)
-        {
-            return m_fCallOutX == data.m_fCallOutX &&
-                  m_fCallOutY == data.m_fCallOutY &&
-                  m_fStartX == data.m_fStartX &&
-                  m_fStartY == data.m_fStartY &&
-                  m_fOpenOffset == data.m_fOpenOffset &&
-                  m_fStartAngle == data.m_fStartAngle &&
-                  m_fSweepAngle == data.m_fSweepAngle &&
-                  m_nRadius == data.m_nRadius &&
-                  m_fVertexXOffset == data.m_fVertexXOffset;
-        }
     }
 
     /// <summary>

@@ -105,7 +105,7 @@ namespace DalvoTro
             // Holding Alt turns grid snapping off. Otherwise the offset plus the grid origin is
             // rounded to the nearest grid multiple: with grid 10, origin 3 and offset 14, floor(17
             // / 10 + 0.5) * 10 - 3 = 17.
-            if (!Global.IsAltKeyDown() && (int)TypeOfHandle.OnObj <= (int)m_handleType && (int)m_handleType <= (int)TypeOfHandle.SE)
+            if (!Global.IsAltKeyDown() && (int)TypeOfHandle.All <= (int)m_handleType && (int)m_handleType <= (int)TypeOfHandle.SE)
             {
                 nOffsetX = (int)Math.Floor((float)(nOffsetX + m_nGridOffsetX) / (float)Global.nGridSize + 0.5f) * Global.nGridSize - m_nGridOffsetX;
                 nOffsetY = (int)Math.Floor((float)(nOffsetY + m_nGridOffsetY) / (float)Global.nGridSize + 0.5f) * Global.nGridSize - m_nGridOffsetY;
@@ -162,7 +162,7 @@ namespace DalvoTro
         {
             // While moving, a pointer outside the control bounds is ignored and the object stays
             // where the last valid move left it.
-            if (m_handleType == TypeOfHandle.OnObj)
+            if (m_handleType == TypeOfHandle.All)
             {
                 int x = pt.X + m_ptPreview.X;
                 int y = pt.Y + m_ptPreview.Y;
@@ -178,7 +178,7 @@ namespace DalvoTro
             Area rcRect = curNote.GetObjPosition(m_nCurPos);
             Area rcOld = oriNote.GetObjPosition(m_nCurPos);
 
-            if (m_handleType == TypeOfHandle.OnObj)
+            if (m_handleType == TypeOfHandle.All)
             {
                 rcRect.left = rcOld.left + nOffsetX;
                 rcRect.right = rcOld.right + nOffsetX;
@@ -361,7 +361,7 @@ namespace DalvoTro
             {
                 m_TextEditor.HandleMouseUp();
             }
-            else if (m_handleType != TypeOfHandle.OnObj)
+            else if (m_handleType != TypeOfHandle.All)
             {
                 // Counts selected notes only, so it indexes m_listOriginalNote in parallel, which
                 // assumes the snapshot starts with these notes.

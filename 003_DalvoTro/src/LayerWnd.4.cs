@@ -14,7 +14,7 @@ namespace DalvoTro
         private void HandleObjAdjust(CNoteObject curEditNote, CNoteObject OriginalNote, int nOffsetX, int nOffsetY, float fRatioX, float fRatioY, Point pt)
         {
             // Move
-            if (m_handleType == TypeOfHandle.Move)
+            if (m_handleType == TypeOfHandle.All)
             {
                 // pt is relative to the preview, so the preview origin is added back to test
                 // against the control bounds. A move whose cursor has left the control is ignored,

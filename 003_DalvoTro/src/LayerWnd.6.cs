@@ -81,7 +81,7 @@ namespace DalvoTro
                     case (int)TypeOfNote.Line:
                         noteObj = new CNoteLine(TypeOfNote.Line);
                         break;
-                    case (int)TypeOfNote.TextBox:
+                    case (int)TypeOfNote.Text:
                         noteObj = new CNoteTextBox();
                         break;
                     case (int)TypeOfNote.Ellipse:
@@ -105,16 +105,16 @@ namespace DalvoTro
                     case (int)TypeOfNote.RoundedRectCallout:
                         noteObj = new CNoteRoundedRectCallout();
                         break;
-                    case (int)TypeOfNote.Teacher:
+                    case (int)TypeOfNote.TeacherVideo:
                         noteObj = new CNoteTeacher();
                         break;
-                    case (int)TypeOfNote.RobotPlayer:
+                    case (int)TypeOfNote.FsPlayer:
                         noteObj = new CNoteFsPlayer();
                         break;
                     case (int)TypeOfNote.Video:
                         noteObj = new CNoteVideo(strImageReferencePath);
                         break;
-                    case (int)TypeOfNote.VidePlayer:
+                    case (int)TypeOfNote.VideoPlayer:
                         noteObj = new CNoteVideoPlayer();
                         break;
                     case (int)TypeOfNote.Grid:

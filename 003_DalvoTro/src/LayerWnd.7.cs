@@ -994,7 +994,7 @@ namespace DalvoTro
 
             if (Global.IsCtrlKeyDown())
             {
-                if (m_handleType == TypeOfHandle.OnObject && GetObjectByTotalIndex(nObjIndex).m_bSelected)
+                if (m_handleType == TypeOfHandle.All && GetObjectByTotalIndex(nObjIndex).m_bSelected)
                 {
                     Global.WriteLog("Act: Edit Area MouseDown on Object selected in Multi-Select");
                     m_bMouseDownOnSelObj = true;
@@ -1006,7 +1006,7 @@ namespace DalvoTro
 
                 // A left click on a body or resize handle of an already selected object keeps the
                 // multi-selection, so the whole group can be moved or resized.
-                bool bKeepLeftSel = mouseDownEvent.Button == MouseButtons.Left && m_handleType <= TypeOfHandle.OnRightBottom && GetObjectByTotalIndex(nObjIndex).m_bSelected;
+                bool bKeepLeftSel = mouseDownEvent.Button == MouseButtons.Left && m_handleType <= TypeOfHandle.W && GetObjectByTotalIndex(nObjIndex).m_bSelected;
                 // A right click on text in a selected note that the text editor owns keeps the
                 // selection, so the context menu works on that text.
                 bool bKeepRightSel = mouseDownEvent.Button == MouseButtons.Right && m_handleType == TypeOfHandle.OnText && GetObjectByTotalIndex(nObjIndex).m_bSelected && m_TextEditor.IsOwned(GetObjectByTotalIndex(nObjIndex));

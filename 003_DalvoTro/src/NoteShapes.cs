@@ -3,7 +3,7 @@ using System.Linq;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 
-namespace DalvoTro
+namespace DalvoTro.Notes
 {
     #region CNoteRoundedRect
     /// <summary>
@@ -48,7 +48,7 @@ namespace DalvoTro
             return new Rectangle(rect.Left + (int)(GetSuitableRadius() * fRatio) - 3, rect.Top - 3, 7, 7);
         }
 
-        protected override GraphicsPath GetGraphicsPath(Rectangle rect, float fRatio)
+        protected override GraphicsPath GetGraphicsPath(Rectangle rect, float fRatio, bool bForFillPath)
         {
             GraphicsPath graphicsPath = new GraphicsPath();
 
@@ -127,11 +127,11 @@ namespace DalvoTro
 
         protected override void DrawShape(Graphics g, Pen pen, Rectangle rect, float fRatio)
         {
-            g.DrawPath(pen, GetGraphicsPath(rect, fRatio));
+            g.DrawPath(pen, GetGraphicsPath(rect, fRatio, false));
         }
         protected override void FillShape(Graphics g, Brush brush, Rectangle rect, float fRatio)
         {
-            g.FillPath(brush, GetGraphicsPath(rect, fRatio));
+            g.FillPath(brush, GetGraphicsPath(rect, fRatio, true));
         }
 
         protected override void PrepareShapeExtraData(CShapeExtraData shapeExtraData)
@@ -174,7 +174,7 @@ namespace DalvoTro
         {
         }
 
-        protected override GraphicsPath GetGraphicsPath(Rectangle rect, float fRatio)
+        protected override GraphicsPath GetGraphicsPath(Rectangle rect, float fRatio, bool bForFillPath)
         {
             GraphicsPath graphicsPath = new GraphicsPath();
             
@@ -207,11 +207,11 @@ namespace DalvoTro
 
         protected override void DrawShape(Graphics g, Pen pen, Rectangle rect, float fRatio)
         {
-            g.DrawEllipse(pen, rect);
+            g.DrawPath(pen, GetGraphicsPath(rect, fRatio, false));
         }
         protected override void FillShape(Graphics g, Brush brush, Rectangle rect, float fRatio)
         {
-            g.FillEllipse(brush, rect);
+            g.FillPath(brush, GetGraphicsPath(rect, fRatio, true));
         }
 
         public override CNoteObject Duplicate()
@@ -221,210 +221,6 @@ namespace DalvoTro
             noteEllipse.CopyData(this);
 
             return noteEllipse;
-        }
-    }
-    #endregion
-
-    #region CNoteEllipseCallout
-    /// <summary>
-    /// Ellipse speech bubble: an open arc from m_fStartAngle sweeping m_fSweepAngle, closed through
-    /// a tail tip at (m_fCallOutX, m_fCallOutY), expressed as fractions of the bounding rect.
-    /// </summary>
-    public class CNoteEllipseCallout : CNoteEllipse
-    {
-        // Callout Position, arc start Angle, arc sweep angle
-        public float m_fCallOutX = 0.2f;
-        public float m_fCallOutY = 1.2f;
-        public float m_fStartAngle = 130;
-        public float m_fSweepAngle = 340;
-
-        public CNoteEllipseCallout ()
-            : base(TypeOfNote.EllipseCallout)
-        {
-        }
-
-        public Point GetCalloutPoint(Rectangle rect)
-        {
-            // Tip position is relative to the bounding rect and may lie outside it; the default Y
-            // of 1.2 puts it 20% of the height below the bottom. The +0.5f rounds to nearest for
-            // non-negative coordinates; (int) truncates toward zero, so negative values round the
-            // other way.
-            return new Point((int)((float)rect.Left + (float)rect.Width * m_fCallOutX + 0.5f), (int)((float)rect.Top + (float)rect.Height * m_fCallOutY + 0.5f));
-        }
-
-        public Point GetCalloutStartPoint(Rectangle rect)
-        {
-            if (rect.Width > 0 && rect.Height > 0)
-            {
-                GraphicsPath graphicsPath = new GraphicsPath();
-                // A 1-degree arc ending exactly at m_fStartAngle; its last point is where the
-                // ellipse outline meets the tail, so the handle sits on the drawn edge for any
-                // ellipse aspect.
-                graphicsPath.AddArc(rect, m_fStartAngle - 1, 1);
-
-                PointF ptF = graphicsPath.GetLastPoint();
-                return new Point((int)ptF.X, (int)ptF.Y);
-            }
-            else
-            {
-                // Degenerate rect: no arc exists, so the handle falls back to the rect centre.
-                return new Point(rect.Left + rect.Width / 2, rect.Top + rect.Height / 2);
-            }
-        }
-
-        public Point GetCalloutEndPoint(Rectangle rect)
-        {
-            if (rect.Width > 0 && rect.Height > 0)
-            {
-                GraphicsPath graphicsPath = new GraphicsPath();
-                // Points on the arc at the sweep's end angle: a 1-degree arc ending at
-                // start+sweep, whose last point is the tail's other base point on the ellipse.
-                graphicsPath.AddArc(rect, m_fStartAngle + m_fSweepAngle - 1, 1);
-
-                PointF ptF = graphicsPath.GetLastPoint();
-                return new Point((int)ptF.X, (int)ptF.Y);
-            }
-            else
-            {
-                return new Point(rect.Left + rect.Width / 2, rect.Top + rect.Height / 2);
-            }
-        }
-
-        protected override GraphicsPath GetGraphicsPath(Rectangle rect, float fRatio)
-        {
-            GraphicsPath graphicsPath = new GraphicsPath();
-
-            if (rect.Width > 0 && rect.Height > 0)
-            {
-                Point pt = GetCalloutPoint(rect);
-
-                graphicsPath.StartFigure();
-                graphicsPath.AddArc(rect, m_fStartAngle, m_fSweepAngle);
-                // A zero-length line at the tail tip; CloseFigure then joins tip to arc start, so
-                // the bubble is arc end -> tip -> arc start. The 20-degree gap left by the
-                // defaults (130 + 340 = 470 = 110 mod 360) is where the tail attaches.
-                graphicsPath.AddLine(pt, pt);
-                graphicsPath.CloseFigure();
-            }
-
-            return graphicsPath;
-        }
-
-        protected override void DrawSelectOutline(Graphics g, Rectangle rect, float fRatio)
-        {
-            base.DrawSelectOutline(g, rect, fRatio);
-            
-            Brush brush = new SolidBrush(Color.Yellow);
-            Pen pen = new Pen(Color.Black);
-
-            Point pt = GetCalloutPoint(rect);
-            Rectangle rcCalloutPoint = new Rectangle(pt.X - 3, pt.Y - 3, 7, 7);
-
-            g.FillRectangle(brush, rcCalloutPoint.Left, rcCalloutPoint.Top, rcCalloutPoint.Width, rcCalloutPoint.Height);
-            g.DrawRectangle(pen, rcCalloutPoint.Left, rcCalloutPoint.Top, rcCalloutPoint.Width - 1, rcCalloutPoint.Height - 1);
-
-            Brush brushCyan = new SolidBrush(Color.CornflowerBlue);
-            Rectangle rcStartPoint;
-            Rectangle rcEndPoint;
-
-            pt = GetCalloutStartPoint(rect);
-            rcStartPoint = new Rectangle(pt.X - 3, pt.Y - 3, 7, 7);
-            g.FillRectangle(brushCyan, rcStartPoint.Left, rcStartPoint.Top, rcStartPoint.Width, rcStartPoint.Height);
-            g.DrawRectangle(pen, rcStartPoint.Left, rcStartPoint.Top, rcStartPoint.Width - 1, rcStartPoint.Height - 1);
-
-            pt = GetCalloutEndPoint(rect);
-            rcEndPoint = new Rectangle(pt.X - 3, pt.Y - 3, 7, 7);
-            g.FillRectangle(brushCyan, rcEndPoint.Left, rcEndPoint.Top, rcEndPoint.Width, rcEndPoint.Height);
-            g.DrawRectangle(pen, rcEndPoint.Left, rcEndPoint.Top, rcEndPoint.Width - 1, rcEndPoint.Height - 1);
-
-            brush.Dispose();
-            brushCyan.Dispose();
-            pen.Dispose();
-        }
-
-        public override TypeOfHandle HitTest(Point pt, int nOffsetX, int nOffsetY, int nWidth, int nHeight, int nSrcWidth, int nSrcHeight, int nCurPos)
-        {
-            float fRatioX = (float)(nWidth - nOffsetX * 2) / nSrcWidth;
-            float fRatioY = (float)(nHeight - nOffsetY * 2) / nSrcHeight;
-            Area area = new Area(0, 0, 0, 0);
-            ResizeRect(m_rcRect, ref area, nOffsetX, nOffsetY, fRatioX, fRatioY);
-            Rectangle rect = new Rectangle(area.left, area.top, area.right - area.left, area.bottom - area.top);
-
-            // Handle order decides overlaps: the tip wins over the arc start, and that over the
-            // arc end.
-            if (m_bSelected == true)
-            {
-                Point ptCallout = GetCalloutPoint(rect);
-                Rectangle rcCalloutPoint = new Rectangle(ptCallout.X - 3, ptCallout.Y - 3, 7, 7);
-                if (rcCalloutPoint.Contains(pt))
-                    return TypeOfHandle.Callout; 
-
-                ptCallout = GetCalloutStartPoint(rect);
-                rcCalloutPoint = new Rectangle(ptCallout.X - 3, ptCallout.Y - 3, 7, 7);
-                if (rcCalloutPoint.Contains(pt))
-                    return TypeOfHandle.CalloutStart;
-
-                ptCallout = GetCalloutEndPoint(rect);
-                rcCalloutPoint = new Rectangle(ptCallout.X - 3, ptCallout.Y - 3, 7, 7);
-                if (rcCalloutPoint.Contains(pt))
-                    return TypeOfHandle.CalloutEnd;
-            }
-
-            return base.HitTest(pt, nOffsetX, nOffsetY, nWidth, nHeight, nSrcWidth, nSrcHeight, nCurPos);
-        }
-
-        protected override void DrawShape(Graphics g, Pen pen, Rectangle rect, float fRatio)
-        {
-            g.DrawPath(pen, GetGraphicsPath(rect, fRatio));
-        }
-        protected override void FillShape(Graphics g, Brush brush, Rectangle rect, float fRatio)
-        {
-            g.FillPath(brush, GetGraphicsPath(rect, fRatio));
-        }
-
-        protected override Rectangle ExtentCallOutPos(Rectangle rc)
-        {
-            Point pt = GetCalloutPoint(rc);
-
-            // Grows the bounds to include the tail tip, which can lie outside the ellipse rect.
-            return Global.ExtentRectBound(rc, pt);
-        }
-
-        protected override void PrepareShapeExtraData(CShapeExtraData shapeExtraData)
-        {
-            base.PrepareShapeExtraData(shapeExtraData);
-
-            shapeExtraData.m_fCallOutX = this.m_fCallOutX;
-            shapeExtraData.m_fCallOutY = this.m_fCallOutY;
-            shapeExtraData.m_fStartAngle = this.m_fStartAngle;
-            shapeExtraData.m_fSweepAngle = this.m_fSweepAngle;
-
-        }
-
-        public override CNoteObject Duplicate()
-        {
-            CNoteEllipseCallout noteEllipseCallout = new CNoteEllipseCallout();
-
-            noteEllipseCallout.CopyData(this);
-
-            return noteEllipseCallout;
-        }
-
-        public override void CopyData(CNoteObject noteSrc, bool bApplyAttribute = false)
-        {
-            base.CopyData(noteSrc, bApplyAttribute);
-
-            // Callout fields are copied only from another callout; other sources leave the
-            // defaults.
-            if (noteSrc is CNoteEllipseCallout)
-            {
-                CNoteEllipseCallout noteEllipseCallout = (CNoteEllipseCallout)noteSrc;
-
-                m_fCallOutX = noteEllipseCallout.m_fCallOutX;
-                m_fCallOutY = noteEllipseCallout.m_fCallOutY;
-                m_fStartAngle = noteEllipseCallout.m_fStartAngle;
-                m_fSweepAngle = noteEllipseCallout.m_fSweepAngle;
-            }
         }
     }
     #endregion

@@ -18,7 +18,11 @@ namespace DalvoTro.Notes
         public Boolean m_bShowCursor;
         public Boolean m_bHideOnlyFs;
 
-        public CNoteFsPlayer(string strReferencePath)
+        // the recording's frame size, which is this note's source size
+        public int m_FsSrcWidth { get { return m_nSrcWidth; } set { m_nSrcWidth = value; } }
+        public int m_FsSrcHeight { get { return m_nSrcHeight; } set { m_nSrcHeight = value; } }
+
+        public CNoteFsPlayer(string strReferencePath = "")
             : base(strReferencePath, TypeOfNote.FsPlayer)
         {
             m_bShowCursor = true;

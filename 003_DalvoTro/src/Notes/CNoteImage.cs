@@ -491,7 +491,7 @@ namespace DalvoTro.Notes
         /// </summary>
         public void CropAreaAdjust(int nOffsetX, int nOffsetY, long lCurTime)
         {
-            if (m_handletype == TypeOfHandle.Inside)
+            if (m_handletype == TypeOfHandle.All)
             {
                 if (m_rcOldCropArea.Left + nOffsetX < m_rcCropBackGround.Left)
                 {

@@ -397,7 +397,7 @@ namespace DalvoTro.Notes
 					int num = 255 - 255 * (nCurTime - list[i].startTime) / list[i].aniItem.Duration;
 					result = Math.Max(0, num);
 				}
-				else if (list[i].aniItem.AniType == TypeOfAni.show)
+				else if (list[i].aniItem.AniType == TypeOfAni.appear)
 				{
 					result = 255;
 				}

@@ -6,7 +6,7 @@ namespace DalvoTro.Notes
     internal class CNoteRectangle : CNoteShape
     {
         public CNoteRectangle()
-            : base(TypeOfNote.Rectangle)
+            : base(TypeOfNote.Rect)
         {
            
         }

@@ -153,8 +153,7 @@ namespace DalvoTro.Notes
             m_Alignment = StringAlignment.Center;
             m_LineAlignment = StringAlignment.Center;
 
-            // The shadow is not set here, so it stays null until assigned, and CopyData from a new
-            // instance would fail when it clones the shadow.
+            // The shadow is not set here: the shape that owns the text sets it.
             m_rcPadding = new Area(0, 0, 0, 0);
             m_fFontSize = 16;
             m_bBold = false;

@@ -8,8 +8,8 @@ namespace DalvoTro.Notes
     /// </summary>
     public class CNoteTriangle : CNoteOneVertex
     {
-        public CNoteTriangle()
-            : base(TypeOfNote.Triangle)
+        public CNoteTriangle(TypeOfNote type = TypeOfNote.Triangle)
+            : base(type)
         {
             m_fVertexXOffset = 0.5f;
         }

@@ -107,7 +107,7 @@ namespace DalvoTro.Notes
         public static AxocxPlayer fsplayer;
         public Bitmap m_bmpThumbnail;
 
-        public CNoteTeacher(string strReferencePath) : base(strReferencePath, TypeOfNote.TeacherVideo)
+        public CNoteTeacher(string strReferencePath = "") : base(strReferencePath, TypeOfNote.TeacherVideo)
         {
         }
 
@@ -157,7 +157,7 @@ namespace DalvoTro.Notes
         }
         public override void GetSourceSize(ref int nWidth, ref int nHeight)
         {
-            FsApi.fsVideoExists2(FrmMedia.m_strGlobalFsFileName, m_nSrcBeginPos, ref nWidth, ref nHeight);
+            FsApi.fsVideoExists2(FrmMedia.m_strGolbalFsFileName, m_nSrcBeginPos, ref nWidth, ref nHeight);
         }
     }
 }
