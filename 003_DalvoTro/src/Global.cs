@@ -561,4 +561,109 @@ namespace DalvoTro
             }
         }
     }
+
+    /// <summary>
+    /// The program's shared settings and helper methods.
+    /// </summary>
+    public static class Global
+    {
+        /// <summary>
+        /// Size of the slide canvas, in pixels, of the project being edited.
+        /// </summary>
+        public static int nSlideCanvasWidth;
+        public static int nSlideCanvasHeight;
+
+        /// <summary>
+        /// Set by Program in debug mode; WriteLog writes nothing while it is null.
+        /// </summary>
+        public static System.IO.StreamWriter LogFileWriter;
+
+        public static void WriteLog(string strLog)
+        {
+            if (LogFileWriter != null)
+            {
+                LogFileWriter.WriteLine(DateTime.Now.ToString("HH:mm:ss.fff") + " " + strLog);
+            }
+        }
+
+        /// <summary>
+        /// Milliseconds as hh:mm:ss.t, tenths truncated, e.g. 3723456 gives 01:02:03.4.
+        /// </summary>
+        public static string MilliSecToHMSMTime(int nMilliSec)
+        {
+            return string.Format("{0:00}:{1:00}:{2:00}.{3}", nMilliSec / 3600000, nMilliSec % 3600000 / 60000, nMilliSec % 60000 / 1000, nMilliSec % 1000 / 100);
+        }
+
+        public static bool IsCtrlKeyDown()
+        {
+            return (Control.ModifierKeys & Keys.Control) == Keys.Control;
+        }
+
+        /// <summary>
+        /// The largest rectangle of the given width:height ratio that fits in rcDest, centred in
+        /// it; smaller sources are enlarged.
+        /// </summary>
+        public static Rectangle ComputeFitRect(Rectangle rcDest, int nSrcWidth, int nSrcHeight)
+        {
+            float fRatio = Math.Min((float)rcDest.Width / nSrcWidth, (float)rcDest.Height / nSrcHeight);
+            int nWidth = (int)(nSrcWidth * fRatio);
+            int nHeight = (int)(nSrcHeight * fRatio);
+            return new Rectangle(rcDest.X + (rcDest.Width - nWidth) / 2, rcDest.Y + (rcDest.Height - nHeight) / 2, nWidth, nHeight);
+        }
+
+        /// <summary>
+        /// Where a recording of nSrcWidth x nSrcHeight sits on the canvas rcCanvas: centred at its
+        /// own size when it fits, otherwise shrunk to fit with its ratio kept.
+        /// </summary>
+        public static Rectangle CalcFsObjRulePos(Rectangle rcCanvas, int nSrcWidth, int nSrcHeight)
+        {
+            if (nSrcWidth > rcCanvas.Width || nSrcHeight > rcCanvas.Height)
+            {
+                return ComputeFitRect(rcCanvas, nSrcWidth, nSrcHeight);
+            }
+            return new Rectangle(rcCanvas.X + (rcCanvas.Width - nSrcWidth) / 2, rcCanvas.Y + (rcCanvas.Height - nSrcHeight) / 2, nSrcWidth, nSrcHeight);
+        }
+
+        /// <summary>
+        /// A copy of the nWidth x nHeight part of bmp at (nX, nY).
+        /// </summary>
+        public static Bitmap GetPartOfBmp(Bitmap bmp, int nX, int nY, int nWidth, int nHeight)
+        {
+            Bitmap bmpPart = new Bitmap(nWidth, nHeight);
+            using (Graphics g = Graphics.FromImage(bmpPart))
+            {
+                g.DrawImage(bmp, new Rectangle(0, 0, nWidth, nHeight), new Rectangle(nX, nY, nWidth, nHeight), GraphicsUnit.Pixel);
+            }
+            return bmpPart;
+        }
+
+        /// <summary>
+        /// Stretches img over rcDest keeping its corners: the margins (nLeft, nTop, nRight,
+        /// nBottom pixels of img) are drawn at their own size, the edges are stretched along them
+        /// and the middle both ways.
+        /// </summary>
+        public static void DrawNineGrid(Graphics g, Rectangle rcDest, Image img, int nLeft, int nTop, int nRight, int nBottom)
+        {
+            int[] arrSrcX = { 0, nLeft, img.Width - nRight, img.Width };
+            int[] arrSrcY = { 0, nTop, img.Height - nBottom, img.Height };
+            int[] arrDestX = { rcDest.Left, rcDest.Left + nLeft, rcDest.Right - nRight, rcDest.Right };
+            int[] arrDestY = { rcDest.Top, rcDest.Top + nTop, rcDest.Bottom - nBottom, rcDest.Bottom };
+
+            using (System.Drawing.Imaging.ImageAttributes attr = new System.Drawing.Imaging.ImageAttributes())
+            {
+                // Tile flipping keeps the stretched edges from fading into the transparent border.
+                attr.SetWrapMode(System.Drawing.Drawing2D.WrapMode.TileFlipXY);
+                for (int nRow = 0; nRow < 3; nRow++)
+                {
+                    for (int nCol = 0; nCol < 3; nCol++)
+                    {
+                        Rectangle rcPart = Rectangle.FromLTRB(arrDestX[nCol], arrDestY[nRow], arrDestX[nCol + 1], arrDestY[nRow + 1]);
+                        if (rcPart.Width <= 0 || rcPart.Height <= 0)
+                            continue;
+                        g.DrawImage(img, rcPart, arrSrcX[nCol], arrSrcY[nRow], arrSrcX[nCol + 1] - arrSrcX[nCol], arrSrcY[nRow + 1] - arrSrcY[nRow], GraphicsUnit.Pixel, attr);
+                    }
+                }
+            }
+        }
+    }
 }
