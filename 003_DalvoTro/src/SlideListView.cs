@@ -115,7 +115,7 @@ namespace DalvoTro
 		{
 			// 513 to 521 are the Win32 left, right and middle button down, up and double-click
 			// messages. lParam holds x in its low word and y in its high word.
-			if (m.Msg >= 513 && m.Msg <= 521)
+			if (!m_bEnableSelectEmpty && m.Msg >= 513 && m.Msg <= 521)
 			{
                 Point pt;
                 ListViewHitTestInfo info;
@@ -143,5 +143,10 @@ namespace DalvoTro
 		/// -1 means no label is being edited.
 		/// </summary>
 		int m_nEditingLabel;
+
+		/// <summary>
+		/// When set, clicks on empty space reach the list too (and clear the selection).
+		/// </summary>
+		public bool m_bEnableSelectEmpty;
 	}
 }
