@@ -55,7 +55,7 @@ namespace AxFSEDITORLib
                 int nEnd = Convert.ToInt32(parts[1]);
                 using (FileStream dst = File.Create(parts[2]))
                 {
-                    header.Write(dst, nEnd - nStart);
+                    header.Write(dst, nStart, nEnd);
                     header.CopyBody(strSrcFile, dst, nStart, nEnd);
                 }
                 m_nSplitFrameTime = nEnd;
@@ -75,7 +75,7 @@ namespace AxFSEDITORLib
             FsHeader second = FsHeader.Read(strSecondFile);
             using (FileStream dst = File.Create(strDstFile))
             {
-                first.Write(dst, first.m_nDuration + second.m_nDuration);
+                first.Write(dst, 0, first.m_nDuration, second);
                 first.CopyBody(strFirstFile, dst, 0, first.m_nDuration);
                 second.CopyBody(strSecondFile, dst, 0, second.m_nDuration);
             }

@@ -1,15 +1,13 @@
 // Helper of the stand-ins for the player (AxPLAYERLib.cs) and the editor (AxFSEDITORLib.cs): the
 // one place that reads and writes the header of a .fs recording as these stand-ins know it.
 //
-// A .fs file, as the stand-ins read and write it (all numbers are 32-bit little-endian ints):
-//   offset  0: the 4 ASCII bytes "FSSI"
-//   offset  4: duration in ms
-//   offset  8: screen width, offset 12: screen height (the recorded area)
-//   offset 16: webcam width, offset 20: webcam height (0 and 0: no webcam track)
-//   offset 24: the body; the stand-ins never read it, they only copy it (split keeps the share of
-//              the body that falls in each time range, append joins the two bodies).
-// A file without the magic is taken as all body, 100 bytes to the ms (its duration is its size
-// divided by 100), with no sizes.
+// A .fs file is what the recorder stand-in (native/fsstub.c) writes; its header holds, as 32-bit
+// little-endian ints: "FSTB", version, width, height, duration (ms), protection flag, audio
+// bitrate, free tag, frame count N, then N frame times (ms). These stand-ins only read and write
+// that header: a piece of a split keeps the frames in its range (shifted to start at 0), an append
+// joins both frame lists. Bytes after the header, if any, are the body, copied by its share of
+// time. A file without the magic is taken as all body, 100 bytes to the ms, with no sizes. There
+// is no webcam track.
 using System;
 using System.IO;
 using System.Text;
@@ -18,9 +16,9 @@ namespace Stubs
 {
     internal class FsHeader
     {
-        public const int HeaderSize = 24;
+        public const int HeaderSize = 36;
         public const int BytesPerMs = 100;
-        private static readonly byte[] s_magic = Encoding.ASCII.GetBytes("FSSI");
+        private static readonly byte[] s_magic = Encoding.ASCII.GetBytes("FSTB");
 
         public bool m_bHasHeader;
         public int m_nDuration;
@@ -28,6 +26,8 @@ namespace Stubs
         public int m_nHeight;
         public int m_nVideoWidth;
         public int m_nVideoHeight;
+        public int[] m_aFields = new int[7];
+        public int[] m_aFrameTimes = new int[0];
         public long m_lBodyOffset;
         public long m_lBodyLength;
 
@@ -48,13 +48,20 @@ namespace Stubs
                 if (nRead == HeaderSize && buf[0] == s_magic[0] && buf[1] == s_magic[1] && buf[2] == s_magic[2] && buf[3] == s_magic[3])
                 {
                     header.m_bHasHeader = true;
-                    header.m_nDuration = BitConverter.ToInt32(buf, 4);
-                    header.m_nWidth = BitConverter.ToInt32(buf, 8);
-                    header.m_nHeight = BitConverter.ToInt32(buf, 12);
-                    header.m_nVideoWidth = BitConverter.ToInt32(buf, 16);
-                    header.m_nVideoHeight = BitConverter.ToInt32(buf, 20);
-                    header.m_lBodyOffset = HeaderSize;
-                    header.m_lBodyLength = fs.Length - HeaderSize;
+                    for (int i = 0; i < 7; i++)
+                    {
+                        header.m_aFields[i] = BitConverter.ToInt32(buf, 4 + i * 4);
+                    }
+                    header.m_nWidth = header.m_aFields[1];
+                    header.m_nHeight = header.m_aFields[2];
+                    header.m_nDuration = header.m_aFields[3];
+                    int nFrames = Math.Max(0, Math.Min(BitConverter.ToInt32(buf, 32), (int)((fs.Length - HeaderSize) / 4)));
+                    byte[] frames = new byte[nFrames * 4];
+                    fs.Read(frames, 0, frames.Length);
+                    header.m_aFrameTimes = new int[nFrames];
+                    Buffer.BlockCopy(frames, 0, header.m_aFrameTimes, 0, frames.Length);
+                    header.m_lBodyOffset = HeaderSize + frames.Length;
+                    header.m_lBodyLength = fs.Length - header.m_lBodyOffset;
                 }
                 else
                 {
@@ -66,17 +73,42 @@ namespace Stubs
         }
 
         /// <summary>
-        /// Writes this header (when the source had one) with the given duration, then leaves the
-        /// stream at the start of the body.
+        /// Writes this header (when the source had one) for the piece [nStartMs, nEndMs), followed
+        /// by the frames of `appended` shifted by that piece's length, then leaves the stream at the
+        /// start of the body.
         /// </summary>
-        public void Write(Stream fs, int nDuration)
+        public void Write(Stream fs, int nStartMs, int nEndMs, FsHeader appended = null)
         {
             if (!m_bHasHeader)
             {
                 return;
             }
+            int nLength = nEndMs - nStartMs;
+            System.Collections.Generic.List<int> frames = new System.Collections.Generic.List<int>();
+            foreach (int t in m_aFrameTimes)
+            {
+                if (t >= nStartMs && t < nEndMs)
+                {
+                    frames.Add(t - nStartMs);
+                }
+            }
+            if (appended != null)
+            {
+                nLength += appended.m_nDuration;
+                foreach (int t in appended.m_aFrameTimes)
+                {
+                    frames.Add(t + nEndMs - nStartMs);
+                }
+            }
+            int[] fields = (int[])m_aFields.Clone();
+            fields[3] = nLength;
             fs.Write(s_magic, 0, 4);
-            foreach (int n in new int[] { nDuration, m_nWidth, m_nHeight, m_nVideoWidth, m_nVideoHeight })
+            foreach (int n in fields)
+            {
+                fs.Write(BitConverter.GetBytes(n), 0, 4);
+            }
+            fs.Write(BitConverter.GetBytes(frames.Count), 0, 4);
+            foreach (int n in frames)
             {
                 fs.Write(BitConverter.GetBytes(n), 0, 4);
             }
