@@ -620,6 +620,10 @@ namespace DalvoTro
         public static int nSlideCanvasWidth;
         public static int nSlideCanvasHeight;
 
+        internal static ThemeMgr m_ThemeMgr;
+        public static CUndoMgr FrmMediaUndoMgr;
+        public static CUndoMgr FrmMainUndoMgr;
+
         /// <summary>
         /// Set by Program in debug mode; WriteLog writes nothing while it is null.
         /// </summary>
@@ -682,6 +686,43 @@ namespace DalvoTro
                 g.DrawImage(bmp, new Rectangle(0, 0, nWidth, nHeight), new Rectangle(nX, nY, nWidth, nHeight), GraphicsUnit.Pixel);
             }
             return bmpPart;
+        }
+
+        /// <summary>
+        /// Creates the theme manager and loads the preset, custom and project themes. When none
+        /// loads, the manager stays unset so a later call tries again; bShowMsg tells the user.
+        /// </summary>
+        internal static bool InitThemeMgr(bool bShowMsg)
+        {
+            ThemeMgr themeMgr = new ThemeMgr();
+            themeMgr.InitialTheme();
+            if (themeMgr.m_listThemeInfo.Count == 0)
+            {
+                if (bShowMsg)
+                {
+                    MessageBox.Show(Lang.GetResource("Global", "msgNoTheme", ""));
+                }
+                return false;
+            }
+            m_ThemeMgr = themeMgr;
+            return true;
+        }
+
+        /// <summary>
+        /// Moves the slide at nFrom to nTo in the slide list and in its list view, so that both
+        /// stay index-aligned; the list item keeps its text, tag and selection.
+        /// </summary>
+        public static void MoveSlide(int nFrom, int nTo, List<Slide> listSlide, SlideListView slideListView)
+        {
+            Slide slide = listSlide[nFrom];
+            listSlide.RemoveAt(nFrom);
+            listSlide.Insert(nTo, slide);
+
+            ListViewItem item = slideListView.Items[nFrom];
+            bool bSelected = item.Selected;
+            slideListView.Items.RemoveAt(nFrom);
+            slideListView.Items.Insert(nTo, item);
+            item.Selected = bSelected;
         }
 
         /// <summary>
