@@ -38,65 +38,6 @@ namespace DalvoTro
     }
 
     /// <summary>
-    /// The project's shared methods and values.
-    /// </summary>
-    internal static class Global
-    {
-        /// <summary>
-        /// Turns a rectangle with a negative width or height into the same area with positive
-        /// ones.
-        /// </summary>
-        public static void NormalizeRectangle(ref Rectangle rect)
-        {
-            rect = Rectangle.FromLTRB(Math.Min(rect.Left, rect.Right), Math.Min(rect.Top, rect.Bottom),
-                                      Math.Max(rect.Left, rect.Right), Math.Max(rect.Top, rect.Bottom));
-        }
-
-        public static void NormalizeRectangle(ref RectangleF rect)
-        {
-            rect = RectangleF.FromLTRB(Math.Min(rect.Left, rect.Right), Math.Min(rect.Top, rect.Bottom),
-                                       Math.Max(rect.Left, rect.Right), Math.Max(rect.Top, rect.Bottom));
-        }
-
-        /// <summary>
-        /// The smallest rectangle that holds both rc and pt (a callout's tail tip).
-        /// </summary>
-        public static Rectangle ExtentRectBound(Rectangle rc, Point pt)
-        {
-            return Rectangle.FromLTRB(Math.Min(rc.Left, pt.X), Math.Min(rc.Top, pt.Y),
-                                      Math.Max(rc.Right, pt.X), Math.Max(rc.Bottom, pt.Y));
-        }
-
-        /// <summary>
-        /// Distance in pixels, rounded down, from pt to the segment ptStart-ptEnd.
-        /// </summary>
-        public static int DistanceToLine(Point pt, Point ptStart, Point ptEnd)
-        {
-            double dx = ptEnd.X - ptStart.X;
-            double dy = ptEnd.Y - ptStart.Y;
-            double dLen2 = dx * dx + dy * dy;
-            double t = dLen2 == 0 ? 0 : ((pt.X - ptStart.X) * dx + (pt.Y - ptStart.Y) * dy) / dLen2;
-            t = Math.Max(0, Math.Min(1, t));
-            double ex = ptStart.X + t * dx - pt.X;
-            double ey = ptStart.Y + t * dy - pt.Y;
-            return (int)Math.Sqrt(ex * ex + ey * ey);
-        }
-
-        /// <summary>
-        /// Loads an image into memory and closes the file, so the file can be replaced or deleted
-        /// while the bitmap is in use.
-        /// </summary>
-        public static Bitmap LoadUnlockedBitmap(string strFile)
-        {
-            using (System.IO.FileStream stream = System.IO.File.OpenRead(strFile))
-            using (Image image = Image.FromStream(stream))
-            {
-                return new Bitmap(image);
-            }
-        }
-    }
-
-    /// <summary>
     /// 笔记移动的方向类型
     /// </summary>
     public enum EDirection
@@ -743,6 +684,149 @@ namespace DalvoTro
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Turns a rectangle with a negative width or height into the same area with positive
+        /// ones.
+        /// </summary>
+        public static void NormalizeRectangle(ref Rectangle rect)
+        {
+            rect = Rectangle.FromLTRB(Math.Min(rect.Left, rect.Right), Math.Min(rect.Top, rect.Bottom),
+                                      Math.Max(rect.Left, rect.Right), Math.Max(rect.Top, rect.Bottom));
+        }
+
+        public static void NormalizeRectangle(ref RectangleF rect)
+        {
+            rect = RectangleF.FromLTRB(Math.Min(rect.Left, rect.Right), Math.Min(rect.Top, rect.Bottom),
+                                       Math.Max(rect.Left, rect.Right), Math.Max(rect.Top, rect.Bottom));
+        }
+
+        /// <summary>
+        /// The smallest rectangle that holds both rc and pt (a callout's tail tip).
+        /// </summary>
+        public static Rectangle ExtentRectBound(Rectangle rc, Point pt)
+        {
+            return Rectangle.FromLTRB(Math.Min(rc.Left, pt.X), Math.Min(rc.Top, pt.Y),
+                                      Math.Max(rc.Right, pt.X), Math.Max(rc.Bottom, pt.Y));
+        }
+
+        /// <summary>
+        /// Distance in pixels, rounded down, from pt to the segment ptStart-ptEnd.
+        /// </summary>
+        public static int DistanceToLine(Point pt, Point ptStart, Point ptEnd)
+        {
+            double dx = ptEnd.X - ptStart.X;
+            double dy = ptEnd.Y - ptStart.Y;
+            double dLen2 = dx * dx + dy * dy;
+            double t = dLen2 == 0 ? 0 : ((pt.X - ptStart.X) * dx + (pt.Y - ptStart.Y) * dy) / dLen2;
+            t = Math.Max(0, Math.Min(1, t));
+            double ex = ptStart.X + t * dx - pt.X;
+            double ey = ptStart.Y + t * dy - pt.Y;
+            return (int)Math.Sqrt(ex * ex + ey * ey);
+        }
+
+        /// <summary>
+        /// Loads an image into memory and closes the file, so the file can be replaced or deleted
+        /// while the bitmap is in use.
+        /// </summary>
+        public static Bitmap LoadUnlockedBitmap(string strFile)
+        {
+            using (System.IO.FileStream stream = System.IO.File.OpenRead(strFile))
+            using (Image image = Image.FromStream(stream))
+            {
+                return new Bitmap(image);
+            }
+        }
+
+        public static string strWorkingPath = "";
+
+        /// <summary>
+        /// Spacing of the grid that notes snap to, 1 to 10 (FrmGridOption).
+        /// </summary>
+        public static int nGridSize = 10;
+
+        /// <summary>
+        /// The default look of new notes, shared by every edit window.
+        /// </summary>
+        public static CNoteDefaultValue VideoDefaultNote = new CNoteDefaultValue();
+
+        public static bool IsAltKeyDown()
+        {
+            return (Control.ModifierKeys & Keys.Alt) == Keys.Alt;
+        }
+
+        public static bool IsShiftKeyDown()
+        {
+            return (Control.ModifierKeys & Keys.Shift) == Keys.Shift;
+        }
+
+        /// <summary>
+        /// A file written by a newer version of the program cannot be read.
+        /// </summary>
+        public static bool CheckProjectCompatible(string strVersion)
+        {
+            return new Version(strVersion) <= new Version(Application.ProductVersion);
+        }
+
+        /// <summary>
+        /// The dash type named in a saved border (its NotePenDashType name, in any case); Solid for
+        /// a name it does not know.
+        /// </summary>
+        public static NotePenDashType MapPenDashType(string strDashType)
+        {
+            NotePenDashType dashType;
+            if (Enum.TryParse(strDashType, true, out dashType))
+            {
+                return dashType;
+            }
+            return NotePenDashType.Solid;
+        }
+
+        public static bool HasFsObject(List<CNoteObject> listNote)
+        {
+            return listNote.Exists(note => note is CNoteFsPlayer);
+        }
+
+        public static bool HasVideoPlayerObject(List<CNoteObject> listNote)
+        {
+            return listNote.Exists(note => note is CNoteVideoPlayer);
+        }
+
+        public static CNoteVideo GetNoteVideoObject(List<CNoteObject> listNote)
+        {
+            return (CNoteVideo)listNote.Find(note => note is CNoteVideo);
+        }
+
+        /// <summary>
+        /// Lets the user pick a video file, and reads its size, length and first frame; strFileName
+        /// gets the name it is shown under. False when the user cancels.
+        /// </summary>
+        public static bool SelectVideoToImport(ref string strFile, ref int nWidth, ref int nHeight, ref int nDuration, ref Bitmap bmpThumb, ref string strFileName)
+        {
+            OpenFileDialog dlg = new OpenFileDialog();
+            dlg.Filter = Lang.GetResource("Global", "VideoFileFilter", "") + " (*.mp4;*.mov)|*.mp4;*.mov";
+            if (dlg.ShowDialog() != DialogResult.OK)
+            {
+                return false;
+            }
+            strFile = dlg.FileName;
+            strFileName = System.IO.Path.GetFileName(dlg.FileName);
+
+            using (CVideoGrabber grabber = new CVideoGrabber(strFile, IntPtr.Zero))
+            {
+                grabber.GetSize(ref nWidth, ref nHeight);
+                grabber.GetDuration(ref nDuration);
+                bmpThumb = new Bitmap(nWidth, nHeight);
+                using (Graphics g = Graphics.FromImage(bmpThumb))
+                {
+                    IntPtr hdc = g.GetHdc();
+                    grabber.SeekPos(0);
+                    grabber.ExportSample(hdc);
+                    g.ReleaseHdc(hdc);
+                }
+            }
+            return true;
         }
     }
 }
