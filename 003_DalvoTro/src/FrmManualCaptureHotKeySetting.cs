@@ -283,7 +283,7 @@ namespace DalvoTro
         /// </summary>
         private void hotkeyCombinationChanged(object sender, EventArgs e)
         {
-            hotkeyCombination hotkeySettingRow = null;
+            hotkeyCombination hotkeySettingRow = default;
             if (sender is Control)
                 hotkeySettingRow = (hotkeyCombination)((Control)sender).Tag;
             else

@@ -86,7 +86,7 @@ namespace DalvoTro
                 frmSerialScrnCapToolBox.Visible = false;
 
                 // Returning here still runs the finally block, which shows the toolbox again.
-                if (m_screenCaptureHelper == null || captureMethod == CaptureMethod.NONE)
+                if (m_screenCaptureHelper == null || captureMethod == CaptureMethod.None)
                     return;
 
                 // check free space

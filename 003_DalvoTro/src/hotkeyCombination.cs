@@ -29,11 +29,11 @@ namespace DalvoTro
            int modifiers = 0;
 
            if (this.Ctrl.Checked)
-               modifiers |= (int)MyHotkeys.KeyModifiers.Control;
+               modifiers |= (int)MyHotKeys.KeyModifiers.Control;
            if (this.Alt.Checked)
-               modifiers |= (int)MyHotkeys.KeyModifiers.Alt;
+               modifiers |= (int)MyHotKeys.KeyModifiers.Alt;
            if (this.Shift.Checked)
-               modifiers |= (int)MyHotkeys.KeyModifiers.Shift;
+               modifiers |= (int)MyHotKeys.KeyModifiers.Shift;
 
            return modifiers;
        }
@@ -43,11 +43,11 @@ namespace DalvoTro
        /// </summary>
        public void ParseHotkey (GlobalHotkeys hotkey)
        {
-           if ((hotkey.Modifiers & (int)MyHotkeys.KeyModifiers.Control) != 0)
+           if ((hotkey.Modifiers & (int)MyHotKeys.KeyModifiers.Control) != 0)
                this.Ctrl.Checked = true;
-           if ((hotkey.Modifiers & (int)MyHotkeys.KeyModifiers.Alt) != 0)
+           if ((hotkey.Modifiers & (int)MyHotKeys.KeyModifiers.Alt) != 0)
                this.Alt.Checked = true;
-           if ((hotkey.Modifiers & (int)MyHotkeys.KeyModifiers.Shift) != 0)
+           if ((hotkey.Modifiers & (int)MyHotKeys.KeyModifiers.Shift) != 0)
                this.Shift.Checked = true;
            string keyName = ((Keys)hotkey.Hotkey).ToString();
 
