@@ -103,6 +103,7 @@ namespace DalvoTro
             this.SetRecAreaItem.Name = "SetRecAreaItem";
             this.SetRecAreaItem.Size = new System.Drawing.Size(148, 22);
             this.SetRecAreaItem.Text = "錄影範圍設定";
+            this.SetRecAreaItem.Click += new System.EventHandler(this.SetRecAreaItem_Click);
             // 
             // ToolBarStrip
             // 

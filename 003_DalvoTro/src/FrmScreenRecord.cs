@@ -30,6 +30,11 @@ namespace DalvoTro
         /// </summary>
         private int m_encStartPos;
         private Stopwatch m_swRecTime;
+        /// <summary>
+        /// The frame of the area to record, made by SetRecAreaItem. While it is shown that area is
+        /// recorded, otherwise the full primary screen.
+        /// </summary>
+        private RecordRegionIndicator m_recRegionIndicator;
 
         public FrmScreenRecord()
         {
@@ -108,6 +113,18 @@ namespace DalvoTro
             Close();
         }
 
+        private void SetRecAreaItem_Click(object sender, EventArgs e)
+        {
+            if (m_recRegionIndicator == null)
+            {
+                m_recRegionIndicator = new RecordRegionIndicator(50, Screen.PrimaryScreen.Bounds.Width, 50, Screen.PrimaryScreen.Bounds.Height);
+            }
+            using (FrmRecRegionSetting dlg = new FrmRecRegionSetting(m_recRegionIndicator))
+            {
+                dlg.ShowDialog(this);
+            }
+        }
+
         /// <summary>
         /// Runs every 2 s. Takes the window at screen point (form's left x, y = 10) and this form's
         /// extended style. If that window is not this form or WS_EX_TOPMOST is cleared, TopMost is
@@ -133,6 +150,10 @@ namespace DalvoTro
         private void FrmScreenRecord_FormClosed(object sender, FormClosedEventArgs e)
         {
             StopShowVolume();
+            if (m_recRegionIndicator != null)
+            {
+                m_recRegionIndicator.Close();
+            }
             if (m_frmTargetForm == mediaForm)
             {
                 if (File.Exists(m_strProjectPath + "\\media.fs"))
@@ -214,6 +235,12 @@ namespace DalvoTro
 
             m_swRecTime = new Stopwatch();
             m_swRecTime.Start();
+            if (m_recRegionIndicator != null)
+            {
+                // The frame can't be moved or closed while its area is being recorded.
+                m_recRegionIndicator.m_bRecording = true;
+                m_recRegionIndicator.Invalidate();
+            }
 
             // Polling is stopped and the device closed before the handle is passed to
             // SetVolumeMeter. While recording, the meter is updated through WndProc and not
@@ -245,6 +272,11 @@ namespace DalvoTro
             TmrRecTime.Enabled = false; // Stop Counting Rec Time
             m_swRecTime.Stop();
             m_swRecTime = null;
+            if (m_recRegionIndicator != null)
+            {
+                m_recRegionIndicator.m_bRecording = false;
+                m_recRegionIndicator.Invalidate();
+            }
             StopBtn.Visible = false;
             RecBtn.Enabled = false;
             RecBtn.Visible = true;
@@ -564,7 +596,7 @@ namespace DalvoTro
                 String mediaFile = m_strProjectPath + "\\media.fs";
                 FsApi.EncoderSetFilename(mediaFile);
 
-                Rectangle bound = Screen.PrimaryScreen.Bounds;
+                Rectangle bound = (m_recRegionIndicator != null && m_recRegionIndicator.Visible) ? m_recRegionIndicator.RegionBondary : Screen.PrimaryScreen.Bounds;
 
                 // The width is rounded down to a multiple of 4, for example 1366 becomes 1364.
                 if (bound.Width % 4 != 0)
@@ -584,7 +616,7 @@ namespace DalvoTro
                     return false;
                 }
 
-                // use monitor resolution 
+                // use monitor resolution or the chosen area
                 FsApi.SetCaptureArea(bound.Left, bound.Top, bound.Right - 1, bound.Bottom - 1);
 
                 // 設定 Frame Rate

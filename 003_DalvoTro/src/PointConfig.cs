@@ -8,7 +8,7 @@ using System.Globalization;
 
 namespace DalvoTro
 {
-    class PointConfig
+    partial class PointConfig
     {
         public static string USER_KEY_PATH = "Software\\DalvoTro";
         public static string COMMON_KEY_PATH = "Software\\SymeRex\\DalvoTro";

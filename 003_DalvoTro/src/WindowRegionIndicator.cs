@@ -14,7 +14,7 @@ namespace DalvoTro
     {
         readonly int MINVALUE;
 
-        public WindowRegionIndicator(int MINVALUE)
+        public WindowRegionIndicator(int MINVALUE = 0)
 		{
             this.MINVALUE = MINVALUE;
 
