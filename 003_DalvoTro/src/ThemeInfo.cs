@@ -173,9 +173,7 @@ namespace DalvoTro
             Array.Sort(arrXmlFiles);
             foreach (string strFile in arrXmlFiles)
             {
-                // This is an exact string comparison, so strPath must be spelled the same way
-                // Directory.GetFiles returns it. Otherwise themeinfo.xml is parsed as a template.
-                if (strFile == strPath) // This file is theme information, not template. so, skip it
+                if (Path.GetFileName(strFile) == Path.GetFileName(strPath)) // This file is theme information, not template. so, skip it
                 {
                     continue;
                 }
