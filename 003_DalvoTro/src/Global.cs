@@ -39,65 +39,6 @@ namespace DalvoTro
     }
 
     /// <summary>
-    /// The project's shared methods and values.
-    /// </summary>
-    internal static class Global
-    {
-        /// <summary>
-        /// Turns a rectangle with a negative width or height into the same area with positive
-        /// ones.
-        /// </summary>
-        public static void NormalizeRectangle(ref Rectangle rect)
-        {
-            rect = Rectangle.FromLTRB(Math.Min(rect.Left, rect.Right), Math.Min(rect.Top, rect.Bottom),
-                                      Math.Max(rect.Left, rect.Right), Math.Max(rect.Top, rect.Bottom));
-        }
-
-        public static void NormalizeRectangle(ref RectangleF rect)
-        {
-            rect = RectangleF.FromLTRB(Math.Min(rect.Left, rect.Right), Math.Min(rect.Top, rect.Bottom),
-                                       Math.Max(rect.Left, rect.Right), Math.Max(rect.Top, rect.Bottom));
-        }
-
-        /// <summary>
-        /// The smallest rectangle that holds both rc and pt (a callout's tail tip).
-        /// </summary>
-        public static Rectangle ExtentRectBound(Rectangle rc, Point pt)
-        {
-            return Rectangle.FromLTRB(Math.Min(rc.Left, pt.X), Math.Min(rc.Top, pt.Y),
-                                      Math.Max(rc.Right, pt.X), Math.Max(rc.Bottom, pt.Y));
-        }
-
-        /// <summary>
-        /// Distance in pixels, rounded down, from pt to the segment ptStart-ptEnd.
-        /// </summary>
-        public static int DistanceToLine(Point pt, Point ptStart, Point ptEnd)
-        {
-            double dx = ptEnd.X - ptStart.X;
-            double dy = ptEnd.Y - ptStart.Y;
-            double dLen2 = dx * dx + dy * dy;
-            double t = dLen2 == 0 ? 0 : ((pt.X - ptStart.X) * dx + (pt.Y - ptStart.Y) * dy) / dLen2;
-            t = Math.Max(0, Math.Min(1, t));
-            double ex = ptStart.X + t * dx - pt.X;
-            double ey = ptStart.Y + t * dy - pt.Y;
-            return (int)Math.Sqrt(ex * ex + ey * ey);
-        }
-
-        /// <summary>
-        /// Loads an image into memory and closes the file, so the file can be replaced or deleted
-        /// while the bitmap is in use.
-        /// </summary>
-        public static Bitmap LoadUnlockedBitmap(string strFile)
-        {
-            using (System.IO.FileStream stream = System.IO.File.OpenRead(strFile))
-            using (Image image = Image.FromStream(stream))
-            {
-                return new Bitmap(image);
-            }
-        }
-    }
-
-    /// <summary>
     /// 笔记移动的方向类型
     /// </summary>
     public enum EDirection
@@ -602,15 +543,72 @@ namespace DalvoTro
     }
 
     /// <summary>
-    /// The program's shared settings and helper methods.
+    /// The project's shared methods and values.
     /// </summary>
-    public static class Global
+    internal static class Global
     {
+        /// <summary>
+        /// Turns a rectangle with a negative width or height into the same area with positive
+        /// ones.
+        /// </summary>
+        public static void NormalizeRectangle(ref Rectangle rect)
+        {
+            rect = Rectangle.FromLTRB(Math.Min(rect.Left, rect.Right), Math.Min(rect.Top, rect.Bottom),
+                                      Math.Max(rect.Left, rect.Right), Math.Max(rect.Top, rect.Bottom));
+        }
+
+        public static void NormalizeRectangle(ref RectangleF rect)
+        {
+            rect = RectangleF.FromLTRB(Math.Min(rect.Left, rect.Right), Math.Min(rect.Top, rect.Bottom),
+                                       Math.Max(rect.Left, rect.Right), Math.Max(rect.Top, rect.Bottom));
+        }
+
+        /// <summary>
+        /// The smallest rectangle that holds both rc and pt (a callout's tail tip).
+        /// </summary>
+        public static Rectangle ExtentRectBound(Rectangle rc, Point pt)
+        {
+            return Rectangle.FromLTRB(Math.Min(rc.Left, pt.X), Math.Min(rc.Top, pt.Y),
+                                      Math.Max(rc.Right, pt.X), Math.Max(rc.Bottom, pt.Y));
+        }
+
+        /// <summary>
+        /// Distance in pixels, rounded down, from pt to the segment ptStart-ptEnd.
+        /// </summary>
+        public static int DistanceToLine(Point pt, Point ptStart, Point ptEnd)
+        {
+            double dx = ptEnd.X - ptStart.X;
+            double dy = ptEnd.Y - ptStart.Y;
+            double dLen2 = dx * dx + dy * dy;
+            double t = dLen2 == 0 ? 0 : ((pt.X - ptStart.X) * dx + (pt.Y - ptStart.Y) * dy) / dLen2;
+            t = Math.Max(0, Math.Min(1, t));
+            double ex = ptStart.X + t * dx - pt.X;
+            double ey = ptStart.Y + t * dy - pt.Y;
+            return (int)Math.Sqrt(ex * ex + ey * ey);
+        }
+
+        /// <summary>
+        /// Loads an image into memory and closes the file, so the file can be replaced or deleted
+        /// while the bitmap is in use.
+        /// </summary>
+        public static Bitmap LoadUnlockedBitmap(string strFile)
+        {
+            using (System.IO.FileStream stream = System.IO.File.OpenRead(strFile))
+            using (Image image = Image.FromStream(stream))
+            {
+                return new Bitmap(image);
+            }
+        }
+
         /// <summary>
         /// Size of the slide canvas, in pixels, of the project being edited.
         /// </summary>
         public static int nSlideCanvasWidth;
         public static int nSlideCanvasHeight;
+
+        internal static ThemeMgr m_ThemeMgr;
+        public static CUndoMgr FrmMediaUndoMgr;
+        public static CUndoMgr FrmMainUndoMgr;
 
         /// <summary>
         /// Set by Program in debug mode; WriteLog writes nothing while it is null.
@@ -674,6 +672,43 @@ namespace DalvoTro
                 g.DrawImage(bmp, new Rectangle(0, 0, nWidth, nHeight), new Rectangle(nX, nY, nWidth, nHeight), GraphicsUnit.Pixel);
             }
             return bmpPart;
+        }
+
+        /// <summary>
+        /// Creates the theme manager and loads the preset, custom and project themes. When none
+        /// loads, the manager stays unset so a later call tries again; bShowMsg tells the user.
+        /// </summary>
+        internal static bool InitThemeMgr(bool bShowMsg)
+        {
+            ThemeMgr themeMgr = new ThemeMgr();
+            themeMgr.InitialTheme();
+            if (themeMgr.m_listThemeInfo.Count == 0)
+            {
+                if (bShowMsg)
+                {
+                    MessageBox.Show(Lang.GetResource("Global", "msgNoTheme", ""));
+                }
+                return false;
+            }
+            m_ThemeMgr = themeMgr;
+            return true;
+        }
+
+        /// <summary>
+        /// Moves the slide at nFrom to nTo in the slide list and in its list view, so that both
+        /// stay index-aligned; the list item keeps its text, tag and selection.
+        /// </summary>
+        public static void MoveSlide(int nFrom, int nTo, List<Slide> listSlide, SlideListView slideListView)
+        {
+            Slide slide = listSlide[nFrom];
+            listSlide.RemoveAt(nFrom);
+            listSlide.Insert(nTo, slide);
+
+            ListViewItem item = slideListView.Items[nFrom];
+            bool bSelected = item.Selected;
+            slideListView.Items.RemoveAt(nFrom);
+            slideListView.Items.Insert(nTo, item);
+            item.Selected = bSelected;
         }
 
         /// <summary>
