@@ -99,7 +99,7 @@ namespace DalvoTro
 		}
 		#endregion
 
-		internal event EventHandler<BmpEventArgs> DrawFinish;//To notify the slide receive realtime point/text
+		internal event EventHandler<BitmapEventArgs> DrawFinish;//To notify the slide receive realtime point/text
 		internal event EventHandler<EventArgs> SlideShowFinish;
 		internal event EventHandler SlideDisplayRatioChanged;//To notify slide display ratio has changed
 
@@ -401,7 +401,7 @@ namespace DalvoTro
 					m_bitmap = Global.GetPartOfBmp(wndImg, rect.X, rect.Y, rect.Width, rect.Height);
 				}
 
-				BmpEventArgs e = new BmpEventArgs(m_bitmap);
+				BitmapEventArgs e = new BitmapEventArgs(m_bitmap);
 				DrawFinish(this, e);
 			}
 		}
