@@ -712,5 +712,57 @@ namespace DalvoTro
                 }
             }
         }
+
+        /// <summary>
+        /// The project's working folder (slides, pictures, the exam folder of the quizzes).
+        /// </summary>
+        public static string strWorkingPath;
+
+        /// <summary>
+        /// The descriptive fields of the project, edited by FrmAbstract.
+        /// </summary>
+        public static ProjectAbstract PrjAbs;
+
+        /// <summary>
+        /// Spacing of the snapping grid in pixels (1 to 10, FrmGridOption), and whether the grid
+        /// is shown.
+        /// </summary>
+        public static int nGridSize = 10;
+        public static bool m_bGridVisible;
+
+        /// <summary>
+        /// A bitmap read from a copy of the file in memory, so the file stays free to be
+        /// overwritten or deleted.
+        /// </summary>
+        public static Bitmap LoadUnlockedBitmap(string strFile)
+        {
+            using (System.IO.MemoryStream ms = new System.IO.MemoryStream(System.IO.File.ReadAllBytes(strFile)))
+            using (Image img = Image.FromStream(ms))
+            {
+                return new Bitmap(img);
+            }
+        }
+
+        /// <summary>
+        /// The shown name of a design-mode animation effect (FrmDesignAni's effect list).
+        /// </summary>
+        public static string GetDesignAniEffectName(TypeOfAni aniType)
+        {
+            return Lang.GetResource("FrmDesignAni", aniType.ToString(), aniType.ToString());
+        }
+
+        /// <summary>
+        /// Adds the option names of a fly animation to listName: the directions in the order of
+        /// the note's fly option (top, right, bottom, left), from there for a fly-in and to there
+        /// for a fly-out.
+        /// </summary>
+        public static void GetDesignAnimationOptionName(List<string> listName, TypeOfAni aniType)
+        {
+            string strPrefix = Animation.IsStartAni(aniType) ? "From" : "To";
+            foreach (string strDir in new string[] { "Top", "Right", "Bottom", "Left" })
+            {
+                listName.Add(Lang.GetResource("FrmDesignAni", strPrefix + strDir, strDir));
+            }
+        }
     }
 }
