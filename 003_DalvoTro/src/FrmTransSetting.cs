@@ -24,9 +24,9 @@ namespace DalvoTro
 			m_nTransParam0 = nTransParam0;
 
 			m_listTransID = new List<string>();
-			// One ID per enum value from 0 through COVER. These IDs are the resource keys for the
+			// One ID per enum value from 0 through Cover. These IDs are the resource keys for the
 			// list captions.
-			for (int i = 0; i < (int)TypeOfTrans.COVER + 1; i++)
+			for (int i = 0; i < (int)TypeOfTrans.Cover + 1; i++)
 			{
 				m_listTransID.Add(((TypeOfTrans)i).ToString());
 			}
@@ -64,9 +64,9 @@ namespace DalvoTro
 			ListViewTransType.m_bEnableSelectEmpty = false;
 			for (int i = 0; i < m_listTransID.Count; i++)
 			{
-				// UNCOVER is never offered in the list, but it keeps its image slot so the indices
+				// Uncover is never offered in the list, but it keeps its image slot so the indices
 				// stay aligned.
-				if (i != (int)TypeOfTrans.UNCOVER)
+				if (i != (int)TypeOfTrans.Uncover)
 				{
 					ListViewItem item = new ListViewItem(Lang.GetResource(this.Name, m_listTransID[i], ""));
 					item.ImageIndex = i;
