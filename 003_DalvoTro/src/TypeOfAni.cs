@@ -1,19 +1,18 @@
 namespace DalvoTro
 {
     /// <summary>
-    /// Effect of a design-mode animation. Start (entrance) effects have even values and their end
-    /// (exit) pair the next odd one: FrmDesignAni lists and maps them by that rule, and Stage
-    /// stores the value as a number.
+    /// Animation kinds: even values start a note, the odd value after each ends it again
+    /// (FrmDesignAni lists them by that rule).
     /// </summary>
     public enum TypeOfAni
     {
-        appear,
-        disappear,
-        fadeIn,
-        fadeOut,
-        flyIn,
-        flyOut,
-        ZoomIn,
-        ZoomOut
+        appear = 0,
+        disappear = 1,
+        fadeIn = 2,
+        fadeOut = 3,
+        flyIn = 4,
+        flyOut = 5,
+        ZoomIn = 6,
+        ZoomOut = 7
     }
 }

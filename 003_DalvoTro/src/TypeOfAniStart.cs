@@ -1,13 +1,12 @@
 namespace DalvoTro
 {
     /// <summary>
-    /// What starts a design-mode animation: a click, the previous animation's start, or the
-    /// previous animation's end. FrmDesignAni's trigger list is in this order.
+    /// When an animation starts; the order is the order of FrmDesignAni's start combo.
     /// </summary>
     public enum TypeOfAniStart
     {
-        onClick,
-        withPrev,
-        afterPrev
+        onClick = 0,
+        withPrev = 1,
+        afterPrev = 2
     }
 }
