@@ -33,7 +33,7 @@ namespace DalvoTro
         Bitmap m_bmpThumb, m_bmpMarker, m_bmpMarkerSel;
 
         CNoteMultiPos m_RefMultiPosNote;
-        public int m_nSelectedMarkerIndex;
+        public static int m_nSelectedMarkerIndex;
 
         /// <summary>
         /// Drag anchors captured on mouse press.
@@ -281,7 +281,7 @@ namespace DalvoTro
         {
             // Selection is cleared on every press and restored only when a marker is hit. Delete
             // and the context menu therefore act on the marker hit by the most recent press.
-            this.m_nSelectedMarkerIndex = -1;
+            m_nSelectedMarkerIndex = -1;
 
             // The mode chosen here drives every MouseMove until MouseUp resets it to None.
             m_adjType = this.HitTest(e.Location);
@@ -338,7 +338,7 @@ namespace DalvoTro
                         Rectangle rectMarkerPos = GetMarkerPos(nMarkerPos);
                         if (rectMarkerPos.Contains(e.Location))
                         {
-                            this.m_nSelectedMarkerIndex = i;
+                            m_nSelectedMarkerIndex = i;
 
                             m_nMouseDownPos = nNewPos;
                             m_bMouseEverMove = false;
@@ -853,8 +853,8 @@ namespace DalvoTro
             // because RemoveAt shifts the indices of later markers.
             Global.FrmMediaUndoMgr.CheckInUndo(1, null);
 
-            m_RefMultiPosNote.m_listPosInfo.RemoveAt(this.m_nSelectedMarkerIndex);
-            this.m_nSelectedMarkerIndex = -1;
+            m_RefMultiPosNote.m_listPosInfo.RemoveAt(m_nSelectedMarkerIndex);
+            m_nSelectedMarkerIndex = -1;
             this.Invalidate();
 
             if (MarkerDeleted != null)
