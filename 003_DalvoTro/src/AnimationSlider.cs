@@ -218,9 +218,11 @@ namespace DalvoTro
         private void GenerateBlockImage()
         {
             // 生成分割块等宽度的图片
-            int nWidth = this.ClientRectangle.Width / m_nBlockCount;
-            // With more blocks than pixels across, or a zero height, the old images are kept,
-            // since a Bitmap cannot be zero-sized.
+            // A resize before the constructor sets the count (autoscaling at another DPI or font)
+            // finds no blocks yet.
+            int nWidth = m_nBlockCount == 0 ? 0 : this.ClientRectangle.Width / m_nBlockCount;
+            // With no blocks, more blocks than pixels across, or a zero height, the old images are
+            // kept, since a Bitmap cannot be zero-sized.
             if (nWidth == 0 || this.ClientRectangle.Height == 0)
             {
                 return;
