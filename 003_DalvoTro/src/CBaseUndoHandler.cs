@@ -260,6 +260,19 @@ internal
                         info = Info;
                         break;
                     }
+                case UndoType.SplitSlide:
+                    {
+                        // Split and merge put new slides in place of old ones, so the list of
+                        // slides as it is now is the whole record.
+                        var Info = new CSplitMergeSlideInfo();
+                        if (ucStage.CurrSlide != null)
+                        {
+                            Info.m_nCurrSlide = m_SlideList.IndexOf(ucStage.CurrSlide);
+                        }
+                        Info.m_SlideList.AddRange(m_SlideList);
+                        info = Info;
+                        break;
+                    }
             }
 
             // Packs built for undo or redo keep the position of the pack they replace. New packs
@@ -459,6 +472,23 @@ internal
                         // The list view text and the slide's title are set to the same value
                         // together.
                         m_SlideListView.Items[editTitleInfo.m_nCurrSlide].Text = m_SlideList[editTitleInfo.m_nCurrSlide].Title = editTitleInfo.m_strTitle;
+                        break;
+                    }
+                case UndoType.SplitSlide:
+                    {
+                        var splitInfo = (CSplitMergeSlideInfo)info;
+                        m_SlideListView.SelectedItems.Clear();
+                        m_SlideListView.Items.Clear();
+                        m_SlideList.Clear();
+                        foreach (Slide slide in splitInfo.m_SlideList)
+                        {
+                            m_SlideList.Add(slide);
+                            m_SlideListView.Items.Add(slide.Title).Tag = slide;
+                        }
+                        if (splitInfo.m_nCurrSlide >= 0)
+                            m_SlideListView.Items[splitInfo.m_nCurrSlide].Selected = true;
+                        else
+                            UpdateToEmptySlideStatus();
                         break;
                     }
             }

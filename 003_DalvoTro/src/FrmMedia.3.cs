@@ -458,7 +458,7 @@ namespace DalvoTro
                         m_VideoPlayerWnd.Visible = false;
                         // The media designer previews dalvotro slides in fsplayer. Other form types
                         // edit them in the layer window.
-                        if (m_FormType == FormType.MediaDesigner)
+                        if (m_FormType == TypeOfMediaForm.EditMedia)
                         {
                             fsplayer.Visible = true;
                         }
@@ -844,7 +844,7 @@ namespace DalvoTro
 
         private void UpdateRightPanelItemPos()
         {
-            if (m_FormType == FormType.MediaDesigner)
+            if (m_FormType == TypeOfMediaForm.EditMedia)
             {
                 NoteObjListView.Top = m_nNoteListViewTopOffset;
                 NoteObjListView.Height = RightPanel.Height - NoteObjListView.Top - m_nNoteListViewBottomOffset;

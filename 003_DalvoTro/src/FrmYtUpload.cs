@@ -333,7 +333,7 @@ namespace DalvoTro
 
             float nFrameRate = Global.GetSuitableFrameRate(Global.mediaForm.m_MediaSlideList);
             int nResult = FsApi.Ept2mp4(strFileName, Global.AppPath, 2,
-                            FsApi.GetFreeTag(FrmMedia.m_strGlobalFsFileName), Convert.ToInt32(m_bUseRealCursor), m_nBitRate,
+                            FsApi.GetFreeTag(FrmMedia.m_strGolbalFsFileName), Convert.ToInt32(m_bUseRealCursor), m_nBitRate,
                             nFrameRate, m_strVideoFolder + "\\media.mp4", 0, 0);
 
             // A zero result from Ept2mp4 skips the progress loop and is reported as complete.

@@ -649,7 +649,7 @@ namespace DalvoTro
 
 
 
-            if (m_DrawMode == NoteDrawMode.DrawAllMode && nTemp1 <= m_nCurPos && FrmMedia.m_FormType == FormType.Edit)
+            if (m_DrawMode == NoteDrawMode.DrawAllMode && nTemp1 <= m_nCurPos && FrmMedia.m_FormType == TypeOfMediaForm.EditMedia)
             {
                 // The player draws through a GDI handle, which ignores the Graphics transform. The
                 // viewport is shifted by hand and set back before the handle is released.
@@ -707,7 +707,7 @@ namespace DalvoTro
                         }
                     }
 
-                    if (nTemp1 <= m_nCurPos && FrmMedia.m_FormType == FormType.Edit)
+                    if (nTemp1 <= m_nCurPos && FrmMedia.m_FormType == TypeOfMediaForm.EditMedia)
                     {
                         IntPtr pEditDC = e.Graphics.GetHdc();
                         Win32API.OffsetViewportOrgEx(pEditDC, m_ptPreview.X, m_ptPreview.Y, out pp);

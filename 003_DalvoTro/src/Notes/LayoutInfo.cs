@@ -157,7 +157,7 @@ namespace DalvoTro.Notes
         }
         public override void GetSourceSize(ref int nWidth, ref int nHeight)
         {
-            FsApi.fsVideoExists2(FrmMedia.m_strGlobalFsFileName, m_nSrcBeginPos, ref nWidth, ref nHeight);
+            FsApi.fsVideoExists2(FrmMedia.m_strGolbalFsFileName, m_nSrcBeginPos, ref nWidth, ref nHeight);
         }
     }
 }
