@@ -48,74 +48,6 @@ namespace DalvoTro
     }
 
     /// <summary>
-    /// Last follows the real gradient kinds and can serve as a count or an upper bound.
-    /// </summary>
-    public enum GradientType
-    {
-        None,
-        Linear,
-        Radius,
-        Last
-    }
-
-    public enum GridFitMethod
-    {
-        StretchFit,
-        FitHeight,
-        FitWidth
-    }
-
-    /// <summary>
-    /// Extra geometry for a shape. CShapCache compares it field by field to decide whether a cached
-    /// bitmap is still valid.
-    /// </summary>
-    public class CShapeExtraData
-    {
-        public float m_fCallOutX;
-        public float m_fCallOutY;
-        public float m_fStartX;
-        public float m_fStartY;
-        public float m_fOpenOffset;
-        public float m_fStartAngle;
-        public float m_fSweepAngle;
-        public int m_nRadius;
-        /// <summary>
-        /// Defaults to 0.5, so a new instance never compares equal to one whose offset was left at
-        /// 0.
-        /// </summary>
-        public float m_fVertexXOffset;  //锯齿的突起比例
-
-        public CShapeExtraData()
-        {
-            m_fCallOutX = 0f;
-            m_fCallOutY = 0f;
-            m_fStartX = 0f;
-            m_fStartY = 0f;
-            m_fOpenOffset = 0f;
-            m_fStartAngle = 0f;
-            m_fSweepAngle = 0f;
-            m_nRadius = 0;
-            m_fVertexXOffset = 0.5f;
-        }
-        /// <summary>
-        /// Uses exact float equality, so a value that differs only by rounding counts as changed
-        /// and discards the cache. A null argument throws.
-        /// </summary>
-        public bool IsDataTheSame(CShapeExtraData data)
-        {
-            return m_fCallOutX == data.m_fCallOutX &&
-                  m_fCallOutY == data.m_fCallOutY &&
-                  m_fStartX == data.m_fStartX &&
-                  m_fStartY == data.m_fStartY &&
-                  m_fOpenOffset == data.m_fOpenOffset &&
-                  m_fStartAngle == data.m_fStartAngle &&
-                  m_fSweepAngle == data.m_fSweepAngle &&
-                  m_nRadius == data.m_nRadius &&
-                  m_fVertexXOffset == data.m_fVertexXOffset;
-        }
-    }
-
-    /// <summary>
     /// 形状流作为缓存的结构 
     /// </summary>
     public class CShapCache
@@ -606,6 +538,295 @@ namespace DalvoTro
                 rbtn.Style = btnStyle;
                 comboBox.DropDownItems.Add(rbtn);
             }
+        }
+    }
+
+    /// <summary>
+    /// The program's shared settings and helper methods.
+    /// </summary>
+    public static class Global
+    {
+        /// <summary>
+        /// Size of the slide canvas, in pixels, of the project being edited.
+        /// </summary>
+        public static int nSlideCanvasWidth;
+        public static int nSlideCanvasHeight;
+
+        internal static ThemeMgr m_ThemeMgr;
+        public static CUndoMgr FrmMediaUndoMgr;
+        public static CUndoMgr FrmMainUndoMgr;
+
+        /// <summary>
+        /// Set by Program in debug mode; WriteLog writes nothing while it is null.
+        /// </summary>
+        public static System.IO.StreamWriter LogFileWriter;
+
+        public static void WriteLog(string strLog)
+        {
+            if (LogFileWriter != null)
+            {
+                LogFileWriter.WriteLine(DateTime.Now.ToString("HH:mm:ss.fff") + " " + strLog);
+            }
+        }
+
+        /// <summary>
+        /// Milliseconds as hh:mm:ss.t, tenths truncated, e.g. 3723456 gives 01:02:03.4.
+        /// </summary>
+        public static string MilliSecToHMSMTime(int nMilliSec)
+        {
+            return string.Format("{0:00}:{1:00}:{2:00}.{3}", nMilliSec / 3600000, nMilliSec % 3600000 / 60000, nMilliSec % 60000 / 1000, nMilliSec % 1000 / 100);
+        }
+
+        public static bool IsCtrlKeyDown()
+        {
+            return (Control.ModifierKeys & Keys.Control) == Keys.Control;
+        }
+
+        /// <summary>
+        /// The largest rectangle of the given width:height ratio that fits in rcDest, centred in
+        /// it; smaller sources are enlarged.
+        /// </summary>
+        public static Rectangle ComputeFitRect(Rectangle rcDest, int nSrcWidth, int nSrcHeight)
+        {
+            float fRatio = Math.Min((float)rcDest.Width / nSrcWidth, (float)rcDest.Height / nSrcHeight);
+            int nWidth = (int)(nSrcWidth * fRatio);
+            int nHeight = (int)(nSrcHeight * fRatio);
+            return new Rectangle(rcDest.X + (rcDest.Width - nWidth) / 2, rcDest.Y + (rcDest.Height - nHeight) / 2, nWidth, nHeight);
+        }
+
+        /// <summary>
+        /// Where a recording of nSrcWidth x nSrcHeight sits on the canvas rcCanvas: centred at its
+        /// own size when it fits, otherwise shrunk to fit with its ratio kept.
+        /// </summary>
+        public static Rectangle CalcFsObjRulePos(Rectangle rcCanvas, int nSrcWidth, int nSrcHeight)
+        {
+            if (nSrcWidth > rcCanvas.Width || nSrcHeight > rcCanvas.Height)
+            {
+                return ComputeFitRect(rcCanvas, nSrcWidth, nSrcHeight);
+            }
+            return new Rectangle(rcCanvas.X + (rcCanvas.Width - nSrcWidth) / 2, rcCanvas.Y + (rcCanvas.Height - nSrcHeight) / 2, nSrcWidth, nSrcHeight);
+        }
+
+        /// <summary>
+        /// A copy of the nWidth x nHeight part of bmp at (nX, nY).
+        /// </summary>
+        public static Bitmap GetPartOfBmp(Bitmap bmp, int nX, int nY, int nWidth, int nHeight)
+        {
+            Bitmap bmpPart = new Bitmap(nWidth, nHeight);
+            using (Graphics g = Graphics.FromImage(bmpPart))
+            {
+                g.DrawImage(bmp, new Rectangle(0, 0, nWidth, nHeight), new Rectangle(nX, nY, nWidth, nHeight), GraphicsUnit.Pixel);
+            }
+            return bmpPart;
+        }
+
+        /// <summary>
+        /// Creates the theme manager and loads the preset, custom and project themes. When none
+        /// loads, the manager stays unset so a later call tries again; bShowMsg tells the user.
+        /// </summary>
+        internal static bool InitThemeMgr(bool bShowMsg)
+        {
+            ThemeMgr themeMgr = new ThemeMgr();
+            themeMgr.InitialTheme();
+            if (themeMgr.m_listThemeInfo.Count == 0)
+            {
+                if (bShowMsg)
+                {
+                    MessageBox.Show(Lang.GetResource("Global", "msgNoTheme", ""));
+                }
+                return false;
+            }
+            m_ThemeMgr = themeMgr;
+            return true;
+        }
+
+        /// <summary>
+        /// Moves the slide at nFrom to nTo in the slide list and in its list view, so that both
+        /// stay index-aligned; the list item keeps its text, tag and selection.
+        /// </summary>
+        public static void MoveSlide(int nFrom, int nTo, List<Slide> listSlide, SlideListView slideListView)
+        {
+            Slide slide = listSlide[nFrom];
+            listSlide.RemoveAt(nFrom);
+            listSlide.Insert(nTo, slide);
+
+            ListViewItem item = slideListView.Items[nFrom];
+            bool bSelected = item.Selected;
+            slideListView.Items.RemoveAt(nFrom);
+            slideListView.Items.Insert(nTo, item);
+            item.Selected = bSelected;
+        }
+
+        /// <summary>
+        /// Stretches img over rcDest keeping its corners: the margins (nLeft, nTop, nRight,
+        /// nBottom pixels of img) are drawn at their own size, the edges are stretched along them
+        /// and the middle both ways.
+        /// </summary>
+        public static void DrawNineGrid(Graphics g, Rectangle rcDest, Image img, int nLeft, int nTop, int nRight, int nBottom)
+        {
+            int[] arrSrcX = { 0, nLeft, img.Width - nRight, img.Width };
+            int[] arrSrcY = { 0, nTop, img.Height - nBottom, img.Height };
+            int[] arrDestX = { rcDest.Left, rcDest.Left + nLeft, rcDest.Right - nRight, rcDest.Right };
+            int[] arrDestY = { rcDest.Top, rcDest.Top + nTop, rcDest.Bottom - nBottom, rcDest.Bottom };
+
+            using (System.Drawing.Imaging.ImageAttributes attr = new System.Drawing.Imaging.ImageAttributes())
+            {
+                // Tile flipping keeps the stretched edges from fading into the transparent border.
+                attr.SetWrapMode(System.Drawing.Drawing2D.WrapMode.TileFlipXY);
+                for (int nRow = 0; nRow < 3; nRow++)
+                {
+                    for (int nCol = 0; nCol < 3; nCol++)
+                    {
+                        Rectangle rcPart = Rectangle.FromLTRB(arrDestX[nCol], arrDestY[nRow], arrDestX[nCol + 1], arrDestY[nRow + 1]);
+                        if (rcPart.Width <= 0 || rcPart.Height <= 0)
+                            continue;
+                        g.DrawImage(img, rcPart, arrSrcX[nCol], arrSrcY[nRow], arrSrcX[nCol + 1] - arrSrcX[nCol], arrSrcY[nRow + 1] - arrSrcY[nRow], GraphicsUnit.Pixel, attr);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Turns a rectangle with a negative width or height into the same area with positive
+        /// ones.
+        /// </summary>
+        public static void NormalizeRectangle(ref Rectangle rect)
+        {
+            rect = Rectangle.FromLTRB(Math.Min(rect.Left, rect.Right), Math.Min(rect.Top, rect.Bottom),
+                                      Math.Max(rect.Left, rect.Right), Math.Max(rect.Top, rect.Bottom));
+        }
+
+        public static void NormalizeRectangle(ref RectangleF rect)
+        {
+            rect = RectangleF.FromLTRB(Math.Min(rect.Left, rect.Right), Math.Min(rect.Top, rect.Bottom),
+                                       Math.Max(rect.Left, rect.Right), Math.Max(rect.Top, rect.Bottom));
+        }
+
+        /// <summary>
+        /// The smallest rectangle that holds both rc and pt (a callout's tail tip).
+        /// </summary>
+        public static Rectangle ExtentRectBound(Rectangle rc, Point pt)
+        {
+            return Rectangle.FromLTRB(Math.Min(rc.Left, pt.X), Math.Min(rc.Top, pt.Y),
+                                      Math.Max(rc.Right, pt.X), Math.Max(rc.Bottom, pt.Y));
+        }
+
+        /// <summary>
+        /// Distance in pixels, rounded down, from pt to the segment ptStart-ptEnd.
+        /// </summary>
+        public static int DistanceToLine(Point pt, Point ptStart, Point ptEnd)
+        {
+            double dx = ptEnd.X - ptStart.X;
+            double dy = ptEnd.Y - ptStart.Y;
+            double dLen2 = dx * dx + dy * dy;
+            double t = dLen2 == 0 ? 0 : ((pt.X - ptStart.X) * dx + (pt.Y - ptStart.Y) * dy) / dLen2;
+            t = Math.Max(0, Math.Min(1, t));
+            double ex = ptStart.X + t * dx - pt.X;
+            double ey = ptStart.Y + t * dy - pt.Y;
+            return (int)Math.Sqrt(ex * ex + ey * ey);
+        }
+
+        /// <summary>
+        /// Loads an image into memory and closes the file, so the file can be replaced or deleted
+        /// while the bitmap is in use.
+        /// </summary>
+        public static Bitmap LoadUnlockedBitmap(string strFile)
+        {
+            using (System.IO.FileStream stream = System.IO.File.OpenRead(strFile))
+            using (Image image = Image.FromStream(stream))
+            {
+                return new Bitmap(image);
+            }
+        }
+
+        public static string strWorkingPath = "";
+
+        /// <summary>
+        /// Spacing of the grid that notes snap to, 1 to 10 (FrmGridOption).
+        /// </summary>
+        public static int nGridSize = 10;
+
+        /// <summary>
+        /// The default look of new notes, shared by every edit window.
+        /// </summary>
+        public static CNoteDefaultValue VideoDefaultNote = new CNoteDefaultValue();
+
+        public static bool IsAltKeyDown()
+        {
+            return (Control.ModifierKeys & Keys.Alt) == Keys.Alt;
+        }
+
+        public static bool IsShiftKeyDown()
+        {
+            return (Control.ModifierKeys & Keys.Shift) == Keys.Shift;
+        }
+
+        /// <summary>
+        /// A file written by a newer version of the program cannot be read.
+        /// </summary>
+        public static bool CheckProjectCompatible(string strVersion)
+        {
+            return new Version(strVersion) <= new Version(Application.ProductVersion);
+        }
+
+        /// <summary>
+        /// The dash type named in a saved border (its NotePenDashType name, in any case); Solid for
+        /// a name it does not know.
+        /// </summary>
+        public static NotePenDashType MapPenDashType(string strDashType)
+        {
+            NotePenDashType dashType;
+            if (Enum.TryParse(strDashType, true, out dashType))
+            {
+                return dashType;
+            }
+            return NotePenDashType.Solid;
+        }
+
+        public static bool HasFsObject(List<CNoteObject> listNote)
+        {
+            return listNote.Exists(note => note is CNoteFsPlayer);
+        }
+
+        public static bool HasVideoPlayerObject(List<CNoteObject> listNote)
+        {
+            return listNote.Exists(note => note is CNoteVideoPlayer);
+        }
+
+        public static CNoteVideo GetNoteVideoObject(List<CNoteObject> listNote)
+        {
+            return (CNoteVideo)listNote.Find(note => note is CNoteVideo);
+        }
+
+        /// <summary>
+        /// Lets the user pick a video file, and reads its size, length and first frame; strFileName
+        /// gets the name it is shown under. False when the user cancels.
+        /// </summary>
+        public static bool SelectVideoToImport(ref string strFile, ref int nWidth, ref int nHeight, ref int nDuration, ref Bitmap bmpThumb, ref string strFileName)
+        {
+            OpenFileDialog dlg = new OpenFileDialog();
+            dlg.Filter = Lang.GetResource("Global", "VideoFileFilter", "") + " (*.mp4;*.mov)|*.mp4;*.mov";
+            if (dlg.ShowDialog() != DialogResult.OK)
+            {
+                return false;
+            }
+            strFile = dlg.FileName;
+            strFileName = System.IO.Path.GetFileName(dlg.FileName);
+
+            using (CVideoGrabber grabber = new CVideoGrabber(strFile, IntPtr.Zero))
+            {
+                grabber.GetSize(ref nWidth, ref nHeight);
+                grabber.GetDuration(ref nDuration);
+                bmpThumb = new Bitmap(nWidth, nHeight);
+                using (Graphics g = Graphics.FromImage(bmpThumb))
+                {
+                    IntPtr hdc = g.GetHdc();
+                    grabber.SeekPos(0);
+                    grabber.ExportSample(hdc);
+                    g.ReleaseHdc(hdc);
+                }
+            }
+            return true;
         }
     }
 }

@@ -107,7 +107,7 @@ namespace DalvoTro.Notes
         public static AxocxPlayer fsplayer;
         public Bitmap m_bmpThumbnail;
 
-        public CNoteTeacher(string strReferencePath) : base(strReferencePath, TypeOfNote.TeacherVideo)
+        public CNoteTeacher(string strReferencePath = "") : base(strReferencePath, TypeOfNote.TeacherVideo)
         {
         }
 
