@@ -147,9 +147,9 @@ namespace DalvoTro
             Refresh();
 
             // Raised on every move step after the repaint.
-            if (t != null)
+            if (OnNoteAdjusting != null)
             {
-                t(this, new EventArgs());
+                OnNoteAdjusting(this, new EventArgs());
             }
         }
 
@@ -474,9 +474,9 @@ namespace DalvoTro
                 m_listNote.Remove(m_curSnapGrid);
                 Invalidate();
 
-                if (o != null)
+                if (OnNoteRemove != null)
                 {
-                    o(this, new EventArgs());
+                    OnNoteRemove(this, new EventArgs());
                 }
             }
 
@@ -495,9 +495,9 @@ namespace DalvoTro
                 Global.WriteLog("Act: Edit Area ModifyFsObj");
                 m_bModifyFsObj = false;
                 // 在MouseUp时发送消息通知FastStone修改对象
-                if (v != null)
+                if (OnNoteFsObjEdited != null)
                 {
-                    v(this, new EventArgs());
+                    OnNoteFsObjEdited(this, new EventArgs());
                 }
             }
 
@@ -505,9 +505,9 @@ namespace DalvoTro
             // change.
             if (m_bMouseEverMove && m_handleType != TypeOfHandle.None)
             {
-                if (u != null)
+                if (OnNoteAdjustFinished != null)
                 {
-                    u(this, new EventArgs());
+                    OnNoteAdjustFinished(this, new EventArgs());
                 }
             }
             // Reset before the drag-select branch; DragSelectNote and the menu below read the new
@@ -548,10 +548,10 @@ namespace DalvoTro
                 UpdateCurNote();
                 Invalidate();
 
-                if (q != null)
+                if (OnNoteSelectChange != null)
                 {
                     EventArgs args = new EventArgs();
-                    q(this, args);
+                    OnNoteSelectChange(this, args);
                 }
             }
 

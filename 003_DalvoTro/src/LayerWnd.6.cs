@@ -569,10 +569,10 @@ namespace DalvoTro
             m_EditMode = EditMode;
 
             UnSelectAll();
-            if (q != null)
+            if (OnNoteSelectChange != null)
             {
                 EventArgs ev = new EventArgs();
-                q(this, ev);
+                OnNoteSelectChange(this, ev);
             }
             CloseAudioVolume();
 
@@ -678,14 +678,14 @@ namespace DalvoTro
                 m_curEditNote = videoNote;
                 m_listNote.Add(m_curEditNote);
                 Invalidate();
-                if (l != null)
+                if (OnNoteAdd != null)
                 {
                     EventArgs ev = new EventArgs();
-                    l(this, ev);
+                    OnNoteAdd(this, ev);
                 }
-                if (z != null)
+                if (OnNoteVideoAdd != null)
                 {
-                    z(this, new EventArgs());
+                    OnNoteVideoAdd(this, new EventArgs());
                 }
 
                 parent.Enabled = bPreEnable;
@@ -795,9 +795,9 @@ namespace DalvoTro
                 
                 m_curEditNote = null;
                 Invalidate();
-                if (o != null)
+                if (OnNoteRemove != null)
                 {
-                    o(this, new EventArgs());
+                    OnNoteRemove(this, new EventArgs());
                 }
             }
         }
