@@ -772,59 +772,6 @@ namespace DalvoTro
             }
         }
 
-        /// <summary>
-        /// Turns a rectangle with a negative width or height into the same area with positive
-        /// ones.
-        /// </summary>
-        public static void NormalizeRectangle(ref Rectangle rect)
-        {
-            rect = Rectangle.FromLTRB(Math.Min(rect.Left, rect.Right), Math.Min(rect.Top, rect.Bottom),
-                                      Math.Max(rect.Left, rect.Right), Math.Max(rect.Top, rect.Bottom));
-        }
-
-        public static void NormalizeRectangle(ref RectangleF rect)
-        {
-            rect = RectangleF.FromLTRB(Math.Min(rect.Left, rect.Right), Math.Min(rect.Top, rect.Bottom),
-                                       Math.Max(rect.Left, rect.Right), Math.Max(rect.Top, rect.Bottom));
-        }
-
-        /// <summary>
-        /// The smallest rectangle that holds both rc and pt (a callout's tail tip).
-        /// </summary>
-        public static Rectangle ExtentRectBound(Rectangle rc, Point pt)
-        {
-            return Rectangle.FromLTRB(Math.Min(rc.Left, pt.X), Math.Min(rc.Top, pt.Y),
-                                      Math.Max(rc.Right, pt.X), Math.Max(rc.Bottom, pt.Y));
-        }
-
-        /// <summary>
-        /// Distance in pixels, rounded down, from pt to the segment ptStart-ptEnd.
-        /// </summary>
-        public static int DistanceToLine(Point pt, Point ptStart, Point ptEnd)
-        {
-            double dx = ptEnd.X - ptStart.X;
-            double dy = ptEnd.Y - ptStart.Y;
-            double dLen2 = dx * dx + dy * dy;
-            double t = dLen2 == 0 ? 0 : ((pt.X - ptStart.X) * dx + (pt.Y - ptStart.Y) * dy) / dLen2;
-            t = Math.Max(0, Math.Min(1, t));
-            double ex = ptStart.X + t * dx - pt.X;
-            double ey = ptStart.Y + t * dy - pt.Y;
-            return (int)Math.Sqrt(ex * ex + ey * ey);
-        }
-
-        /// <summary>
-        /// Loads an image into memory and closes the file, so the file can be replaced or deleted
-        /// while the bitmap is in use.
-        /// </summary>
-        public static Bitmap LoadUnlockedBitmap(string strFile)
-        {
-            using (System.IO.FileStream stream = System.IO.File.OpenRead(strFile))
-            using (Image image = Image.FromStream(stream))
-            {
-                return new Bitmap(image);
-            }
-        }
-
         public static string strWorkingPath = "";
 
         /// <summary>
