@@ -87,7 +87,7 @@ namespace DalvoTro
         #region Public Variables
         public static string PRESET_THEME_PATH = Global.AppPath + "\\theme";
         public static string CUSTOM_THEME_PATH =
-            Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) + "\\SymeRex\\DalvoTro\\CustomTheme";
+            (Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) is var s && s != "" ? s : Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments)) + "\\SymeRex\\DalvoTro\\CustomTheme";
         #endregion
 
         #region Internal Variables
