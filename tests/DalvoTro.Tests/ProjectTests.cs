@@ -1,0 +1,120 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+
+namespace DalvoTro.Tests
+{
+    // The project jobs: a recording project (.fsp) written and read back, imported as slides, and
+    // a project saved to an .ept and opened again.
+    public class ProjectTests
+    {
+        // A recording with two segments (0-3000 "intro", 3000-5000 "part"), as the recorder leaves it.
+        private static string MakeRecording()
+        {
+            string strDir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(Path.Combine(strDir, "icons"));
+            File.Copy(Path.Combine(Global.AppPath, "icons", "cursor.gif"), Path.Combine(strDir, "icons", "cursor.gif"));
+            using (BinaryWriter bw = new BinaryWriter(File.Create(Path.Combine(strDir, "media.fs"))))
+            {
+                bw.Write(new byte[] { (byte)'F', (byte)'S', (byte)'T', (byte)'B' });
+                foreach (int n in new[] { 0x0700, 640, 360, 5000, 0, 64000, 1, 50 })
+                    bw.Write(n);
+                for (int t = 0; t < 5000; t += 100)
+                    bw.Write(t);
+            }
+            ProjectFsp fsp = new ProjectFsp();
+            fsp.Duration = 5000;
+            fsp.IndexList.Add(new FspIndex("intro", 0, "2024/1/1", "", ""));
+            fsp.IndexList.Add(new FspIndex("part", 3000, "2024/1/2", "0:00:02", ""));
+            fsp.Save(Path.Combine(strDir, "project.fsp"));
+            return Path.Combine(strDir, "project.fsp");
+        }
+
+        private static FrmMain Start()
+        {
+            Global.AppClosing = false;
+            Assert.True(Global.GenerateWorkingFolder(ref Global.strWorkingPath, 1));
+            Global.UpdateDefaultSlideCanvasSize();
+            FrmMain main = new FrmMain("");
+            main.Show();
+            for (int i = 0; i < 100 && !Global.mediaForm.Visible; i++)
+                Application.DoEvents();
+            return main;
+        }
+
+        private static void Stop()
+        {
+            FrmMain.ProjectDirty = false;
+            Global.mediaForm.Close();
+            Global.DelFolderRecursive(Global.strWorkingPath, true);
+        }
+
+        [Fact]
+        public void FspRoundTripGivesSegmentRanges()
+        {
+            string strFsp = MakeRecording();
+            ProjectFsp fsp = new ProjectFsp();
+            Assert.True(fsp.Load(strFsp));
+            Assert.Equal(5000, fsp.Duration);
+            Assert.Equal(new[] { "intro", "part" }, fsp.IndexList.ConvertAll(i => i.Title));
+            Assert.Equal("2024/1/2", fsp.IndexList[1].RecDate);
+            Assert.Equal("7.0", CProjectFile.GetFspVer(strFsp));
+
+            CProjectFile proj = new CProjectFile();
+            proj.Load(strFsp);
+            Assert.Equal(new[] { 0, 3000 }, proj.IndexItem.ConvertAll(i => i.pos));
+            Assert.Equal(new[] { 3000, 5000 }, proj.IndexItem.ConvertAll(i => i.PosEnd));
+            Assert.Equal(new[] { "0:00:03", "0:00:02" }, proj.IndexItem.ConvertAll(i => i.Length));
+            Assert.Equal(640, proj.IndexItem[0].nFsWidth);
+        }
+
+        [Fact]
+        public void ImportedRecordingBecomesSlides()
+        {
+            Start();
+            FrmMedia media = Global.mediaForm;
+            media.ImportDalvoTro(MakeRecording());
+            Assert.Equal(new[] { "intro", "part" }, media.SlideList.ConvertAll(s => s.Title));
+            Assert.Equal(TypeOfSlide.dalvotro, media.SlideList[1].SlideType);
+            Assert.Equal(3000, media.SlideList[1].DalvoTroItem.pos);
+            Assert.True(File.Exists(Global.strWorkingPath + "\\video\\fs\\media.fs"));
+            Stop();
+        }
+
+        [Fact]
+        public void SavedProjectOpensWithSameSlidesAndNotes()
+        {
+            FrmMain main = Start();
+            FrmMedia media = Global.mediaForm;
+            media.ImportDalvoTro(MakeRecording());
+            for (int i = 0; i < 2; i++)
+            {
+                CNoteRect note = new CNoteRect(TypeOfNote.Rect);
+                note.m_nStartTime = 1000 * i;
+                note.m_nEndTime = 1000 * i + 500;
+                note.m_rcRect.left = 10 + i;
+                note.m_rcRect.right = 100;
+                note.m_rcRect.bottom = 50;
+                media.SlideList[i].NoteList.Add(note);
+            }
+            string strEpt = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".ept");
+            main.StrProjectPath = strEpt;
+            Assert.True(main.SaveProject(false));
+
+            Assert.True(main.NewProject());
+            Assert.Empty(media.SlideList);
+            Assert.True(main.LoadProject(strEpt));
+            Assert.Equal(new[] { "intro", "part" }, media.SlideList.ConvertAll(s => s.Title));
+            for (int i = 0; i < 2; i++)
+            {
+                CNoteObject note = media.SlideList[i].NoteList.Find(n => n is CNoteRect);
+                Assert.Equal(1000 * i + 500, note.m_nEndTime);
+                Assert.Equal(10 + i, note.m_rcRect.left);
+            }
+            Assert.Equal(strEpt, main.StrProjectPath);
+            Stop();
+            File.Delete(strEpt);
+        }
+    }
+}
