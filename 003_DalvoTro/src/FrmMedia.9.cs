@@ -571,7 +571,7 @@ namespace DalvoTro
         /// The slide as it shows just after its start: the recorded or video frame under the
         /// notes, drawn from the stored thumbnails rather than the players.
         /// </summary>
-        private Bitmap GenerateSlideThumbBitmap(Slide s, int nWidth, int nHeight)
+        internal Bitmap GenerateSlideThumbBitmap(Slide s, int nWidth, int nHeight)
         {
             Bitmap bmp = new Bitmap(nWidth, nHeight);
             NoteDrawMode oldDrawMode = LayerWnd.m_DrawMode;

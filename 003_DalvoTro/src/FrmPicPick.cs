@@ -39,7 +39,16 @@ namespace DalvoTro
             Cursor.Hide();
         }
 
-        public Rectangle GetResultRect()
+        /// <summary>
+        /// The serial capture opens the picker over its own top-most windows, so it asks for a
+        /// top-most picker.
+        /// </summary>
+        public FrmPicPick(Bitmap bmpScreen, bool bTopMost) : this(bmpScreen)
+        {
+            this.TopMost = bTopMost;
+        }
+
+        public virtual Rectangle GetResultRect()
         {
             // Min/Abs normalise the rectangle so a drag in any direction works, and the +1 counts
             // both end pixels. For example, a start of 10 and a cursor of 12 give a width of 3,

@@ -24,6 +24,10 @@ namespace DalvoTro
             set { m_fixedRegionSize = value; }
         }
 
+        public FrmPicPickFixedRegion(Bitmap bmpScreen) : base(bmpScreen)
+        {
+        }
+
         public override Rectangle GetResultRect()
         {
             Rectangle rc = new Rectangle();

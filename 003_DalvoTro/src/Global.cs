@@ -547,6 +547,320 @@ namespace DalvoTro
     public static class Global
     {
         /// <summary>
+        /// The program's folder, without a closing separator.
+        /// </summary>
+        public static string AppPath = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(System.IO.Path.DirectorySeparatorChar);
+
+        public static string MsgTitle = "DalvoTro Point";
+
+        /// <summary>
+        /// Set once the user has agreed to close, so the closing is not asked again.
+        /// </summary>
+        public static bool AppClosing;
+
+        /// <summary>
+        /// Temporary video files to delete when the program ends.
+        /// </summary>
+        public static List<string> listTmpVideoFile;
+
+        public static FrmMedia mediaForm;
+
+        /// <summary>
+        /// Title, author and the other descriptions of the open project.
+        /// </summary>
+        public static ProjectAbstract PrjAbs;
+
+        public static bool DebugMode = false;
+
+        public static string LogFilePath;
+
+        /// <summary>
+        /// Size of the slide list pictures: 160 wide, as high as the canvas proportion gives.
+        /// </summary>
+        public static Size SlideThumbSize = new Size(160, 90);
+
+        public static void UpdateSlideThumbSize()
+        {
+            SlideThumbSize = new Size(160, 160 * nSlideCanvasHeight / nSlideCanvasWidth);
+        }
+
+        /// <summary>
+        /// A new project's canvas: 1920 x 1080, the size the stage's scroll ranges are laid out for.
+        /// </summary>
+        public static void UpdateDefaultSlideCanvasSize()
+        {
+            nSlideCanvasWidth = 1920;
+            nSlideCanvasHeight = 1080;
+            UpdateSlideThumbSize();
+        }
+
+        /// <summary>
+        /// Makes an empty working folder of its own under the temporary folder; false when less
+        /// than nNeedMBytes are free there.
+        /// </summary>
+        public static bool GenerateWorkingFolder(ref string strPath, int nNeedMBytes)
+        {
+            string strTemp = System.IO.Path.GetTempPath();
+            if (GetFreeSpaceInMBytes(strTemp) < nNeedMBytes)
+            {
+                return false;
+            }
+            do
+            {
+                strPath = System.IO.Path.Combine(strTemp, "Ept_Working_" + System.IO.Path.GetRandomFileName());
+            }
+            while (System.IO.Directory.Exists(strPath));
+            System.IO.Directory.CreateDirectory(strPath);
+            return true;
+        }
+
+        /// <summary>
+        /// Free space, in MB, of the drive that holds strPath.
+        /// </summary>
+        public static int GetFreeSpaceInMBytes(string strPath)
+        {
+            return (int)(GetFreeSpace(strPath) / (1024 * 1024));
+        }
+
+        public static bool CheckFreeSpace(string strPath, long lNeedBytes)
+        {
+            return GetFreeSpace(strPath) >= lNeedBytes;
+        }
+
+        private static long GetFreeSpace(string strPath)
+        {
+            // The drive is the one whose root is the longest start of the full path.
+            string strFull = System.IO.Path.GetFullPath(strPath);
+            System.IO.DriveInfo drive = null;
+            foreach (System.IO.DriveInfo d in System.IO.DriveInfo.GetDrives())
+            {
+                if (d.IsReady && strFull.StartsWith(d.RootDirectory.FullName, StringComparison.OrdinalIgnoreCase) &&
+                    (drive == null || d.RootDirectory.FullName.Length > drive.RootDirectory.FullName.Length))
+                {
+                    drive = d;
+                }
+            }
+            return drive == null ? 0 : drive.AvailableFreeSpace;
+        }
+
+        /// <summary>
+        /// A recording must stay under nMaxMBytes (2 GB unless told).
+        /// </summary>
+        public static bool CheckMediaSize(string strFile, int nMaxMBytes = 2047)
+        {
+            return new System.IO.FileInfo(strFile).Length <= (long)nMaxMBytes * 1024 * 1024;
+        }
+
+        /// <summary>
+        /// Deletes everything in the folder, and the folder itself when bDeleteSelf.
+        /// </summary>
+        public static void DelFolderRecursive(string strPath, bool bDeleteSelf)
+        {
+            System.IO.DirectoryInfo dir = new System.IO.DirectoryInfo(strPath);
+            foreach (System.IO.FileInfo file in dir.GetFiles())
+            {
+                file.Attributes = System.IO.FileAttributes.Normal;
+                file.Delete();
+            }
+            foreach (System.IO.DirectoryInfo sub in dir.GetDirectories())
+            {
+                DelFolderRecursive(sub.FullName, true);
+            }
+            if (bDeleteSelf)
+            {
+                dir.Delete();
+            }
+        }
+
+        public static void CopyDirectory(string strSrc, string strDst, bool bOverwrite)
+        {
+            System.IO.Directory.CreateDirectory(strDst);
+            foreach (string strFile in System.IO.Directory.GetFiles(strSrc))
+            {
+                string strDstFile = System.IO.Path.Combine(strDst, System.IO.Path.GetFileName(strFile));
+                if (bOverwrite || !System.IO.File.Exists(strDstFile))
+                {
+                    System.IO.File.Copy(strFile, strDstFile, true);
+                }
+            }
+            foreach (string strDir in System.IO.Directory.GetDirectories(strSrc))
+            {
+                CopyDirectory(strDir, System.IO.Path.Combine(strDst, System.IO.Path.GetFileName(strDir)), bOverwrite);
+            }
+        }
+
+        /// <summary>
+        /// Moves a file, making the target folder; an existing target is replaced when
+        /// bOverwrite.
+        /// </summary>
+        public static void fsMoveFile(string strSrc, string strDst, bool bOverwrite)
+        {
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(strDst));
+            if (bOverwrite && System.IO.File.Exists(strDst))
+            {
+                System.IO.File.Delete(strDst);
+            }
+            System.IO.File.Move(strSrc, strDst);
+        }
+
+        /// <summary>
+        /// Moves every note, and the keyframes of moving notes, by nShift in time.
+        /// </summary>
+        public static void ShiftNoteTime(List<CNoteObject> listNote, int nShift)
+        {
+            foreach (CNoteObject note in listNote)
+            {
+                note.m_nStartTime += nShift;
+                note.m_nEndTime += nShift;
+                if (note is CNoteMultiPos)
+                {
+                    foreach (PositionInfo info in ((CNoteMultiPos)note).m_listPosInfo)
+                    {
+                        info.m_nTime += nShift;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// The segments as they lie once extracted into one file: end to end from 0, in list
+        /// order, each as long as before.
+        /// </summary>
+        public static void UpdatePos(List<CItemIndex> listItem)
+        {
+            int nNextStart = 0;
+            foreach (CItemIndex item in listItem)
+            {
+                int nLength = item.PosEnd - item.pos;
+                item.pos = nNextStart;
+                item.PosEnd = nNextStart + nLength;
+                nNextStart = item.PosEnd;
+            }
+        }
+
+        /// <summary>
+        /// The end of the segment before item nIndex, -1 for the first.
+        /// </summary>
+        public static int PrevFsPosEnd(int nIndex, List<CItemIndex> listItem)
+        {
+            return nIndex > 0 ? listItem[nIndex - 1].PosEnd : -1;
+        }
+
+        /// <summary>
+        /// The start of the segment after item nIndex, -1 for the last.
+        /// </summary>
+        public static int NextFsPos(int nIndex, List<CItemIndex> listItem)
+        {
+            return nIndex < listItem.Count - 1 ? listItem[nIndex + 1].pos : -1;
+        }
+
+        /// <summary>
+        /// Recorded-screen notes take the size of the slide's recording.
+        /// </summary>
+        public static void UpdateFsObjectSrcSize(List<CNoteObject> listNote, int nWidth, int nHeight)
+        {
+            foreach (CNoteObject note in listNote)
+            {
+                if (note is CNoteFsPlayer)
+                {
+                    ((CNoteFsPlayer)note).m_nSrcWidth = nWidth;
+                    ((CNoteFsPlayer)note).m_nSrcHeight = nHeight;
+                }
+            }
+        }
+
+        public static void UpdateVideoPlayerObjectSrcSize(List<CNoteObject> listNote, int nWidth, int nHeight)
+        {
+            foreach (CNoteObject note in listNote)
+            {
+                if (note is CNoteVideoPlayer)
+                {
+                    ((CNoteVideoPlayer)note).m_nVideoWidth = nWidth;
+                    ((CNoteVideoPlayer)note).m_nVideoHeight = nHeight;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Where the player finds the note in the buffer it was given: the current slide's
+        /// background notes, then its notes; -1 when the note is not there.
+        /// </summary>
+        public static int GetTotalIndex(CNoteObject note)
+        {
+            Slide slide = mediaForm.ucStage.CurrSlide;
+            if (slide == null)
+            {
+                return -1;
+            }
+            int nIndex = slide.ThemeBKList.IndexOf(note);
+            if (nIndex >= 0)
+            {
+                return nIndex;
+            }
+            nIndex = slide.NoteList.IndexOf(note);
+            return nIndex < 0 ? -1 : slide.ThemeBKList.Count + nIndex;
+        }
+
+        public static string GetDurationStr(TimeSpan ts)
+        {
+            return ((int)ts.TotalHours).ToString("00") + ":" + ts.Minutes.ToString("00") + ":" + ts.Seconds.ToString("00");
+        }
+
+        public static void GenerateFontSizeList(List<string> listFontSize)
+        {
+            int[] arrSize = { 8, 9, 10, 11, 12, 14, 16, 18, 20, 24, 28, 32, 36, 40, 44, 48, 54, 60, 66, 72, 80, 88, 96 };
+            foreach (int nSize in arrSize)
+            {
+                listFontSize.Add(nSize.ToString());
+            }
+        }
+
+        /// <summary>
+        /// The name the media form shows for a start or end effect.
+        /// </summary>
+        public static string GetAniEffectName(TypeOfNoteAni ani, bool bStart)
+        {
+            switch (ani)
+            {
+                case TypeOfNoteAni.Fade:
+                    return Lang.GetResource("FrmMedia", bStart ? "FadeIn" : "FadeOut", "");
+                case TypeOfNoteAni.Fly:
+                    return Lang.GetResource("FrmMedia", bStart ? "FlyIn" : "FlyOut", "");
+                case TypeOfNoteAni.Zoom:
+                    return Lang.GetResource("FrmMedia", bStart ? "ZoomIn" : "ZoomOut", "");
+                default:
+                    return Lang.GetResource("FrmMedia", "NoEffect", "");
+            }
+        }
+
+        /// <summary>
+        /// Paints the colour as a bar under the letter of the font colour button.
+        /// </summary>
+        public static void UpdateFontColorBtnImage(RibbonButton btn, Color clr)
+        {
+            Bitmap bmp = btn.SmallImage == null ? new Bitmap(16, 16) : new Bitmap(btn.SmallImage);
+            using (Graphics g = Graphics.FromImage(bmp))
+            using (SolidBrush brush = new SolidBrush(clr))
+            {
+                g.FillRectangle(brush, 0, bmp.Height - 4, bmp.Width, 4);
+            }
+            btn.SmallImage = bmp;
+        }
+
+        /// <summary>
+        /// Alpha 0..255 as the transparency 0..100 % the property sliders show, and back.
+        /// </summary>
+        public static int AlphaToTransparent(int nAlpha)
+        {
+            return (255 - nAlpha) * 100 / 255;
+        }
+
+        public static int TransparentToAlpha(int nTransparent)
+        {
+            return 255 - nTransparent * 255 / 100;
+        }
+
+        /// <summary>
         /// Size of the slide canvas, in pixels, of the project being edited.
         /// </summary>
         public static int nSlideCanvasWidth;

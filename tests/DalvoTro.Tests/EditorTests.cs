@@ -1,0 +1,84 @@
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace DalvoTro.Tests
+{
+    // The start as Program joins the classes, and the editor's slide rules through its own handlers.
+    public class EditorTests
+    {
+        private static FrmMedia Start()
+        {
+            Global.AppClosing = false;
+            Assert.True(Global.GenerateWorkingFolder(ref Global.strWorkingPath, 1));
+            Global.UpdateDefaultSlideCanvasSize();
+            FrmMain main = new FrmMain("");
+            main.Show();
+            for (int i = 0; i < 100 && !Global.mediaForm.Visible; i++)
+                Application.DoEvents();
+            return Global.mediaForm;
+        }
+
+        private static void Stop(FrmMedia media)
+        {
+            FrmMain.ProjectDirty = false;
+            media.Close();
+            Global.DelFolderRecursive(Global.strWorkingPath, true);
+        }
+
+        private static void Call(FrmMedia media, string strHandler, object e = null)
+        {
+            typeof(FrmMedia).GetMethod(strHandler, BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(media, new object[] { null, e ?? System.EventArgs.Empty });
+        }
+
+        private static string Titles(FrmMedia media)
+        {
+            return string.Join(",", media.SlideList.ConvertAll(s => s.Title));
+        }
+
+        [Fact]
+        public void StartOpensEmptyEditorWithRibbon()
+        {
+            FrmMedia media = Start();
+            Assert.True(media.Visible);
+            Assert.Empty(media.SlideList);
+            var startAni = (RibbonComboBox)typeof(FrmMedia).GetField("StartAniCmb", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(media);
+            Assert.Equal(4, startAni.DropDownItems.Count);
+            Stop(media);
+        }
+
+        [Fact]
+        public void SlidesMoveDeleteWithUndoAndRename()
+        {
+            FrmMedia media = Start();
+            foreach (string strTitle in new[] { "A", "B", "C" })
+            {
+                Slide slide = new Slide(new SlideMaster(1920, 1080));
+                slide.Title = strTitle;
+                slide.DalvoTroItem.PosEnd = 5000;
+                media.AddSlide(slide);
+            }
+            media.MediaSlideListView.Items[1].Selected = true;
+
+            Call(media, "MoveSlideDownBtn_Click");
+            Assert.Equal("A,C,B", Titles(media));
+            Call(media, "MoveSlideUpBtn_Click");
+            Assert.Equal("A,B,C", Titles(media));
+
+            Call(media, "DelSlideBtn_Click");
+            Assert.Equal("A,C", Titles(media));
+            Call(media, "UndoBtn_Click");
+            Assert.Equal("A,B,C", Titles(media));
+
+            media.MediaSlideListView.SelectedItems.Clear();
+            media.MediaSlideListView.Items[0].Selected = true;
+            Call(media, "SlideListView_AfterLabelEdit", new LabelEditEventArgs(0, "Intro"));
+            Assert.Equal("Intro,B,C", Titles(media));
+            Call(media, "UndoBtn_Click");
+            Assert.Equal("A,B,C", Titles(media));
+            Stop(media);
+        }
+    }
+}
