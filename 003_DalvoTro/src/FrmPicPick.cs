@@ -62,15 +62,22 @@ namespace DalvoTro
             };
         }
 
-        private void FrmPicPick_Paint(object sender, PaintEventArgs e)
+        protected void FrmPicPick_Paint(object sender, PaintEventArgs e)
         {
             // Draw the screenshot
             e.Graphics.DrawImage(m_bmpScreen, new Point(0, 0));
+            DrawZoomImg(e, Lang.GetResource(Name, "PromoteInfo", ""), m_bSelecting, m_bSelecting ? GetResultRect() : Rectangle.Empty);
+        }
 
-            if (m_bSelecting)    // Display the rectangle during selection
+        /// <summary>
+        /// Draws rectResult with its size while bSelecting, the reference lines through the
+        /// cursor otherwise, and the magnifier with strPromoteInfo under it.
+        /// </summary>
+        protected void DrawZoomImg(PaintEventArgs e, string strPromoteInfo, bool bSelecting, Rectangle rectResult)
+        {
+            if (bSelecting)    // Display the rectangle during selection
             {
                 Pen pen = new Pen(Color.Black);
-                Rectangle rectResult = GetResultRect();
                 e.Graphics.DrawRectangle(pen, rectResult);
                 pen.Dispose();
 
@@ -162,7 +169,7 @@ namespace DalvoTro
                     font = new Font(SystemFonts.DefaultFont.FontFamily.Name, 8);
                     // The hint starts below the caption and the 200-pixel zoom, at y = 10+18+200 =
                     // 228.
-                    graphics.DrawString(Lang.GetResource(Name, "PromoteInfo", ""), font, brush, new Point(
+                    graphics.DrawString(strPromoteInfo, font, brush, new Point(
                         ROUNDED_RADIUS, ROUNDED_RADIUS * 2 + CAPTION_HEIGHT + ZOOM_SIZE * ZOOM_RATIO));
                     brush.Dispose();
                 }
@@ -209,7 +216,7 @@ namespace DalvoTro
             }
         }
 
-        private void FrmPicPick_MouseDown(object sender, MouseEventArgs e)
+        protected void FrmPicPick_MouseDown(object sender, MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Right)
             {

@@ -26,6 +26,7 @@ namespace DalvoTro
 
         public FrmPicPickFixedRegion(Bitmap bmpScreen) : base(bmpScreen)
         {
+            InitializeComponent();
         }
 
         public override Rectangle GetResultRect()
@@ -119,6 +120,11 @@ namespace DalvoTro
             this.components = new System.ComponentModel.Container();
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Text = "FrmPicPickFixedRegion";
+            // The fixed region is painted and clicked its own way, in place of the drag selection.
+            this.Paint -= new System.Windows.Forms.PaintEventHandler(this.FrmPicPick_Paint);
+            this.MouseDown -= new System.Windows.Forms.MouseEventHandler(this.FrmPicPick_MouseDown);
+            this.Paint += new System.Windows.Forms.PaintEventHandler(this.FrmPicPickFixedRegion_Paint);
+            this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.FrmPicPickFixedRegion_MouseDown);
         }
     }
 }

@@ -629,26 +629,18 @@ namespace DalvoTro
 
         private static long GetFreeSpace(string strPath)
         {
-            // The drive is the one whose root is the longest start of the full path.
-            string strFull = System.IO.Path.GetFullPath(strPath);
-            System.IO.DriveInfo drive = null;
-            foreach (System.IO.DriveInfo d in System.IO.DriveInfo.GetDrives())
-            {
-                if (d.IsReady && strFull.StartsWith(d.RootDirectory.FullName, StringComparison.OrdinalIgnoreCase) &&
-                    (drive == null || d.RootDirectory.FullName.Length > drive.RootDirectory.FullName.Length))
-                {
-                    drive = d;
-                }
-            }
+            System.IO.DriveInfo drive = GetDrive(strPath);
             return drive == null ? 0 : drive.AvailableFreeSpace;
         }
 
         /// <summary>
-        /// A recording must stay under nMaxMBytes (2 GB unless told).
+        /// A .fs file may grow to 1.8 GB. True while strFile (absent counts as empty) plus
+        /// nAddMBytes MB stays below that.
         /// </summary>
-        public static bool CheckMediaSize(string strFile, int nMaxMBytes = 2047)
+        public static bool CheckMediaSize(string strFile, int nAddMBytes = 0)
         {
-            return new System.IO.FileInfo(strFile).Length <= (long)nMaxMBytes * 1024 * 1024;
+            long nSize = System.IO.File.Exists(strFile) ? new System.IO.FileInfo(strFile).Length : 0;
+            return nSize + (long)nAddMBytes * 1024 * 1024 < 1800L * 1024 * 1024;
         }
 
         /// <summary>
@@ -1142,5 +1134,315 @@ namespace DalvoTro
             }
             return true;
         }
+
+        /// <summary>
+        /// Whether the snapping grid is shown (FrmGridOption).
+        /// </summary>
+        public static bool m_bGridVisible;
+
+        /// <summary>
+        /// The shown name of a design-mode animation effect (FrmDesignAni's effect list).
+        /// </summary>
+        public static string GetDesignAniEffectName(TypeOfAni aniType)
+        {
+            return Lang.GetResource("FrmDesignAni", aniType.ToString(), aniType.ToString());
+        }
+
+        /// <summary>
+        /// Adds the option names of a fly animation to listName: the directions in the order of
+        /// the note's fly option (top, right, bottom, left), from there for a fly-in and to there
+        /// for a fly-out.
+        /// </summary>
+        public static void GetDesignAnimationOptionName(List<string> listName, TypeOfAni aniType)
+        {
+            string strPrefix = Animation.IsStartAni(aniType) ? "From" : "To";
+            foreach (string strDir in new string[] { "Top", "Right", "Bottom", "Left" })
+            {
+                listName.Add(Lang.GetResource("FrmDesignAni", strPrefix + strDir, strDir));
+            }
+        }
+
+        #region Folders and files
+
+        /// <summary>
+        /// False when strPath lies on a network drive.
+        /// </summary>
+        public static bool CheckDriveType(string strPath)
+        {
+            System.IO.DriveInfo drive = GetDrive(strPath);
+            return drive != null && drive.DriveType != System.IO.DriveType.Network;
+        }
+
+        /// <summary>
+        /// The ready drive whose root is the longest start of the full path.
+        /// </summary>
+        private static System.IO.DriveInfo GetDrive(string strPath)
+        {
+            string strFull = System.IO.Path.GetFullPath(strPath);
+            System.IO.DriveInfo drive = null;
+            foreach (System.IO.DriveInfo d in System.IO.DriveInfo.GetDrives())
+            {
+                if (d.IsReady && strFull.StartsWith(d.RootDirectory.FullName, StringComparison.OrdinalIgnoreCase) &&
+                    (drive == null || d.RootDirectory.FullName.Length > drive.RootDirectory.FullName.Length))
+                {
+                    drive = d;
+                }
+            }
+            return drive;
+        }
+
+        /// <summary>
+        /// The recorder takes 16, 24 or 32 bits per pixel.
+        /// </summary>
+        public static bool CheckColorDepth()
+        {
+            int nBits = Screen.PrimaryScreen.BitsPerPixel;
+            return nBits == 16 || nBits == 24 || nBits == 32;
+        }
+
+        /// <summary>
+        /// 0 when a file can be written in strFolder, -1 when not.
+        /// </summary>
+        public static int FolderWritable(string strFolder)
+        {
+            string strTestFile = System.IO.Path.Combine(strFolder, System.IO.Path.GetRandomFileName());
+            try
+            {
+                System.IO.File.WriteAllText(strTestFile, "");
+                System.IO.File.Delete(strTestFile);
+            }
+            catch (Exception)
+            {
+                return -1;
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// Clears the read-only flag of strFolder and of everything in it.
+        /// </summary>
+        public static void DelFolderReadOnly(string strFolder)
+        {
+            System.IO.DirectoryInfo dir = new System.IO.DirectoryInfo(strFolder);
+            dir.Attributes &= ~System.IO.FileAttributes.ReadOnly;
+            foreach (System.IO.FileSystemInfo info in dir.GetFileSystemInfos("*", System.IO.SearchOption.AllDirectories))
+            {
+                info.Attributes &= ~System.IO.FileAttributes.ReadOnly;
+            }
+        }
+
+        /// <summary>
+        /// Writes the numbers of queue to strFile, one a line, leaving the queue as it was.
+        /// </summary>
+        public static void QueueToTxt(Queue<long> queue, string strFile)
+        {
+            using (System.IO.StreamWriter writer = new System.IO.StreamWriter(strFile))
+            {
+                foreach (long nValue in queue)
+                {
+                    writer.WriteLine(nValue);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Adds the numbers of strFile, one a line, to queue; blank lines are skipped.
+        /// </summary>
+        public static void TxtToQueue(string strFile, Queue<long> queue)
+        {
+            foreach (string strLine in System.IO.File.ReadAllLines(strFile))
+            {
+                if (strLine.Trim() != "")
+                {
+                    queue.Enqueue(long.Parse(strLine));
+                }
+            }
+        }
+
+        #endregion
+
+        #region Recording devices
+
+        /// <summary>
+        /// The devices fsLib offers, "audio" or "video", one name a line, as AVDevice entries whose
+        /// Category is strCategory. False (and an empty array) when there is none.
+        /// </summary>
+        public static bool GetDeviceAry(ref AVDevice[] aryDevice, string strCategory)
+        {
+            StringBuilder sbDevice = new StringBuilder(4096);
+            int nResult = strCategory == "audio" ? FsApi.fsQueryAudioDevice(sbDevice, sbDevice.Capacity)
+                : FsApi.fsQueryVideoDevice(sbDevice, sbDevice.Capacity);
+            List<AVDevice> listDevice = new List<AVDevice>();
+            if (nResult != 0)
+            {
+                foreach (string strName in sbDevice.ToString().Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    AVDevice device = new AVDevice();
+                    device.Category = strCategory;
+                    device.Name = strName;
+                    listDevice.Add(device);
+                }
+            }
+            aryDevice = listDevice.ToArray();
+            return aryDevice.Length > 0;
+        }
+
+        /// <summary>
+        /// Picks the devices to record with and hands them to fsLib. With bFromReg the names saved
+        /// in DalvoTroConfig are taken first. A name not among the offered devices falls back to
+        /// the first one (an empty device when none is offered). With bAudioOnly the video device
+        /// is left as it is.
+        /// </summary>
+        public static void SetCurDevice(bool bAudioOnly, bool bFromReg, ref AVDevice curVideoDevice, ref AVDevice curAudioDevice,
+            AVDevice[] aryVideoDevice, AVDevice[] aryAudioDevice)
+        {
+            if (bFromReg)
+            {
+                curAudioDevice.Name = FsReg.GetRegValue("DalvoTroConfig", "audioDevice", curAudioDevice.Name);
+                curVideoDevice.Name = FsReg.GetRegValue("DalvoTroConfig", "videoDevice", curVideoDevice.Name);
+            }
+            curAudioDevice = FindDevice(curAudioDevice.Name, aryAudioDevice);
+            if (!String.IsNullOrEmpty(curAudioDevice.Name))
+            {
+                FsApi.fsSetAudioDevice(curAudioDevice.Name);
+            }
+            if (bAudioOnly)
+            {
+                return;
+            }
+            curVideoDevice = FindDevice(curVideoDevice.Name, aryVideoDevice);
+            if (!String.IsNullOrEmpty(curVideoDevice.Name))
+            {
+                FsApi.fsSetVideoDevice(curVideoDevice.Name);
+            }
+        }
+
+        private static AVDevice FindDevice(string strName, AVDevice[] aryDevice)
+        {
+            if (aryDevice == null || aryDevice.Length == 0)
+            {
+                return new AVDevice();
+            }
+            foreach (AVDevice device in aryDevice)
+            {
+                if (device.Name == strName)
+                {
+                    return device;
+                }
+            }
+            return aryDevice[0];
+        }
+
+        /// <summary>
+        /// CheckAVDevice with the devices set now; when it fails (-1), once more after setting the
+        /// audio device strAudioDevice.
+        /// </summary>
+        public static int DoubleCheckAVDevice(IntPtr hWnd, int nWidth, int nHeight, char[] lpBuffer, string strAudioDevice)
+        {
+            int nResult = FsApi.CheckAVDevice(hWnd, nWidth, nHeight, lpBuffer);
+            if (nResult == -1 && !String.IsNullOrEmpty(strAudioDevice))
+            {
+                FsApi.fsSetAudioDevice(strAudioDevice);
+                nResult = FsApi.CheckAVDevice(hWnd, nWidth, nHeight, lpBuffer);
+            }
+            return nResult;
+        }
+
+        /// <summary>
+        /// Sets the devices saved in DalvoTroConfig (see SetCurDevice); -1 when there is no audio
+        /// device, 0 otherwise.
+        /// </summary>
+        public static int SetDeviceFromReg(bool bAudioOnly)
+        {
+            AVDevice[] aryAudioDevice = null;
+            AVDevice[] aryVideoDevice = null;
+            AVDevice curAudioDevice = new AVDevice();
+            AVDevice curVideoDevice = new AVDevice();
+            GetDeviceAry(ref aryAudioDevice, "audio");
+            GetDeviceAry(ref aryVideoDevice, "video");
+            SetCurDevice(bAudioOnly, true, ref curVideoDevice, ref curAudioDevice, aryVideoDevice, aryAudioDevice);
+            return String.IsNullOrEmpty(curAudioDevice.Name) ? -1 : 0;
+        }
+
+        #endregion
+
+        #region Hotkeys
+
+        /// <summary>
+        /// The registered hotkeys of the program, by HotkeyID.
+        /// </summary>
+        public static Dictionary<short, GlobalHotkeys> HotKeysDict = new Dictionary<short, GlobalHotkeys>();
+
+        /// <summary>
+        /// Names of the hotkeys that have no key.
+        /// </summary>
+        public static List<string> HotKeysNotAssigned = new List<string>();
+
+        public static bool m_bEnableHotkeys = FsReg.GetRegBoolValue("EnableHotkeys", "configure");
+
+        /// <summary>
+        /// The program's hotkeys as saved (PointConfig.SaveHotkeysSetting): the names the hotkey
+        /// dialog shows, none of them assigned at first.
+        /// </summary>
+        public static List<MyHotKeys> m_listHotkeys = PointConfig.LoadHotkeys("Hotkeys", Keys.None, "Full Screen Capture", "Window's Screen Capture",
+            "Region Screen Capture", "Fixed Region Screen Capture", "Repeat Last Screen Capture", "Start / Stop DalvoTro", "Split Record");
+
+        /// <summary>
+        /// The manual serial capture hotkey as saved; Print Screen alone at first, as the capture
+        /// handler takes when none is saved.
+        /// </summary>
+        public static List<MyHotKeys> m_listManualCaptureHotkey = PointConfig.LoadHotkeys("ManualCaptureHotkey", Keys.Snapshot, "Manual Capture");
+
+        /// <summary>
+        /// Fills a key list: the "not assigned" entry first, then A-Z, 0-9 and F1-F12. The first
+        /// entry comes first so that FindString(key, 0), which searches it last, finds the key
+        /// "N" before it.
+        /// </summary>
+        public static void InitHotKeyComboBoxItem(ComboBox cmbKey)
+        {
+            cmbKey.Items.Clear();
+            cmbKey.Items.Add(Lang.GetResource("frmCommon", "NotAssigned", ""));
+            for (char c = 'A'; c <= 'Z'; c++)
+            {
+                cmbKey.Items.Add(c.ToString());
+            }
+            for (int i = 0; i <= 9; i++)
+            {
+                cmbKey.Items.Add(i.ToString());
+            }
+            for (int i = 1; i <= 12; i++)
+            {
+                cmbKey.Items.Add("F" + i.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Registers the saved hotkeys for hWnd into HotKeysDict. Those with no key, and those
+        /// whose combination is taken, are listed in HotKeysNotAssigned. With hotkeys disabled the
+        /// entries stay in HotKeysDict unregistered, as the hotkey dialog leaves them.
+        /// </summary>
+        public static void InitializeGlobalHotKeys(IntPtr hWnd)
+        {
+            HotKeysNotAssigned.Clear();
+            foreach (MyHotKeys hotkey in m_listHotkeys)
+            {
+                GlobalHotkeys gHotKey = new GlobalHotkeys();
+                if (hotkey.m_nKeys != Keys.None)
+                {
+                    gHotKey.RegisterGlobalHotKey((int)hotkey.m_nKeys, hotkey.m_nModifiers, hotkey.m_strHotkeyName, hWnd, true);
+                }
+                if (gHotKey.HotkeyID == 0)
+                {
+                    HotKeysNotAssigned.Add(hotkey.m_strHotkeyName);
+                    continue;
+                }
+                HotKeysDict.Add(gHotKey.HotkeyID, gHotKey);
+                if (!m_bEnableHotkeys)
+                {
+                    gHotKey.UnregisterGlobalHotKey();
+                }
+            }
+        }
+        #endregion
     }
 }
