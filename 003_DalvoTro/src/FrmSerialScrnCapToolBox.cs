@@ -660,6 +660,7 @@ namespace DalvoTro
             this.serialCapture = serialCapture;
             InitializeText();
             InitialToolTips();
+            ButtonPanelHeight = flowLayoutPanel1.Height;
             Location = new Point((int)(Screen.PrimaryScreen.Bounds.Width * 0.8f), (int)(Screen.PrimaryScreen.Bounds.Height * 0.2f));
             repeatBtn.Visible = false;
             showPreviewListBtn.Visible = false;
