@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Linq;
@@ -5,50 +6,43 @@ using System.Xml.Linq;
 namespace DalvoTro
 {
     /// <summary>
-    /// A recording project (.fsp) read for import: one item per recorded segment of the media.fs
-    /// beside it, each running to the start of the next and the last to the end of the media.
+    /// A recording project (project.fsp) as the import reads it: one CItemIndex per recorded
+    /// segment of the media.fs beside it, with the range it covers in that file.
     /// </summary>
     public class CProjectFile
     {
         public List<CItemIndex> IndexItem = new List<CItemIndex>();
 
-        public void Load(string strFspFile)
+        /// <summary>
+        /// A segment runs to the start of the next one, the last one to the project's duration.
+        /// A Length the file leaves empty is worked out from that range.
+        /// </summary>
+        public void Load(string strFileName)
         {
             ProjectFsp fsp = new ProjectFsp();
-            fsp.Load(strFspFile);
-            string strMedia = new FileInfo(strFspFile).DirectoryName + "\\media.fs";
-
+            fsp.Load(strFileName);
+            string strMediaFile = new FileInfo(strFileName).DirectoryName + "\\media.fs";
             IndexItem.Clear();
-            foreach (FspIndex index in fsp.IndexList)
+            for (int i = 0; i < fsp.IndexList.Count; i++)
             {
+                FspIndex index = fsp.IndexList[i];
                 CItemIndex item = new CItemIndex();
-                item.mediaFileName = strMedia;
+                item.mediaFileName = strMediaFile;
                 item.title = index.Title;
                 item.pos = index.Pos;
+                item.PosEnd = (i + 1 < fsp.IndexList.Count) ? fsp.IndexList[i + 1].Pos : fsp.Duration;
                 item.RecDate = index.RecDate;
-                item.Length = index.Length;
+                item.Length = (index.Length != "") ? index.Length : FsTime.GetInfoTimeStr(item.PosEnd - item.pos);
                 item.Url = index.Url;
-                item.hasFsVideo = FsApi.fsVideoExists(strMedia, item.pos, ref item.fsVideoWidth, ref item.fsVideoHeight) != 0;
-                FsApi.GetKeyframeDim(strMedia, item.pos, ref item.nFsWidth, ref item.nFsHeight);
+                item.hasFsVideo = Convert.ToBoolean(FsApi.fsVideoExists(strMediaFile, item.pos, ref item.fsVideoWidth, ref item.fsVideoHeight));
+                FsApi.GetKeyframeDim(strMediaFile, item.pos, ref item.nFsWidth, ref item.nFsHeight);
                 IndexItem.Add(item);
-            }
-            int nEnd = FsApi.GetLength(strMedia);
-            for (int i = IndexItem.Count - 1; i >= 0; i--)
-            {
-                // Segments without a place in the media (pos -1) take no span.
-                if (IndexItem[i].pos < 0)
-                    continue;
-                IndexItem[i].PosEnd = nEnd;
-                nEnd = IndexItem[i].pos;
             }
         }
 
-        /// <summary>
-        /// The Version of the recording project, "" when it has none.
-        /// </summary>
-        public static string GetFspVer(string strFspFile)
+        public static string GetFspVer(string strFileName)
         {
-            return (string)XDocument.Load(strFspFile).Root.Attribute("Version") ?? "";
+            return (string)XDocument.Load(strFileName).Root.Attribute("Version");
         }
     }
 }

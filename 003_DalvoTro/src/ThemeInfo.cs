@@ -87,7 +87,7 @@ namespace DalvoTro
         #region Public Variables
         public static string PRESET_THEME_PATH = Global.AppPath + "\\theme";
         public static string CUSTOM_THEME_PATH =
-            Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) + "\\SymeRex\\DalvoTro\\CustomTheme";
+            (Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) is var s && s != "" ? s : Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments)) + "\\SymeRex\\DalvoTro\\CustomTheme";
         #endregion
 
         #region Internal Variables
@@ -173,9 +173,7 @@ namespace DalvoTro
             Array.Sort(arrXmlFiles);
             foreach (string strFile in arrXmlFiles)
             {
-                // This is an exact string comparison, so strPath must be spelled the same way
-                // Directory.GetFiles returns it. Otherwise themeinfo.xml is parsed as a template.
-                if (strFile == strPath) // This file is theme information, not template. so, skip it
+                if (Path.GetFileName(strFile) == Path.GetFileName(strPath)) // This file is theme information, not template. so, skip it
                 {
                     continue;
                 }
