@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Security;
 using System.Collections.Generic;
+using System.IO;
 
 namespace DalvoTro
 {
@@ -542,17 +543,10 @@ namespace DalvoTro
     }
 
     /// <summary>
-    /// The program's shared settings and helper methods.
+    /// The project's shared methods and values.
     /// </summary>
-    public static class Global
+    internal static class Global
     {
-        /// <summary>
-        /// The program's folder, without a closing separator.
-        /// </summary>
-        public static string AppPath = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(System.IO.Path.DirectorySeparatorChar);
-
-        public static string MsgTitle = "DalvoTro Point";
-
         /// <summary>
         /// Set once the user has agreed to close, so the closing is not asked again.
         /// </summary>
@@ -564,11 +558,6 @@ namespace DalvoTro
         public static List<string> listTmpVideoFile;
 
         public static FrmMedia mediaForm;
-
-        /// <summary>
-        /// Title, author and the other descriptions of the open project.
-        /// </summary>
-        public static ProjectAbstract PrjAbs;
 
         public static bool DebugMode = false;
 
@@ -614,14 +603,6 @@ namespace DalvoTro
             return true;
         }
 
-        /// <summary>
-        /// Free space, in MB, of the drive that holds strPath.
-        /// </summary>
-        public static int GetFreeSpaceInMBytes(string strPath)
-        {
-            return (int)(GetFreeSpace(strPath) / (1024 * 1024));
-        }
-
         public static bool CheckFreeSpace(string strPath, long lNeedBytes)
         {
             return GetFreeSpace(strPath) >= lNeedBytes;
@@ -629,39 +610,18 @@ namespace DalvoTro
 
         private static long GetFreeSpace(string strPath)
         {
-            System.IO.DriveInfo drive = GetDrive(strPath);
+            // The drive is the one whose root is the longest start of the full path.
+            string strFull = System.IO.Path.GetFullPath(strPath);
+            System.IO.DriveInfo drive = null;
+            foreach (System.IO.DriveInfo d in System.IO.DriveInfo.GetDrives())
+            {
+                if (d.IsReady && strFull.StartsWith(d.RootDirectory.FullName, StringComparison.OrdinalIgnoreCase) &&
+                    (drive == null || d.RootDirectory.FullName.Length > drive.RootDirectory.FullName.Length))
+                {
+                    drive = d;
+                }
+            }
             return drive == null ? 0 : drive.AvailableFreeSpace;
-        }
-
-        /// <summary>
-        /// A .fs file may grow to 1.8 GB. True while strFile (absent counts as empty) plus
-        /// nAddMBytes MB stays below that.
-        /// </summary>
-        public static bool CheckMediaSize(string strFile, int nAddMBytes = 0)
-        {
-            long nSize = System.IO.File.Exists(strFile) ? new System.IO.FileInfo(strFile).Length : 0;
-            return nSize + (long)nAddMBytes * 1024 * 1024 < 1800L * 1024 * 1024;
-        }
-
-        /// <summary>
-        /// Deletes everything in the folder, and the folder itself when bDeleteSelf.
-        /// </summary>
-        public static void DelFolderRecursive(string strPath, bool bDeleteSelf)
-        {
-            System.IO.DirectoryInfo dir = new System.IO.DirectoryInfo(strPath);
-            foreach (System.IO.FileInfo file in dir.GetFiles())
-            {
-                file.Attributes = System.IO.FileAttributes.Normal;
-                file.Delete();
-            }
-            foreach (System.IO.DirectoryInfo sub in dir.GetDirectories())
-            {
-                DelFolderRecursive(sub.FullName, true);
-            }
-            if (bDeleteSelf)
-            {
-                dir.Delete();
-            }
         }
 
         public static void CopyDirectory(string strSrc, string strDst, bool bOverwrite)
@@ -853,6 +813,59 @@ namespace DalvoTro
         }
 
         /// <summary>
+        /// Turns a rectangle with a negative width or height into the same area with positive
+        /// ones.
+        /// </summary>
+        public static void NormalizeRectangle(ref Rectangle rect)
+        {
+            rect = Rectangle.FromLTRB(Math.Min(rect.Left, rect.Right), Math.Min(rect.Top, rect.Bottom),
+                                      Math.Max(rect.Left, rect.Right), Math.Max(rect.Top, rect.Bottom));
+        }
+
+        public static void NormalizeRectangle(ref RectangleF rect)
+        {
+            rect = RectangleF.FromLTRB(Math.Min(rect.Left, rect.Right), Math.Min(rect.Top, rect.Bottom),
+                                       Math.Max(rect.Left, rect.Right), Math.Max(rect.Top, rect.Bottom));
+        }
+
+        /// <summary>
+        /// The smallest rectangle that holds both rc and pt (a callout's tail tip).
+        /// </summary>
+        public static Rectangle ExtentRectBound(Rectangle rc, Point pt)
+        {
+            return Rectangle.FromLTRB(Math.Min(rc.Left, pt.X), Math.Min(rc.Top, pt.Y),
+                                      Math.Max(rc.Right, pt.X), Math.Max(rc.Bottom, pt.Y));
+        }
+
+        /// <summary>
+        /// Distance in pixels, rounded down, from pt to the segment ptStart-ptEnd.
+        /// </summary>
+        public static int DistanceToLine(Point pt, Point ptStart, Point ptEnd)
+        {
+            double dx = ptEnd.X - ptStart.X;
+            double dy = ptEnd.Y - ptStart.Y;
+            double dLen2 = dx * dx + dy * dy;
+            double t = dLen2 == 0 ? 0 : ((pt.X - ptStart.X) * dx + (pt.Y - ptStart.Y) * dy) / dLen2;
+            t = Math.Max(0, Math.Min(1, t));
+            double ex = ptStart.X + t * dx - pt.X;
+            double ey = ptStart.Y + t * dy - pt.Y;
+            return (int)Math.Sqrt(ex * ex + ey * ey);
+        }
+
+        /// <summary>
+        /// Loads an image into memory and closes the file, so the file can be replaced or deleted
+        /// while the bitmap is in use.
+        /// </summary>
+        public static Bitmap LoadUnlockedBitmap(string strFile)
+        {
+            using (System.IO.FileStream stream = System.IO.File.OpenRead(strFile))
+            using (Image image = Image.FromStream(stream))
+            {
+                return new Bitmap(image);
+            }
+        }
+
+        /// <summary>
         /// Size of the slide canvas, in pixels, of the project being edited.
         /// </summary>
         public static int nSlideCanvasWidth;
@@ -993,55 +1006,34 @@ namespace DalvoTro
         }
 
         /// <summary>
-        /// Turns a rectangle with a negative width or height into the same area with positive
-        /// ones.
+        /// The descriptive fields of the project, edited by FrmAbstract.
         /// </summary>
-        public static void NormalizeRectangle(ref Rectangle rect)
-        {
-            rect = Rectangle.FromLTRB(Math.Min(rect.Left, rect.Right), Math.Min(rect.Top, rect.Bottom),
-                                      Math.Max(rect.Left, rect.Right), Math.Max(rect.Top, rect.Bottom));
-        }
+        public static ProjectAbstract PrjAbs;
 
-        public static void NormalizeRectangle(ref RectangleF rect)
+        /// <summary>
+        /// Whether the snapping grid is shown (FrmGridOption).
+        /// </summary>
+        public static bool m_bGridVisible;
+
+        /// <summary>
+        /// The shown name of a design-mode animation effect (FrmDesignAni's effect list).
+        /// </summary>
+        public static string GetDesignAniEffectName(TypeOfAni aniType)
         {
-            rect = RectangleF.FromLTRB(Math.Min(rect.Left, rect.Right), Math.Min(rect.Top, rect.Bottom),
-                                       Math.Max(rect.Left, rect.Right), Math.Max(rect.Top, rect.Bottom));
+            return Lang.GetResource("FrmDesignAni", aniType.ToString(), aniType.ToString());
         }
 
         /// <summary>
-        /// The smallest rectangle that holds both rc and pt (a callout's tail tip).
+        /// Adds the option names of a fly animation to listName: the directions in the order of
+        /// the note's fly option (top, right, bottom, left), from there for a fly-in and to there
+        /// for a fly-out.
         /// </summary>
-        public static Rectangle ExtentRectBound(Rectangle rc, Point pt)
+        public static void GetDesignAnimationOptionName(List<string> listName, TypeOfAni aniType)
         {
-            return Rectangle.FromLTRB(Math.Min(rc.Left, pt.X), Math.Min(rc.Top, pt.Y),
-                                      Math.Max(rc.Right, pt.X), Math.Max(rc.Bottom, pt.Y));
-        }
-
-        /// <summary>
-        /// Distance in pixels, rounded down, from pt to the segment ptStart-ptEnd.
-        /// </summary>
-        public static int DistanceToLine(Point pt, Point ptStart, Point ptEnd)
-        {
-            double dx = ptEnd.X - ptStart.X;
-            double dy = ptEnd.Y - ptStart.Y;
-            double dLen2 = dx * dx + dy * dy;
-            double t = dLen2 == 0 ? 0 : ((pt.X - ptStart.X) * dx + (pt.Y - ptStart.Y) * dy) / dLen2;
-            t = Math.Max(0, Math.Min(1, t));
-            double ex = ptStart.X + t * dx - pt.X;
-            double ey = ptStart.Y + t * dy - pt.Y;
-            return (int)Math.Sqrt(ex * ex + ey * ey);
-        }
-
-        /// <summary>
-        /// Loads an image into memory and closes the file, so the file can be replaced or deleted
-        /// while the bitmap is in use.
-        /// </summary>
-        public static Bitmap LoadUnlockedBitmap(string strFile)
-        {
-            using (System.IO.FileStream stream = System.IO.File.OpenRead(strFile))
-            using (Image image = Image.FromStream(stream))
+            string strPrefix = Animation.IsStartAni(aniType) ? "From" : "To";
+            foreach (string strDir in new string[] { "Top", "Right", "Bottom", "Left" })
             {
-                return new Bitmap(image);
+                listName.Add(Lang.GetResource("FrmDesignAni", strPrefix + strDir, strDir));
             }
         }
 
@@ -1135,60 +1127,63 @@ namespace DalvoTro
             return true;
         }
 
-        /// <summary>
-        /// Whether the snapping grid is shown (FrmGridOption).
-        /// </summary>
-        public static bool m_bGridVisible;
+    
 
         /// <summary>
-        /// The shown name of a design-mode animation effect (FrmDesignAni's effect list).
+        /// Caption of the program's message boxes.
         /// </summary>
-        public static string GetDesignAniEffectName(TypeOfAni aniType)
-        {
-            return Lang.GetResource("FrmDesignAni", aniType.ToString(), aniType.ToString());
-        }
+        public static string MsgTitle = "DalvoTro Point";
 
         /// <summary>
-        /// Adds the option names of a fly animation to listName: the directions in the order of
-        /// the note's fly option (top, right, bottom, left), from there for a fly-in and to there
-        /// for a fly-out.
+        /// The folder of the program, where default.fsp and Lang.ini lie.
         /// </summary>
-        public static void GetDesignAnimationOptionName(List<string> listName, TypeOfAni aniType)
-        {
-            string strPrefix = Animation.IsStartAni(aniType) ? "From" : "To";
-            foreach (string strDir in new string[] { "Top", "Right", "Bottom", "Left" })
-            {
-                listName.Add(Lang.GetResource("FrmDesignAni", strPrefix + strDir, strDir));
-            }
-        }
+        public static string AppPath = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(System.IO.Path.DirectorySeparatorChar);
 
         #region Folders and files
+
+        /// <summary>
+        /// Free space, in MB, of the drive that holds strPath (the mounted drive whose root is
+        /// the longest start of the path); 0 when there is none.
+        /// </summary>
+        public static int GetFreeSpaceInMBytes(string strPath)
+        {
+            DriveInfo drive = GetDrive(strPath);
+            return drive == null ? 0 : (int)(drive.AvailableFreeSpace / (1024 * 1024));
+        }
 
         /// <summary>
         /// False when strPath lies on a network drive.
         /// </summary>
         public static bool CheckDriveType(string strPath)
         {
-            System.IO.DriveInfo drive = GetDrive(strPath);
-            return drive != null && drive.DriveType != System.IO.DriveType.Network;
+            DriveInfo drive = GetDrive(strPath);
+            return drive != null && drive.DriveType != DriveType.Network;
+        }
+
+        private static DriveInfo GetDrive(string strPath)
+        {
+            string strFullPath = Path.GetFullPath(strPath);
+            DriveInfo driveFound = null;
+            foreach (DriveInfo drive in DriveInfo.GetDrives())
+            {
+                string strRoot = drive.RootDirectory.FullName;
+                if (strFullPath.StartsWith(strRoot, StringComparison.OrdinalIgnoreCase)
+                    && (driveFound == null || strRoot.Length > driveFound.RootDirectory.FullName.Length))
+                {
+                    driveFound = drive;
+                }
+            }
+            return driveFound;
         }
 
         /// <summary>
-        /// The ready drive whose root is the longest start of the full path.
+        /// A .fs file may grow to 1.8 GB. True while strFile (absent counts as empty) plus
+        /// nAddMBytes MB stays below that.
         /// </summary>
-        private static System.IO.DriveInfo GetDrive(string strPath)
+        public static bool CheckMediaSize(string strFile, int nAddMBytes = 0)
         {
-            string strFull = System.IO.Path.GetFullPath(strPath);
-            System.IO.DriveInfo drive = null;
-            foreach (System.IO.DriveInfo d in System.IO.DriveInfo.GetDrives())
-            {
-                if (d.IsReady && strFull.StartsWith(d.RootDirectory.FullName, StringComparison.OrdinalIgnoreCase) &&
-                    (drive == null || d.RootDirectory.FullName.Length > drive.RootDirectory.FullName.Length))
-                {
-                    drive = d;
-                }
-            }
-            return drive;
+            long nSize = File.Exists(strFile) ? new FileInfo(strFile).Length : 0;
+            return nSize + (long)nAddMBytes * 1024 * 1024 < 1800L * 1024 * 1024;
         }
 
         /// <summary>
@@ -1205,11 +1200,11 @@ namespace DalvoTro
         /// </summary>
         public static int FolderWritable(string strFolder)
         {
-            string strTestFile = System.IO.Path.Combine(strFolder, System.IO.Path.GetRandomFileName());
+            string strTestFile = Path.Combine(strFolder, Path.GetRandomFileName());
             try
             {
-                System.IO.File.WriteAllText(strTestFile, "");
-                System.IO.File.Delete(strTestFile);
+                File.WriteAllText(strTestFile, "");
+                File.Delete(strTestFile);
             }
             catch (Exception)
             {
@@ -1223,11 +1218,36 @@ namespace DalvoTro
         /// </summary>
         public static void DelFolderReadOnly(string strFolder)
         {
-            System.IO.DirectoryInfo dir = new System.IO.DirectoryInfo(strFolder);
-            dir.Attributes &= ~System.IO.FileAttributes.ReadOnly;
-            foreach (System.IO.FileSystemInfo info in dir.GetFileSystemInfos("*", System.IO.SearchOption.AllDirectories))
+            DirectoryInfo dir = new DirectoryInfo(strFolder);
+            dir.Attributes &= ~FileAttributes.ReadOnly;
+            foreach (FileSystemInfo info in dir.GetFileSystemInfos("*", SearchOption.AllDirectories))
             {
-                info.Attributes &= ~System.IO.FileAttributes.ReadOnly;
+                info.Attributes &= ~FileAttributes.ReadOnly;
+            }
+        }
+
+        /// <summary>
+        /// Deletes everything in strFolder, and strFolder itself when bDeleteSelf. A folder that
+        /// is not there is left alone.
+        /// </summary>
+        public static void DelFolderRecursive(string strFolder, bool bDeleteSelf)
+        {
+            if (!Directory.Exists(strFolder))
+            {
+                return;
+            }
+            if (bDeleteSelf)
+            {
+                Directory.Delete(strFolder, true);
+                return;
+            }
+            foreach (string strFile in Directory.GetFiles(strFolder))
+            {
+                File.Delete(strFile);
+            }
+            foreach (string strDir in Directory.GetDirectories(strFolder))
+            {
+                Directory.Delete(strDir, true);
             }
         }
 
@@ -1236,7 +1256,7 @@ namespace DalvoTro
         /// </summary>
         public static void QueueToTxt(Queue<long> queue, string strFile)
         {
-            using (System.IO.StreamWriter writer = new System.IO.StreamWriter(strFile))
+            using (StreamWriter writer = new StreamWriter(strFile))
             {
                 foreach (long nValue in queue)
                 {
@@ -1250,7 +1270,7 @@ namespace DalvoTro
         /// </summary>
         public static void TxtToQueue(string strFile, Queue<long> queue)
         {
-            foreach (string strLine in System.IO.File.ReadAllLines(strFile))
+            foreach (string strLine in File.ReadAllLines(strFile))
             {
                 if (strLine.Trim() != "")
                 {
