@@ -59,9 +59,8 @@ namespace System.Windows.Forms
             m_tbEdit = new TextBox();
             m_tbEdit.BorderStyle = BorderStyle.None;
             m_tbEdit.Visible = false;
-            m_tbEdit.TextChanged += EditTextChanged;
             m_tbEdit.KeyDown += EditKeyDown;
-            m_tbEdit.LostFocus += delegate { EndEdit(); };
+            m_tbEdit.LostFocus += delegate { EndEdit(true); };
             Controls.Add(m_tbEdit);
         }
 
@@ -174,12 +173,20 @@ namespace System.Windows.Forms
             return box.MaxSizeMode != RibbonElementSizeMode.Compact && box.Text.Length > 0;
         }
 
+        /// <summary>
+        /// An up-down's box grows to show its whole value (a time such as 00:00:00:000).
+        /// </summary>
+        private int BoxWidth(RibbonTextBox box)
+        {
+            return (box is RibbonUpDown) ? Math.Max(box.TextBoxWidth, TextWidth(box.TextBoxText) + 6) : box.TextBoxWidth;
+        }
+
         private int SmallItemWidth(RibbonItem item, RibbonElementSizeMode mode)
         {
             if (item is RibbonTextBox)
             {
                 RibbonTextBox box = (RibbonTextBox)item;
-                return (ShowsLabel(box) ? TextWidth(box.Text) + 4 : 0) + box.TextBoxWidth + ARROW_W + 2;
+                return (ShowsLabel(box) ? TextWidth(box.Text) + 4 : 0) + BoxWidth(box) + ARROW_W + 2;
             }
             if (item is RibbonButton)
             {
@@ -571,7 +578,8 @@ namespace System.Windows.Forms
         private Rectangle TextBoxRect(RibbonTextBox box)
         {
             Rectangle rc = box.Bounds;
-            return new Rectangle(rc.Right - ARROW_W - 2 - box.TextBoxWidth, rc.Y + 2, box.TextBoxWidth, rc.Height - 4);
+            int nWidth = BoxWidth(box);
+            return new Rectangle(rc.Right - ARROW_W - 2 - nWidth, rc.Y + 2, nWidth, rc.Height - 4);
         }
 
         private Rectangle TextArrowRect(RibbonTextBox box)
@@ -744,7 +752,7 @@ namespace System.Windows.Forms
             {
                 return;
             }
-            EndEdit();
+            EndEdit(true);
             EnsureLayout();
             if (m_rcOrb.Contains(e.Location))
             {
@@ -858,6 +866,7 @@ namespace System.Windows.Forms
                 m_dicMenus[key] = menu;
             }
             menu.Font = Font;
+            menu.ShowImageMargin = !lstItems.Exists(i => i is RibbonHost);
             menu.Items.Clear();
             foreach (RibbonItem item in lstItems)
             {
@@ -950,13 +959,18 @@ namespace System.Windows.Forms
                 m_lbList.Items.Add(item.Text);
             }
             m_lbList.EndUpdate();
-            m_lbList.SelectedIndex = m_lstListItems.IndexOf(combo.SelectedItem);
+            int nSel = m_lstListItems.IndexOf(combo.SelectedItem);
+            m_lbList.SelectedIndex = (nSel >= 0) ? nSel : m_lstListItems.FindIndex(i => i.Text == combo.TextBoxText);
 
             int nItemH = m_lbList.ItemHeight;
             int nMaxH = combo.DropDownMaxHeight > 0 ? combo.DropDownMaxHeight : nItemH * 20;
             int nHeight = Math.Max(nItemH, Math.Min(nMaxH, nItemH * m_lstListItems.Count + 4));
             Rectangle rcBox = Rectangle.Union(TextBoxRect(combo), TextArrowRect(combo));
-            int nWidth = Math.Max(rcBox.Width, 120);
+            int nWidth = rcBox.Width;
+            foreach (RibbonItem item in m_lstListItems)
+            {
+                nWidth = Math.Max(nWidth, Math.Min(400, TextWidth(item.Text) + SystemInformation.VerticalScrollBarWidth + 8));
+            }
             m_lbList.Size = new Size(nWidth, nHeight);
             m_tsListHost.Size = m_lbList.Size;
             m_ddList.Show(this, new Point(rcBox.X, rcBox.Bottom));
@@ -1008,21 +1022,22 @@ namespace System.Windows.Forms
             m_tbEdit.SelectAll();
         }
 
-        private void EndEdit()
+        /// <summary>
+        /// Ends the in-place edit; with bCommit the typed text becomes TextBoxText (and raises
+        /// TextBoxTextChanged once), so a value is applied when the user has finished typing it.
+        /// </summary>
+        private void EndEdit(bool bCommit)
         {
-            if (m_EditItem != null)
+            RibbonTextBox box = m_EditItem;
+            if (box != null)
             {
                 m_EditItem = null;
                 m_tbEdit.Visible = false;
+                if (bCommit)
+                {
+                    box.TextBoxText = m_tbEdit.Text;
+                }
                 Invalidate();
-            }
-        }
-
-        private void EditTextChanged(object sender, EventArgs e)
-        {
-            if (m_EditItem != null)
-            {
-                m_EditItem.TextBoxText = m_tbEdit.Text;
             }
         }
 
@@ -1031,7 +1046,7 @@ namespace System.Windows.Forms
             if (e.KeyCode == Keys.Enter || e.KeyCode == Keys.Escape)
             {
                 e.SuppressKeyPress = true;
-                EndEdit();
+                EndEdit(e.KeyCode == Keys.Enter);
             }
         }
 
