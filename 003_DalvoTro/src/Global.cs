@@ -687,6 +687,38 @@ namespace DalvoTro
         }
 
         /// <summary>
+        /// The descriptive fields of the project, edited by FrmAbstract.
+        /// </summary>
+        public static ProjectAbstract PrjAbs;
+
+        /// <summary>
+        /// Whether the snapping grid is shown (FrmGridOption).
+        /// </summary>
+        public static bool m_bGridVisible;
+
+        /// <summary>
+        /// The shown name of a design-mode animation effect (FrmDesignAni's effect list).
+        /// </summary>
+        public static string GetDesignAniEffectName(TypeOfAni aniType)
+        {
+            return Lang.GetResource("FrmDesignAni", aniType.ToString(), aniType.ToString());
+        }
+
+        /// <summary>
+        /// Adds the option names of a fly animation to listName: the directions in the order of
+        /// the note's fly option (top, right, bottom, left), from there for a fly-in and to there
+        /// for a fly-out.
+        /// </summary>
+        public static void GetDesignAnimationOptionName(List<string> listName, TypeOfAni aniType)
+        {
+            string strPrefix = Animation.IsStartAni(aniType) ? "From" : "To";
+            foreach (string strDir in new string[] { "Top", "Right", "Bottom", "Left" })
+            {
+                listName.Add(Lang.GetResource("FrmDesignAni", strPrefix + strDir, strDir));
+            }
+        }
+
+        /// <summary>
         /// Turns a rectangle with a negative width or height into the same area with positive
         /// ones.
         /// </summary>
