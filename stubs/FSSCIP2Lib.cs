@@ -17,7 +17,7 @@ namespace FSSCIP2Lib
         void Post(string bstrUrl, string bstrParam);
         void LoginYouTube(string bstrAccount, string bstrPassword);
         string GetYouTubeCategoryList();
-        void PutYouTubeFile(string bstrCategory, string bstrTitle, string bstrKeywords, string bstrDescription, string bstrPath);
+        void PutYouTubeFile(string bstrCategory, string bstrTitle, string bstrKeywords, string bstrDescription, string bstrPath, int nPrivate);
     }
 
     public interface _Iscip2Events

@@ -6,8 +6,9 @@
 //   category, "Education".
 // - PutYouTubeFile: reads the file on a worker thread, YouTubeUploadingProgress going from 0 to 100
 //   with the bytes read; then YouTubeReponse is an entry whose media:group/media:player url is the
-//   file's own file:// URI (nothing is published anywhere), or holds an errInfo when the file
-//   cannot be read, and OnPutFileFinished is raised on the thread that started the upload.
+//   file's own file:// URI (nothing is published anywhere) and, when nPrivate is 1, a yt:private
+//   mark, or holds an errInfo when the file cannot be read, and OnPutFileFinished is raised on the
+//   thread that started the upload.
 //   CancelPutFile stops the reading; no event follows.
 // - GetFolder, PutFile, getVersion, GetVersion2, Post talk to a server at a URL: there is none, so
 //   ExecStatus is -1 (server unreachable), Response is empty and the finished event is raised.
@@ -24,6 +25,7 @@ namespace FSSCIP2Lib
     public class scip2Class : Iscip2, Stubs.IConnectionSource
     {
         private const string MediaNamespace = "http://search.yahoo.com/mrss/";
+        private const string YtNamespace = "http://gdata.youtube.com/schemas/2007";
 
         private readonly List<_Iscip2Events> m_listSink = new List<_Iscip2Events>();
         private volatile int m_nExecStatus;
@@ -85,13 +87,13 @@ namespace FSSCIP2Lib
                 "<atom:category term=\"Education\" label=\"Education\"><yt:assignable/></atom:category></app:categories>";
         }
 
-        public void PutYouTubeFile(string bstrCategory, string bstrTitle, string bstrKeywords, string bstrDescription, string bstrPath)
+        public void PutYouTubeFile(string bstrCategory, string bstrTitle, string bstrKeywords, string bstrDescription, string bstrPath, int nPrivate)
         {
             SynchronizationContext context = SynchronizationContext.Current;
             m_bCancel = false;
             m_nYouTubeProgress = 0;
             m_strYouTubeResponse = "";
-            Thread thread = new Thread(delegate() { Upload(bstrTitle, bstrPath, context); });
+            Thread thread = new Thread(delegate() { Upload(bstrTitle, bstrPath, nPrivate == 1, context); });
             thread.IsBackground = true;
             thread.Start();
         }
@@ -132,7 +134,7 @@ namespace FSSCIP2Lib
             Raise(context, finished);
         }
 
-        private void Upload(string strTitle, string strPath, SynchronizationContext context)
+        private void Upload(string strTitle, string strPath, bool bPrivate, SynchronizationContext context)
         {
             XmlDocument doc = new XmlDocument();
             XmlElement entry = doc.CreateElement("entry");
@@ -163,6 +165,10 @@ namespace FSSCIP2Lib
                 player.SetAttribute("url", new Uri(Path.GetFullPath(strLocal)).AbsoluteUri);
                 group.AppendChild(title);
                 group.AppendChild(player);
+                if (bPrivate)
+                {
+                    group.AppendChild(doc.CreateElement("yt", "private", YtNamespace));
+                }
                 entry.AppendChild(group);
             }
             catch (Exception ex)

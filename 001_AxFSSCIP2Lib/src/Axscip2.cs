@@ -232,11 +232,11 @@ namespace AxFSSCIP2Lib
             return ret;
         }
         
-        public virtual void PutYouTubeFile(string category, string title, string keyword, string description, string bstrPath)
+        public virtual void PutYouTubeFile(string category, string title, string keyword, string description, string bstrPath, int nPrivate)
         {
             if (ocx == null)
                 throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("PutYouTubeFile", System.Windows.Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
-            ocx.PutYouTubeFile(category, title, keyword, description, bstrPath);
+            ocx.PutYouTubeFile(category, title, keyword, description, bstrPath, nPrivate);
         }
         
         /// <summary>

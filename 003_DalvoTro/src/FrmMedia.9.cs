@@ -618,13 +618,105 @@ namespace DalvoTro
 
         #endregion
 
-        // Export and upload are done in their own issue.
+        /// <summary>
+        /// Exports the project to an mp4 named after the project, in the folder and at the bitrate
+        /// FrmExportMp4 asks for. An unsaved project is saved first, to have a name.
+        /// </summary>
         private void ExportToMP4Item_Click(object sender, EventArgs e)
         {
+            if (mainForm.StrProjectPath == "")
+            {
+                mainForm.SaveProject(false);
+                if (mainForm.StrProjectPath == "")
+                {
+                    return;
+                }
+            }
+            FrmExportMp4 frmExport = new FrmExportMp4(Path.GetDirectoryName(mainForm.StrProjectPath), GetTotalSeconds(),
+                Global.nSlideCanvasWidth, Global.nSlideCanvasHeight, PointConfig.GetUserConfig("VideoQuality", "Default"));
+            if (frmExport.ShowDialog(this) != DialogResult.OK)
+            {
+                return;
+            }
+            ExportToMp4(frmExport.ExportPath + "\\" + Path.GetFileNameWithoutExtension(mainForm.StrProjectPath) + ".mp4", frmExport.CustomBitrate);
         }
 
+        /// <summary>
+        /// Opens the upload window with the cursor choice, the saved video quality as the kbps
+        /// FrmYtUpload reads ("HighQuality" worked out for the canvas, Default when that would
+        /// pass the 2 GB limit), the mp4's estimated bytes (0 at the default rate) and the length.
+        /// </summary>
         private void UploadItem_Click(object sender, EventArgs e)
         {
+            string strQuality = PointConfig.GetUserConfig("VideoQuality", "Default");
+            if (strQuality == "HighQuality")
+            {
+                int nBitrate = FrmExportMp4.GetHighQualityBitrate(Global.nSlideCanvasWidth, Global.nSlideCanvasHeight, GetTotalSeconds(), true);
+                strQuality = (nBitrate < 0) ? "Default" : nBitrate.ToString();
+            }
+            decimal lEstimateSize = (strQuality == "Default") ? 0 : (decimal)Convert.ToInt32(strQuality) * GetTotalSeconds() * 1000 / 8;
+            FrmYtUpload frmUpload = new FrmYtUpload(m_bUseRealCursor, strQuality, lEstimateSize, GetTotalDuration());
+            frmUpload.ShowDialog(this);
+        }
+
+        /// <summary>
+        /// The project's length in whole seconds, rounded up and at least 1, as FrmExportMp4
+        /// divides by it.
+        /// </summary>
+        private int GetTotalSeconds()
+        {
+            return Math.Max(1, (GetTotalDuration() + 999) / 1000);
+        }
+
+        /// <summary>
+        /// Converts the project (Global.GetProjectFile) to strMp4File at nBitrate kbps (0 = the
+        /// converter's default), with the converter's position shown in FrmProgress; Cancel stops
+        /// it. The free tag is the recording's own, as the upload passes it. True when done.
+        /// </summary>
+        internal bool ExportToMp4(string strMp4File, int nBitrate)
+        {
+            int nTotalDuration = GetTotalDuration();
+            int nResult = FsApi.Ept2mp4(Global.GetProjectFile(""), Global.AppPath, 2, FsApi.GetFreeTag(m_strGolbalFsFileName),
+                Convert.ToInt32(m_bUseRealCursor), nBitrate, Global.GetSuitableFrameRate(slideList), strMp4File,
+                Global.nSlideCanvasWidth, Global.nSlideCanvasHeight);
+            if (nResult == 0)
+            {
+                MessageBox.Show(Lang.GetResource("Global", "msgUnableToExport", "Unable to export"));
+                return false;
+            }
+
+            FrmProgress frmProgress = new FrmProgress(true);
+            frmProgress.SetTitle(ExportToMP4Item.Text);
+            frmProgress.Show(this);
+            this.Enabled = false;
+            // The status is the position reached, -1 when done; -256 is the too-big case.
+            int nPos = FsApi.GetEpt2mp4Status();
+            while (nPos >= 0)
+            {
+                float fPercent = nPos * 100.0f / nTotalDuration;
+                frmProgress.SetProgress((int)fPercent);
+                frmProgress.SetStatus(Lang.GetResource(this.Name, "msgExportMp4Status", "Exporting to MP4 ... %s%").Replace("%s", fPercent.ToString("00.00")));
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(100);
+                if (frmProgress.Cancel)
+                {
+                    FsApi.stopEpt2mp4();
+                    this.Enabled = true;
+                    frmProgress.Close();
+                    MessageBox.Show(Lang.GetResource("frmPointUpload", "msgConvertCancel", ""));
+                    return false;
+                }
+                nPos = FsApi.GetEpt2mp4Status();
+            }
+            this.Enabled = true;
+            frmProgress.Close();
+            if (nPos == -256)
+            {
+                MessageBox.Show(Lang.GetResource(this.Name, "msgExportMp4TooBig", "The video is too large to be exported."));
+                return false;
+            }
+            MessageBox.Show(Lang.GetResource(this.Name, "msgExportMp4Complete", "The MP4 file has been exported.") + "\n" + strMp4File);
+            return true;
         }
     }
 }

@@ -331,7 +331,7 @@ namespace DalvoTro
             // setup input file            
             string strFileName = Global.GetProjectFile("");
 
-            float nFrameRate = Global.GetSuitableFrameRate(Global.mediaForm.m_MediaSlideList);
+            float nFrameRate = Global.GetSuitableFrameRate(Global.mediaForm.SlideList);
             int nResult = FsApi.Ept2mp4(strFileName, Global.AppPath, 2,
                             FsApi.GetFreeTag(FrmMedia.m_strGolbalFsFileName), Convert.ToInt32(m_bUseRealCursor), m_nBitRate,
                             nFrameRate, m_strVideoFolder + "\\media.mp4", 0, 0);

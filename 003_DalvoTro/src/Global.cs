@@ -1040,6 +1040,50 @@ namespace DalvoTro
         }
 
         /// <summary>
+        /// The project as the converter reads it: the editor's slides (FrmMedia.SaveInfo) and the
+        /// current theme written to project.xml in strFolder ("" = the working folder, whose
+        /// video\ folder SaveInfo fills). Returns the file's path.
+        /// </summary>
+        public static string GetProjectFile(string strFolder)
+        {
+            if (strFolder == "")
+            {
+                strFolder = strWorkingPath;
+            }
+            string strFileName = strFolder + "\\project.xml";
+            System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+            System.Xml.XmlNode root = doc.AppendChild(doc.CreateElement("Project"));
+            mediaForm.SaveInfo(doc, root);
+            mediaForm.SaveCurrThemeToWorkingPath();
+            doc.Save(strFileName);
+            return strFileName;
+        }
+
+        /// <summary>
+        /// Frame rate for an mp4 of these slides: the highest of 10 (the rate the recorder captures
+        /// at) and the rates of their recordings, each read from the spacing of the first two
+        /// frames after the slide's start.
+        /// </summary>
+        public static float GetSuitableFrameRate(List<Slide> listSlide)
+        {
+            float fFrameRate = 10;
+            foreach (Slide s in listSlide)
+            {
+                if (s.SlideType != TypeOfSlide.dalvotro)
+                {
+                    continue;
+                }
+                int nFirst = FsApi.GetNextFrameTs(s.DalvoTroItem.mediaFileName, s.DalvoTroItem.pos);
+                int nSecond = FsApi.GetNextFrameTs(s.DalvoTroItem.mediaFileName, nFirst);
+                if (nFirst >= 0 && nSecond > nFirst)
+                {
+                    fFrameRate = Math.Max(fFrameRate, 1000.0f / (nSecond - nFirst));
+                }
+            }
+            return fFrameRate;
+        }
+
+        /// <summary>
         /// Writes the numbers of queue to strFile, one a line, leaving the queue as it was.
         /// </summary>
         public static void QueueToTxt(Queue<long> queue, string strFile)
