@@ -45,8 +45,14 @@ namespace DalvoTro.Tests
                 }
             };
             timer.Start();
-            act();
-            timer.Stop();
+            try
+            {
+                act();
+            }
+            finally
+            {
+                timer.Stop();
+            }
             return strSeen;
         }
 
