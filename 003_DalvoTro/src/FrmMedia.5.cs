@@ -341,7 +341,7 @@ namespace DalvoTro
                             {
                                 File.Delete(strBKthumbnailFileName);
                             }
-                            item.BmpBKThumb.Save(strBKthumbnailFileName, System.Drawing.Imaging.ImageFormat.Jpeg);
+                            item.BmpBKThumb.Save(strBKthumbnailFileName.Replace('\\', Path.DirectorySeparatorChar), System.Drawing.Imaging.ImageFormat.Jpeg);
 
                             //cross file version
                             string strNoteOutput = strFsFolder + "\\note" + (slideNum + 1).ToString("000") + ".xml";
@@ -371,7 +371,7 @@ namespace DalvoTro
                             {
                                 File.Delete(strBKthumbnailFileName);
                             }
-                            item.BmpBKThumb.Save(strBKthumbnailFileName, System.Drawing.Imaging.ImageFormat.Jpeg);
+                            item.BmpBKThumb.Save(strBKthumbnailFileName.Replace('\\', Path.DirectorySeparatorChar), System.Drawing.Imaging.ImageFormat.Jpeg);
 
                             //cross file version
                             string strNoteOutput = strVideoFolder + "\\note" + (slideNum + 1).ToString("000") + ".xml";

@@ -114,7 +114,7 @@ namespace DalvoTro
                     // The thumbnail is taken at the item's start position and sized 160 by 90.
                     FsApi.CreateThumbNail(path, thumbFilename, item1.pos, 160, 90);
 
-                    slideList[nInsertPos].BmpThumb = new Bitmap(thumbFilename);
+                    slideList[nInsertPos].BmpBKThumb = Global.LoadUnlockedBitmap(thumbFilename);
 
                     m_SlideListView.Items[nInsertPos].Text = item1.title;
                     slideList[nInsertPos].SlideType = TypeOfSlide.dalvotro;

@@ -953,7 +953,7 @@ namespace DalvoTro
                             if ((note_video.m_bmpThumbnail != null))
                             {
                                 string strThumbnailPath = note_video.m_strReferencePath + "\\" + "thumbnails" + "\\" + Path.GetFileNameWithoutExtension(note_video.m_strFilePath) + ".jpg";
-                                note_video.m_bmpThumbnail.Save(strThumbnailPath, System.Drawing.Imaging.ImageFormat.Jpeg);
+                                note_video.m_bmpThumbnail.Save(strThumbnailPath.Replace('\\', Path.DirectorySeparatorChar), System.Drawing.Imaging.ImageFormat.Jpeg);
                             }
                         }
 

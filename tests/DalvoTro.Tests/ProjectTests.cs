@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
+using DalvoTro.Notes;
 using Xunit;
 
 namespace DalvoTro.Tests
@@ -91,8 +92,8 @@ namespace DalvoTro.Tests
             for (int i = 0; i < 2; i++)
             {
                 CNoteRect note = new CNoteRect(TypeOfNote.Rect);
-                note.m_nStartTime = 1000 * i;
-                note.m_nEndTime = 1000 * i + 500;
+                note.m_nStartTime = media.SlideList[i].DalvoTroItem.pos + 100;
+                note.m_nEndTime = note.m_nStartTime + 500 * (i + 1);
                 note.m_rcRect.left = 10 + i;
                 note.m_rcRect.right = 100;
                 note.m_rcRect.bottom = 50;
@@ -109,7 +110,7 @@ namespace DalvoTro.Tests
             for (int i = 0; i < 2; i++)
             {
                 CNoteObject note = media.SlideList[i].NoteList.Find(n => n is CNoteRect);
-                Assert.Equal(1000 * i + 500, note.m_nEndTime);
+                Assert.Equal(media.SlideList[i].DalvoTroItem.pos + 100 + 500 * (i + 1), note.m_nEndTime);
                 Assert.Equal(10 + i, note.m_rcRect.left);
             }
             Assert.Equal(strEpt, main.StrProjectPath);
