@@ -35,6 +35,7 @@ namespace DalvoTro.Tests
         private static FrmMain Start()
         {
             Global.AppClosing = false;
+            Global.m_ThemeMgr = null;
             Assert.True(Global.GenerateWorkingFolder(ref Global.strWorkingPath, 1));
             Global.UpdateDefaultSlideCanvasSize();
             FrmMain main = new FrmMain("");
