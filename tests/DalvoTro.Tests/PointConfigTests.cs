@@ -2,10 +2,6 @@ using System;
 using Microsoft.Win32;
 using Xunit;
 
-// The program keeps its state in statics (Global, PointConfig, the registry), so test classes run
-// one after another.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace DalvoTro.Tests
 {
     // The trial rules of PointConfig.CheckRegStatus, as Program runs it at start. Under Mono the
