@@ -16,6 +16,7 @@ namespace DalvoTro.Tests
             File.WriteAllText(Path.Combine(strTheme, "themeinfo.xml"), "<dalvotro ver=\"" + Application.ProductVersion +
                 "\"><project CanvasWidth=\"640\" CanvasHeight=\"360\" themeID=\"g1\"/></dalvotro>");
             File.WriteAllText(Path.Combine(strTheme, "note000.xml"), "<objects alias=\"Title\"/>");
+            string strOldWorking = Global.strWorkingPath;
             Global.strWorkingPath = strWorking;
             try
             {
@@ -30,6 +31,9 @@ namespace DalvoTro.Tests
             finally
             {
                 Directory.Delete(strWorking, true);
+                // Later tests get the themes of the folder they had, not this deleted one.
+                Global.strWorkingPath = strOldWorking;
+                Global.InitThemeMgr(false);
             }
         }
     }
