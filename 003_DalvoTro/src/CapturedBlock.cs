@@ -35,7 +35,7 @@ namespace DalvoTro
 
                 if (!string.IsNullOrEmpty(imgPath))
                 {
-                    using (Image image = Image.FromFile(imgPath))
+                    using (Image image = Image.FromFile(imgPath.Replace('\\', System.IO.Path.DirectorySeparatorChar)))
                     {
                         return image.Width == Screen.PrimaryScreen.Bounds.Width
                             && image.Height == Screen.PrimaryScreen.Bounds.Height;

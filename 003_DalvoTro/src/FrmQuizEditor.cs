@@ -321,7 +321,7 @@ namespace DalvoTro {
 				if (System.IO.Directory.Exists(strExamPath) == false) {
 					System.IO.Directory.CreateDirectory(strExamPath);
 				}
-                Bitmap bmpOriImage = new Bitmap(strImageFile);
+                Bitmap bmpOriImage = new Bitmap(strImageFile.Replace('\\', System.IO.Path.DirectorySeparatorChar));
 				if (bmpOriImage.Width > IMAGE_MAX_SIZE.Width || bmpOriImage.Height > IMAGE_MAX_SIZE.Height) {
                     Rectangle rectBox = new Rectangle(0, 0, IMAGE_MAX_SIZE.Width, IMAGE_MAX_SIZE.Height);
                     // The target keeps the source's aspect ratio inside 640x480. For example, a
@@ -341,7 +341,7 @@ namespace DalvoTro {
 						strFile = strExamPath + "\\" + strFileName + "(" + i + ").png";
 						i++;
 					}
-                    bmpTargetImg.Save(strFile, System.Drawing.Imaging.ImageFormat.Png);
+                    bmpTargetImg.Save(strFile.Replace('\\', System.IO.Path.DirectorySeparatorChar), System.Drawing.Imaging.ImageFormat.Png);
                     bmpTargetImg.Dispose();
 					strImageFile = System.IO.Path.GetFileName(strFile);
 				} else {

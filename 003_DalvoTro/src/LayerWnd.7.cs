@@ -311,7 +311,7 @@ namespace DalvoTro
 
             // The bitmap is saved and copied before it is disposed; after this call the caller's
             // bitmap can no longer be used.
-            bmp.Save(strFilePath, System.Drawing.Imaging.ImageFormat.Png);
+            bmp.Save(strFilePath.Replace('\\', Path.DirectorySeparatorChar), System.Drawing.Imaging.ImageFormat.Png);
             obj.m_bmpSrc = new System.Drawing.Bitmap(bmp);  // Copy bitmap
             bmp.Dispose();
             obj.m_strFilePath = Path.GetFileName(strFilePath);

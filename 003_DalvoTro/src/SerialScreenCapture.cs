@@ -504,7 +504,7 @@ namespace DalvoTro
                     
                 // The first frame is taken as the full-size base; later frames of the same size
                 // are treated as complete images.
-                using (Image img = Image.FromFile(blocksList[0].ImgPath))
+                using (Image img = Image.FromFile(blocksList[0].ImgPath.Replace('\\', Path.DirectorySeparatorChar)))
                 {
                     baseImageSize = img.Size;
                 }
@@ -541,7 +541,7 @@ namespace DalvoTro
 
         private bool IsBaseImage(CapturedBlock block)
         {
-            using (Image srcBmp = Image.FromFile(block.ImgPath))
+            using (Image srcBmp = Image.FromFile(block.ImgPath.Replace('\\', Path.DirectorySeparatorChar)))
             {
                 if (srcBmp.Size == baseImageSize)
                     return true;

@@ -278,7 +278,7 @@ namespace DalvoTro
                     if (obj is CNoteImage)
                     {
                         CNoteImage imgObj = (CNoteImage)obj;
-                        imgObj.m_bmpSrc.Save(strThemePath + "\\" + imgObj.m_strFilePath);
+                        imgObj.m_bmpSrc.Save((strThemePath + "\\" + imgObj.m_strFilePath).Replace('\\', Path.DirectorySeparatorChar));
                     }
                 }
                 foreach (CNoteObject obj in slide.NoteList)
@@ -286,14 +286,14 @@ namespace DalvoTro
                     if (obj is CNoteImage)
                     {
                         CNoteImage imgObj = (CNoteImage)obj;
-                        imgObj.m_bmpSrc.Save(strThemePath + "\\" + imgObj.m_strFilePath);
+                        imgObj.m_bmpSrc.Save((strThemePath + "\\" + imgObj.m_strFilePath).Replace('\\', Path.DirectorySeparatorChar));
                     }
                 }
                 nPageIdx++;
             }
 
             string strThumbPath = strThemePath + "\\thumb.png";
-            bmpThumb.Save(strThumbPath, System.Drawing.Imaging.ImageFormat.Png);
+            bmpThumb.Save(strThumbPath.Replace('\\', Path.DirectorySeparatorChar), System.Drawing.Imaging.ImageFormat.Png);
             return true;
         }
         #endregion
