@@ -605,23 +605,8 @@ namespace DalvoTro
 
         public static bool CheckFreeSpace(string strPath, long lNeedBytes)
         {
-            return GetFreeSpace(strPath) >= lNeedBytes;
-        }
-
-        private static long GetFreeSpace(string strPath)
-        {
-            // The drive is the one whose root is the longest start of the full path.
-            string strFull = System.IO.Path.GetFullPath(strPath);
-            System.IO.DriveInfo drive = null;
-            foreach (System.IO.DriveInfo d in System.IO.DriveInfo.GetDrives())
-            {
-                if (d.IsReady && strFull.StartsWith(d.RootDirectory.FullName, StringComparison.OrdinalIgnoreCase) &&
-                    (drive == null || d.RootDirectory.FullName.Length > drive.RootDirectory.FullName.Length))
-                {
-                    drive = d;
-                }
-            }
-            return drive == null ? 0 : drive.AvailableFreeSpace;
+            DriveInfo drive = GetDrive(strPath);
+            return (drive == null ? 0 : drive.AvailableFreeSpace) >= lNeedBytes;
         }
 
         public static void CopyDirectory(string strSrc, string strDst, bool bOverwrite)
@@ -1167,7 +1152,7 @@ namespace DalvoTro
             foreach (DriveInfo drive in DriveInfo.GetDrives())
             {
                 string strRoot = drive.RootDirectory.FullName;
-                if (strFullPath.StartsWith(strRoot, StringComparison.OrdinalIgnoreCase)
+                if (drive.IsReady && strFullPath.StartsWith(strRoot, StringComparison.OrdinalIgnoreCase)
                     && (driveFound == null || strRoot.Length > driveFound.RootDirectory.FullName.Length))
                 {
                     driveFound = drive;

@@ -479,29 +479,36 @@ int SetHardAcceleration(int nLevel)
 
 /* ---------------------------------------------------------------- fsLib: .fs file facts */
 
-int GetFileFormatVersion(const char *pszFs)
+/* Reads the header of the .fs named as the program names it (frame times left out). */
+static int ReadFsHeader(const char *pszFs, FsInfo *pInfo)
 {
     char szPath[MAX_PATH_LEN];
-    FsInfo info;
     FixPath(pszFs, szPath);
-    if (!ReadFs(szPath, &info, 0))
+    if (!ReadFs(szPath, pInfo, 0))
+    {
+        return 0;
+    }
+    FreeFs(pInfo);
+    return 1;
+}
+
+int GetFileFormatVersion(const char *pszFs)
+{
+    FsInfo info;
+    if (!ReadFsHeader(pszFs, &info))
     {
         return -1;
     }
-    FreeFs(&info);
     return info.nVersion;
 }
 
 int GetECTState(const char *pszFs)
 {
-    char szPath[MAX_PATH_LEN];
     FsInfo info;
-    FixPath(pszFs, szPath);
-    if (!ReadFs(szPath, &info, 0))
+    if (!ReadFsHeader(pszFs, &info))
     {
         return -1;
     }
-    FreeFs(&info);
     return info.nProtect;
 }
 
@@ -565,54 +572,42 @@ int ListIndex(const char *pszTxt, const char *pszFs)
 
 int GetAudioBitrate(const char *pszFs)
 {
-    char szPath[MAX_PATH_LEN];
     FsInfo info;
-    FixPath(pszFs, szPath);
-    if (!ReadFs(szPath, &info, 0))
+    if (!ReadFsHeader(pszFs, &info))
     {
         return -1;
     }
-    FreeFs(&info);
     return info.nAudioBitrate;
 }
 
 /* Duration in ms; 0 when there is no readable .fs (nothing recorded yet). */
 int GetLength(const char *pszFs)
 {
-    char szPath[MAX_PATH_LEN];
     FsInfo info;
-    FixPath(pszFs, szPath);
-    if (!ReadFs(szPath, &info, 0))
+    if (!ReadFsHeader(pszFs, &info))
     {
         return 0;
     }
-    FreeFs(&info);
     return info.nDuration;
 }
 
 int GetFreeTag(const char *pszFs)
 {
-    char szPath[MAX_PATH_LEN];
     FsInfo info;
-    FixPath(pszFs, szPath);
-    if (!ReadFs(szPath, &info, 0))
+    if (!ReadFsHeader(pszFs, &info))
     {
         return -1;
     }
-    FreeFs(&info);
     return info.nFreeTag;
 }
 
 int GetFileHeaderDim(const char *pszFs, int *pWidth, int *pHeight)
 {
-    char szPath[MAX_PATH_LEN];
     FsInfo info;
-    FixPath(pszFs, szPath);
-    if (!ReadFs(szPath, &info, 0))
+    if (!ReadFsHeader(pszFs, &info))
     {
         return 0;
     }
-    FreeFs(&info);
     *pWidth = info.nWidth;
     *pHeight = info.nHeight;
     return 1;
@@ -621,14 +616,11 @@ int GetFileHeaderDim(const char *pszFs, int *pWidth, int *pHeight)
 /* Every frame has the recorded area's size; there is none past the end. */
 int GetKeyframeDim(const char *pszFs, int nPos, int *pWidth, int *pHeight)
 {
-    char szPath[MAX_PATH_LEN];
     FsInfo info;
-    FixPath(pszFs, szPath);
-    if (!ReadFs(szPath, &info, 0))
+    if (!ReadFsHeader(pszFs, &info))
     {
         return 0;
     }
-    FreeFs(&info);
     if (nPos < 0 || nPos > info.nDuration)
     {
         return 0;

@@ -8,22 +8,24 @@ namespace DalvoTro.Tests
     // The start as Program joins the classes, and the editor's slide rules through its own handlers.
     public class EditorTests
     {
-        private static FrmMedia Start()
+        // The start as Program makes it, in a new working folder; the other window tests use it too.
+        internal static FrmMain Start()
         {
             Global.AppClosing = false;
+            Global.m_ThemeMgr = null;
             Assert.True(Global.GenerateWorkingFolder(ref Global.strWorkingPath, 1));
             Global.UpdateDefaultSlideCanvasSize();
             FrmMain main = new FrmMain("");
             main.Show();
             for (int i = 0; i < 100 && !Global.mediaForm.Visible; i++)
                 Application.DoEvents();
-            return Global.mediaForm;
+            return main;
         }
 
-        private static void Stop(FrmMedia media)
+        internal static void Stop()
         {
             FrmMain.ProjectDirty = false;
-            media.Close();
+            Global.mediaForm.Close();
             Global.DelFolderRecursive(Global.strWorkingPath, true);
         }
 
@@ -41,18 +43,20 @@ namespace DalvoTro.Tests
         [Fact]
         public void StartOpensEmptyEditorWithRibbon()
         {
-            FrmMedia media = Start();
+            Start();
+            FrmMedia media = Global.mediaForm;
             Assert.True(media.Visible);
             Assert.Empty(media.SlideList);
             var startAni = (RibbonComboBox)typeof(FrmMedia).GetField("StartAniCmb", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(media);
             Assert.Equal(4, startAni.DropDownItems.Count);
-            Stop(media);
+            Stop();
         }
 
         [Fact]
         public void SlidesMoveDeleteWithUndoAndRename()
         {
-            FrmMedia media = Start();
+            Start();
+            FrmMedia media = Global.mediaForm;
             foreach (string strTitle in new[] { "A", "B", "C" })
             {
                 Slide slide = new Slide(new SlideMaster(1920, 1080));
@@ -78,7 +82,7 @@ namespace DalvoTro.Tests
             Assert.Equal("Intro,B,C", Titles(media));
             Call(media, "UndoBtn_Click");
             Assert.Equal("A,B,C", Titles(media));
-            Stop(media);
+            Stop();
         }
     }
 }

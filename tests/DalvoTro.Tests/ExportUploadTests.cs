@@ -14,21 +14,13 @@ namespace DalvoTro.Tests
     {
         public ExportUploadTests()
         {
-            Global.AppClosing = false;
-            Assert.True(Global.GenerateWorkingFolder(ref Global.strWorkingPath, 1));
-            Global.UpdateDefaultSlideCanvasSize();
-            new FrmMain("").Show();
-            for (int i = 0; i < 100 && !Global.mediaForm.Visible; i++)
-                Application.DoEvents();
-            object strFsp = typeof(ProjectTests).GetMethod("MakeRecording", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
-            Global.mediaForm.ImportDalvoTro((string)strFsp);
+            EditorTests.Start();
+            Global.mediaForm.ImportDalvoTro(ProjectTests.MakeRecording());
         }
 
         public void Dispose()
         {
-            FrmMain.ProjectDirty = false;
-            Global.mediaForm.Close();
-            Global.DelFolderRecursive(Global.strWorkingPath, true);
+            EditorTests.Stop();
         }
 
         // Runs act while a timer closes each modal window, and returns what they said.

@@ -11,7 +11,7 @@ namespace DalvoTro.Tests
     public class ProjectTests
     {
         // A recording with two segments (0-3000 "intro", 3000-5000 "part"), as the recorder leaves it.
-        private static string MakeRecording()
+        internal static string MakeRecording()
         {
             string strDir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(Path.Combine(strDir, "icons"));
@@ -30,26 +30,6 @@ namespace DalvoTro.Tests
             fsp.IndexList.Add(new FspIndex("part", 3000, "2024/1/2", "0:00:02", ""));
             fsp.Save(Path.Combine(strDir, "project.fsp"));
             return Path.Combine(strDir, "project.fsp");
-        }
-
-        private static FrmMain Start()
-        {
-            Global.AppClosing = false;
-            Global.m_ThemeMgr = null;
-            Assert.True(Global.GenerateWorkingFolder(ref Global.strWorkingPath, 1));
-            Global.UpdateDefaultSlideCanvasSize();
-            FrmMain main = new FrmMain("");
-            main.Show();
-            for (int i = 0; i < 100 && !Global.mediaForm.Visible; i++)
-                Application.DoEvents();
-            return main;
-        }
-
-        private static void Stop()
-        {
-            FrmMain.ProjectDirty = false;
-            Global.mediaForm.Close();
-            Global.DelFolderRecursive(Global.strWorkingPath, true);
         }
 
         [Fact]
@@ -74,20 +54,20 @@ namespace DalvoTro.Tests
         [Fact]
         public void ImportedRecordingBecomesSlides()
         {
-            Start();
+            EditorTests.Start();
             FrmMedia media = Global.mediaForm;
             media.ImportDalvoTro(MakeRecording());
             Assert.Equal(new[] { "intro", "part" }, media.SlideList.ConvertAll(s => s.Title));
             Assert.Equal(TypeOfSlide.dalvotro, media.SlideList[1].SlideType);
             Assert.Equal(3000, media.SlideList[1].DalvoTroItem.pos);
             Assert.True(File.Exists(Global.strWorkingPath + "\\video\\fs\\media.fs"));
-            Stop();
+            EditorTests.Stop();
         }
 
         [Fact]
         public void SavedProjectOpensWithSameSlidesAndNotes()
         {
-            FrmMain main = Start();
+            FrmMain main = EditorTests.Start();
             FrmMedia media = Global.mediaForm;
             media.ImportDalvoTro(MakeRecording());
             for (int i = 0; i < 2; i++)
@@ -115,7 +95,7 @@ namespace DalvoTro.Tests
                 Assert.Equal(10 + i, note.m_rcRect.left);
             }
             Assert.Equal(strEpt, main.StrProjectPath);
-            Stop();
+            EditorTests.Stop();
             File.Delete(strEpt);
         }
     }
