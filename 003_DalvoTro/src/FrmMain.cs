@@ -62,12 +62,15 @@ namespace DalvoTro
         }
 
         /// <summary>
-        /// The editor is shown first, since its Load makes what loading a project needs.
+        /// The editor is shown first, since its Load makes what loading a project needs. The
+        /// input that came with its showing (a pointer already over the stage) is handled before
+        /// the project is loaded, as it is before File → Open.
         /// </summary>
         private void FrmMain_Shown(object sender, EventArgs e)
         {
             mediaForm.Show();
             this.Hide();
+            Application.DoEvents();
             if (m_strStartProject != "")
             {
                 LoadProject(m_strStartProject);

@@ -9,13 +9,14 @@ namespace DalvoTro.Tests
     public class EditorTests
     {
         // The start as Program makes it, in a new working folder; the other window tests use it too.
-        internal static FrmMain Start()
+        internal static FrmMain Start(string strProjectPath = "", System.EventHandler onEditorLoad = null)
         {
             Global.AppClosing = false;
             Global.m_ThemeMgr = null;
             Assert.True(Global.GenerateWorkingFolder(ref Global.strWorkingPath, 1));
             Global.UpdateDefaultSlideCanvasSize();
-            FrmMain main = new FrmMain("");
+            FrmMain main = new FrmMain(strProjectPath);
+            Global.mediaForm.Load += onEditorLoad;
             main.Show();
             for (int i = 0; i < 100 && !Global.mediaForm.Visible; i++)
                 Application.DoEvents();
@@ -50,6 +51,28 @@ namespace DalvoTro.Tests
             var startAni = (RibbonComboBox)typeof(FrmMedia).GetField("StartAniCmb", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(media);
             Assert.Equal(4, startAni.DropDownItems.Count);
             Stop();
+        }
+
+        // A project given to Program opens as File -> Open opens it, though the pointer is over
+        // the stage as the editor appears.
+        [Fact]
+        public void ProjectGivenAtStartOpensUsableEditor()
+        {
+            string strEpt = ProjectTests.SaveNotedProject(Start());
+            Stop();
+
+            Start(strEpt, (sender, e) =>
+            {
+                Stage stage = ((FrmMedia)sender).ucStage;
+                stage.BeginInvoke(new System.Action(() => typeof(Control).GetMethod("OnMouseMove", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(stage, new object[] { new MouseEventArgs(MouseButtons.None, 0, 200, 150, 0) })));
+            });
+            for (int i = 0; i < 10; i++)
+                Application.DoEvents();
+            Assert.True(Global.mediaForm.Visible);
+            Assert.Equal("intro,part", Titles(Global.mediaForm));
+            Stop();
+            System.IO.File.Delete(strEpt);
         }
 
         [Fact]

@@ -64,10 +64,9 @@ namespace DalvoTro.Tests
             EditorTests.Stop();
         }
 
-        [Fact]
-        public void SavedProjectOpensWithSameSlidesAndNotes()
+        // The recording imported, a rectangle on each slide, saved to a new .ept.
+        internal static string SaveNotedProject(FrmMain main)
         {
-            FrmMain main = EditorTests.Start();
             FrmMedia media = Global.mediaForm;
             media.ImportDalvoTro(MakeRecording());
             for (int i = 0; i < 2; i++)
@@ -83,6 +82,15 @@ namespace DalvoTro.Tests
             string strEpt = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".ept");
             main.StrProjectPath = strEpt;
             Assert.True(main.SaveProject(false));
+            return strEpt;
+        }
+
+        [Fact]
+        public void SavedProjectOpensWithSameSlidesAndNotes()
+        {
+            FrmMain main = EditorTests.Start();
+            FrmMedia media = Global.mediaForm;
+            string strEpt = SaveNotedProject(main);
 
             Assert.True(main.NewProject());
             Assert.Empty(media.SlideList);
