@@ -224,6 +224,7 @@ namespace DalvoTro
             // events into the same handlers, so a note added, removed or adjusted in any of the
             // three views updates this form the same way.
             m_LayerEditWnd.OnNoteAdd += OnNoteAdd;
+            m_LayerEditWnd.OnCurNoteChanged += OnNoteAdd;
             m_LayerEditWnd.OnNoteAddCancel += OnNoteAddCancel;
             m_LayerEditWnd.OnNoteRemove += OnNoteRemove;
             m_LayerEditWnd.OnNoteSelectChange += OnNoteSelectChange;
@@ -235,6 +236,7 @@ namespace DalvoTro
             m_LayerEditWnd.OnNoteZOrderChanged += OnNoteZOrderChanged;
 
             m_VideoPlayerWnd.OnNoteAdd += OnNoteAdd;
+            m_VideoPlayerWnd.OnCurNoteChanged += OnNoteAdd;
             m_VideoPlayerWnd.OnNoteAddCancel += OnNoteAddCancel;
             m_VideoPlayerWnd.OnNoteRemove += OnNoteRemove;
             m_VideoPlayerWnd.OnNoteSelectChange += OnNoteSelectChange;
@@ -255,6 +257,7 @@ namespace DalvoTro
             ucStage.SlideDisplayPadding = new Padding(20);
             ucStage.BackColor = Color.FromArgb(221, 221, 221);
             ucStage.OnNoteAdd += OnNoteAdd;
+            ucStage.OnCurNoteChanged += OnNoteAdd;
             ucStage.OnNoteRemove += OnNoteRemove;
             ucStage.OnNoteSelectChange += OnNoteSelectChange;
             ucStage.OnNoteAdjusting += OnNoteAdjusting;

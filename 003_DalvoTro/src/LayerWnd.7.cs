@@ -313,6 +313,7 @@ namespace DalvoTro
             // bitmap can no longer be used.
             bmp.Save(strFilePath.Replace('\\', Path.DirectorySeparatorChar), System.Drawing.Imaging.ImageFormat.Png);
             obj.m_bmpSrc = new System.Drawing.Bitmap(bmp);  // Copy bitmap
+            obj.SetSavedCrop(0, 0, bmp.Width, bmp.Height);
             bmp.Dispose();
             obj.m_strFilePath = Path.GetFileName(strFilePath);
 

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
+using DalvoTro.Notes;
 using Xunit;
 
 namespace DalvoTro.Tests
@@ -82,6 +84,27 @@ namespace DalvoTro.Tests
             Assert.Equal("Intro,B,C", Titles(media));
             Call(media, "UndoBtn_Click");
             Assert.Equal("A,B,C", Titles(media));
+            Stop();
+        }
+
+        [Fact]
+        public void ImageToolAddsWholePictureToObjectList()
+        {
+            Start();
+            FrmMedia media = Global.mediaForm;
+            Slide slide = new Slide(new SlideMaster(1920, 1080));
+            slide.DalvoTroItem.PosEnd = 5000;
+            media.AddSlide(slide);
+            media.MediaSlideListView.Items[0].Selected = true;
+            FrmMain.ProjectDirty = false;
+            BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
+            LayerWnd wnd = (LayerWnd)typeof(FrmMedia).GetField("m_CurEditWnd", flags).GetValue(media);
+
+            wnd.AddImage(new Bitmap(120, 80), new Rectangle(900, 500, 120, 80), true);
+            ListView list = (ListView)typeof(FrmMedia).GetField("NoteObjListView", flags).GetValue(media);
+            CNoteImage note = (CNoteImage)((ListViewItem)Assert.Single(list.Items)).Tag;
+            Assert.True(FrmMain.ProjectDirty);
+            Assert.Equal(new RectangleF(0, 0, 120, 80), note.GetSavedCrop(0));
             Stop();
         }
     }
