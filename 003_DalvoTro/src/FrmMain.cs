@@ -151,12 +151,14 @@ namespace DalvoTro
             Global.FrmMainUndoMgr.Reset();
             Global.FrmMediaUndoMgr.Reset();
 
-            // Canvas and theme go back to their defaults; the theme is loaded again on next use.
+            // Canvas and theme go back to their defaults; the theme manager is made again without
+            // the old project's theme.
             Global.UpdateDefaultSlideCanvasSize();
             Global.UpdateSlideThumbSize();
             mediaForm.UpdateResolution();
             UpdateResolution();
             Global.m_ThemeMgr = null;
+            Global.InitThemeMgr(false);
             return true;
         }
 
@@ -191,6 +193,7 @@ namespace DalvoTro
                 ResetEditor();
                 return false;
             }
+            Global.InitThemeMgr(false); // with the theme packed in the project
 
             XmlElement root = doc.DocumentElement;
             Global.nSlideCanvasWidth = Convert.ToInt32(root.GetAttribute("width"));
@@ -254,7 +257,9 @@ namespace DalvoTro
             root.AppendChild(absEle);
 
             mediaForm.SaveInfo(doc, root);
-            mediaForm.SaveCurrThemeToWorkingPath();
+            // The project's own theme is in place already; copied onto itself it would be emptied.
+            if (Global.m_ThemeMgr?.m_CurrThemeInfo?.m_bThemeInProject != true)
+                mediaForm.SaveCurrThemeToWorkingPath();
             doc.Save(Path.Combine(Global.strWorkingPath, PROJECT_FILE_NAME));
 
             try

@@ -1251,7 +1251,10 @@ namespace DalvoTro
             System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
             System.Xml.XmlNode root = doc.AppendChild(doc.CreateElement("Project"));
             mediaForm.SaveInfo(doc, root);
-            mediaForm.SaveCurrThemeToWorkingPath();
+            if (m_ThemeMgr?.m_CurrThemeInfo?.m_bThemeInProject != true) // a project's own theme is in place already
+            {
+                mediaForm.SaveCurrThemeToWorkingPath();
+            }
             doc.Save(strFileName);
             return strFileName;
         }

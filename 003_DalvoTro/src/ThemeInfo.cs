@@ -85,7 +85,7 @@ namespace DalvoTro
     public class ThemeInfo
     {
         #region Public Variables
-        public static string PRESET_THEME_PATH = Global.AppPath + "\\theme";
+        public static string PRESET_THEME_PATH = Global.AppPath + Path.DirectorySeparatorChar + "theme";
         public static string CUSTOM_THEME_PATH =
             (Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) is var s && s != "" ? s : Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments)) + "\\SymeRex\\DalvoTro\\CustomTheme";
         #endregion

@@ -29,7 +29,7 @@ namespace DalvoTro.Tests
             Global.DelFolderRecursive(Global.strWorkingPath, true);
         }
 
-        private static void Call(FrmMedia media, string strHandler, object e = null)
+        internal static void Call(FrmMedia media, string strHandler, object e = null)
         {
             typeof(FrmMedia).GetMethod(strHandler, BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(media, new object[] { null, e ?? System.EventArgs.Empty });

@@ -23,8 +23,9 @@ namespace DalvoTro.Tests
             EditorTests.Stop();
         }
 
-        // Runs act while a timer closes each modal window, and returns what they said.
-        private static string CloseDialogsWhile(Action act)
+        // Runs act while a timer closes each modal window (or hands it to answer), and returns
+        // what they said.
+        internal static string CloseDialogsWhile(Action act, Action<Form> answer = null)
         {
             string strSeen = "";
             Timer timer = new Timer { Interval = 200 };
@@ -33,7 +34,7 @@ namespace DalvoTro.Tests
                 foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
                 {
                     strSeen += f.GetType().Name + ":" + string.Join("|", f.Controls.Cast<Control>().Select(c => c.Text)) + ";";
-                    f.Close();
+                    (answer ?? (g => g.Close()))(f);
                 }
             };
             timer.Start();

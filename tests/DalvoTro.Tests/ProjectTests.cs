@@ -98,5 +98,24 @@ namespace DalvoTro.Tests
             EditorTests.Stop();
             File.Delete(strEpt);
         }
+
+        // A project opened from an .ept and saved again keeps the theme packed in it.
+        [Fact]
+        public void ReopenedProjectKeepsItsThemeWhenSaved()
+        {
+            FrmMain main = EditorTests.Start();
+            Global.mediaForm.ImportDalvoTro(MakeRecording());
+            string strEpt = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".ept");
+            main.StrProjectPath = strEpt;
+            Assert.True(main.SaveProject(false));
+            Assert.True(main.LoadProject(strEpt));
+            Assert.True(main.SaveProject(false));
+
+            Assert.True(main.LoadProject(strEpt));
+            Assert.True(File.Exists(Path.Combine(Global.strWorkingPath, "video", "theme", "themeinfo.xml")));
+            Assert.True(Global.m_ThemeMgr.m_CurrThemeInfo.m_bThemeInProject);
+            EditorTests.Stop();
+            File.Delete(strEpt);
+        }
     }
 }

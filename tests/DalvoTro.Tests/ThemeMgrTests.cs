@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -33,6 +34,50 @@ namespace DalvoTro.Tests
                 Directory.Delete(strWorking, true);
                 // Later tests get the themes of the folder they had, not this deleted one.
                 Global.strWorkingPath = strOldWorking;
+                Global.InitThemeMgr(false);
+            }
+        }
+
+        // Edit Theme on a custom theme, a slide added, then Save Theme over it: the overwrite
+        // dialog has the theme's name and the theme is written again in its folder.
+        [Fact]
+        public void SaveThemeAfterEditThemeRewritesTheCustomTheme()
+        {
+            string strOldCustom = ThemeInfo.CUSTOM_THEME_PATH;
+            ThemeInfo.CUSTOM_THEME_PATH = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            string strTheme = Path.Combine(ThemeInfo.CUSTOM_THEME_PATH, "Mine");
+            Global.CopyDirectory(Path.Combine(Global.AppPath, "theme", "Plain"), strTheme, true);
+            File.WriteAllText(Path.Combine(strTheme, "themeinfo.xml"), "<dalvotro ver=\"" + Application.ProductVersion +
+                "\"><project CanvasWidth=\"1280\" CanvasHeight=\"720\" themeID=\"g2\" alias=\"Mine\"/></dalvotro>");
+            EditorTests.Start();
+            FrmMedia media = Global.mediaForm;
+            string strName = null;
+            try
+            {
+                ExportUploadTests.CloseDialogsWhile(() => EditorTests.Call(media, "EditThemeItem_Click"), f =>
+                {
+                    ((ListView)f.Controls.Find("ThemeListView", true)[0]).Items.Cast<ListViewItem>().First(i => i.Text.StartsWith("Mine")).Selected = true;
+                    ((Button)f.Controls.Find("OKBtn", true)[0]).PerformClick();
+                });
+                EditorTests.Call(media, "AddSlideBtn_Click");
+                bool bSaved = false;
+                ExportUploadTests.CloseDialogsWhile(() => bSaved = media.SaveTheme(), f =>
+                {
+                    strName = f.Controls.Find("TxtThemeName", true)[0].Text;
+                    ((Button)f.Controls.Find("BtnSave", true)[0]).PerformClick();
+                });
+                Assert.True(bSaved);
+                Assert.Equal("Mine", strName);
+                ThemeInfo theme = new ThemeInfo();
+                Assert.True(theme.Initial(Path.Combine(strTheme, "themeinfo.xml")));
+                Assert.Equal("Mine", theme.m_strAlias);
+                Assert.Equal(3, theme.m_listTemplateInfo.Count);
+            }
+            finally
+            {
+                EditorTests.Stop();
+                Directory.Delete(ThemeInfo.CUSTOM_THEME_PATH, true);
+                ThemeInfo.CUSTOM_THEME_PATH = strOldCustom;
                 Global.InitThemeMgr(false);
             }
         }
