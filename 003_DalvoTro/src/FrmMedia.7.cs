@@ -135,7 +135,7 @@ namespace DalvoTro
 
             if (bSaveAs || mainForm.StrProjectPath == "")
             {
-                string strNewThemeFolder = ThemeInfo.CUSTOM_THEME_PATH + "\\theme";
+                string strNewThemeFolder = Path.Combine(ThemeInfo.CUSTOM_THEME_PATH, "theme");
                 int nIdx = 1;
                 // Takes the first free folder name. If theme1 and theme2 exist, theme3 is created.
                 do

@@ -86,8 +86,8 @@ namespace DalvoTro
     {
         #region Public Variables
         public static string PRESET_THEME_PATH = Global.AppPath + Path.DirectorySeparatorChar + "theme";
-        public static string CUSTOM_THEME_PATH =
-            (Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) is var s && s != "" ? s : Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments)) + "\\SymeRex\\DalvoTro\\CustomTheme";
+        public static string CUSTOM_THEME_PATH = Path.Combine(
+            Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) is var s && s != "" ? s : Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "SymeRex", "DalvoTro", "CustomTheme");
         #endregion
 
         #region Internal Variables

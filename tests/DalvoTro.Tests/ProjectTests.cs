@@ -112,10 +112,7 @@ namespace DalvoTro.Tests
         public void ReopenedProjectKeepsItsThemeWhenSaved()
         {
             FrmMain main = EditorTests.Start();
-            Global.mediaForm.ImportDalvoTro(MakeRecording());
-            string strEpt = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".ept");
-            main.StrProjectPath = strEpt;
-            Assert.True(main.SaveProject(false));
+            string strEpt = SaveNotedProject(main);
             Assert.True(main.LoadProject(strEpt));
             Assert.True(main.SaveProject(false));
 
