@@ -40,9 +40,20 @@ namespace DalvoTro
             }
         }
 
+        /// <summary>
+        /// A file that is not XML, or has no Version, gives "0": a version the import turns down.
+        /// </summary>
         public static string GetFspVer(string strFileName)
         {
-            return (string)XDocument.Load(strFileName).Root.Attribute("Version");
+            try
+            {
+                string strVer = (string)XDocument.Load(strFileName).Root.Attribute("Version");
+                return String.IsNullOrEmpty(strVer) ? "0" : strVer;
+            }
+            catch (Exception)
+            {
+                return "0";
+            }
         }
     }
 }

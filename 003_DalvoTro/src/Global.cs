@@ -946,7 +946,10 @@ namespace DalvoTro
 
         /// <summary>
         /// Moves the slide at nFrom to nTo in the slide list and in its list view, so that both
-        /// stay index-aligned; the list item keeps its text, tag and selection.
+        /// stay index-aligned. The items stay and their texts, tags and selections move with the
+        /// slides, as under Mono the list's sorter (by item index) puts a re-inserted item back.
+        /// They are handed on from nTo back to nFrom, so a moved selection is set before the old
+        /// one is cleared and the stage keeps its slide.
         /// </summary>
         public static void MoveSlide(int nFrom, int nTo, List<Slide> listSlide, SlideListView slideListView)
         {
@@ -954,11 +957,20 @@ namespace DalvoTro
             listSlide.RemoveAt(nFrom);
             listSlide.Insert(nTo, slide);
 
-            ListViewItem item = slideListView.Items[nFrom];
-            bool bSelected = item.Selected;
-            slideListView.Items.RemoveAt(nFrom);
-            slideListView.Items.Insert(nTo, item);
-            item.Selected = bSelected;
+            int nStep = Math.Sign(nTo - nFrom);
+            string strText = slideListView.Items[nFrom].Text;
+            bool bSelected = slideListView.Items[nFrom].Selected;
+            for (int i = nTo; i != nFrom - nStep; i -= nStep)
+            {
+                ListViewItem item = slideListView.Items[i];
+                string strTextHere = item.Text;
+                bool bSelectedHere = item.Selected;
+                item.Text = strText;
+                item.Tag = listSlide[i];
+                item.Selected = bSelected;
+                strText = strTextHere;
+                bSelected = bSelectedHere;
+            }
         }
 
         /// <summary>

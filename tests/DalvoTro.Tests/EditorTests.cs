@@ -40,6 +40,19 @@ namespace DalvoTro.Tests
             return string.Join(",", media.SlideList.ConvertAll(s => s.Title));
         }
 
+        // The list view's item texts, a '*' on each selected one; each item's Tag is the slide at its index.
+        private static string Listed(FrmMedia media)
+        {
+            string str = "";
+            for (int i = 0; i < media.MediaSlideListView.Items.Count; i++)
+            {
+                ListViewItem item = media.MediaSlideListView.Items[i];
+                Assert.Same(media.SlideList[i], item.Tag);
+                str += (i > 0 ? "," : "") + item.Text + (item.Selected ? "*" : "");
+            }
+            return str;
+        }
+
         [Fact]
         public void StartOpensEmptyEditorWithRibbon()
         {
@@ -64,17 +77,23 @@ namespace DalvoTro.Tests
                 slide.DalvoTroItem.PosEnd = 5000;
                 media.AddSlide(slide);
             }
+            // The list's sorter as InsertSlide sets it for every slide the program inserts.
+            media.MediaSlideListView.ListViewItemSorter = new FrmMedia.listViewItemComparer();
+            media.MediaSlideListView.Sorting = SortOrder.Ascending;
             media.MediaSlideListView.Items[1].Selected = true;
 
             Call(media, "MoveSlideDownBtn_Click");
             Assert.Equal("A,C,B", Titles(media));
+            Assert.Equal("A,C,B*", Listed(media));
             Call(media, "MoveSlideUpBtn_Click");
             Assert.Equal("A,B,C", Titles(media));
+            Assert.Equal("A,B*,C", Listed(media));
 
             Call(media, "DelSlideBtn_Click");
             Assert.Equal("A,C", Titles(media));
             Call(media, "UndoBtn_Click");
             Assert.Equal("A,B,C", Titles(media));
+            Assert.Equal("A,B*,C", Listed(media));
 
             media.MediaSlideListView.SelectedItems.Clear();
             media.MediaSlideListView.Items[0].Selected = true;

@@ -23,8 +23,9 @@ namespace DalvoTro.Tests
             EditorTests.Stop();
         }
 
-        // Runs act while a timer closes each modal window, and returns what they said.
-        private static string CloseDialogsWhile(Action act)
+        // Runs act while a timer closes each modal window, and returns what they said (a message
+        // box's text from Mono's MessageBoxForm, which draws it rather than holding it in a control).
+        internal static string CloseDialogsWhile(Action act)
         {
             string strSeen = "";
             Timer timer = new Timer { Interval = 200 };
@@ -32,7 +33,8 @@ namespace DalvoTro.Tests
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
                 {
-                    strSeen += f.GetType().Name + ":" + string.Join("|", f.Controls.Cast<Control>().Select(c => c.Text)) + ";";
+                    strSeen += f.GetType().Name + ":" + string.Join("|", f.Controls.Cast<Control>().Select(c => c.Text))
+                        + f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) + ";";
                     f.Close();
                 }
             };

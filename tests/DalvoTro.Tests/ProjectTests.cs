@@ -64,6 +64,21 @@ namespace DalvoTro.Tests
             EditorTests.Stop();
         }
 
+        // An .fsp that is not XML, or has no Version, gets the program's message and adds no slide.
+        [Theory]
+        [InlineData("not a project")]
+        [InlineData("<Project Duration=\"5000\" />")]
+        public void BrokenFspIsNotImported(string strFspText)
+        {
+            EditorTests.Start();
+            string strFsp = MakeRecording();
+            File.WriteAllText(strFsp, strFspText);
+            string strSeen = ExportUploadTests.CloseDialogsWhile(() => Global.mediaForm.ImportDalvoTro(strFsp));
+            Assert.Contains("This project file version is not supported.", strSeen);
+            Assert.Empty(Global.mediaForm.SlideList);
+            EditorTests.Stop();
+        }
+
         [Fact]
         public void SavedProjectOpensWithSameSlidesAndNotes()
         {
