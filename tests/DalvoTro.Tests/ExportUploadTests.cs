@@ -24,7 +24,8 @@ namespace DalvoTro.Tests
         }
 
         // Runs act while a timer closes each modal window (or hands it to answer), and returns
-        // what they said.
+        // what they said (a message box's text from Mono's MessageBoxForm, which draws it rather
+        // than holding it in a control).
         internal static string CloseDialogsWhile(Action act, Action<Form> answer = null)
         {
             string strSeen = "";
@@ -33,7 +34,8 @@ namespace DalvoTro.Tests
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
                 {
-                    strSeen += f.GetType().Name + ":" + string.Join("|", f.Controls.Cast<Control>().Select(c => c.Text)) + ";";
+                    strSeen += f.GetType().Name + ":" + string.Join("|", f.Controls.Cast<Control>().Select(c => c.Text))
+                        + f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) + ";";
                     (answer ?? (g => g.Close()))(f);
                 }
             };
