@@ -2,18 +2,23 @@
 // CNoteVideoPlayer use for imported videos. A plain stand-in: it decodes nothing. Duration and
 // size come from the file's MP4/MOV header (the movie header's duration, the first track header
 // with a size); a file without them plays for 0 ms at 320x240. The position follows seeks and runs
-// with the clock while playing; every sample it exports is a plain white frame.
+// with the clock while playing; every sample it exports is a plain white frame. While playing it
+// has the window it was given repaint 25 times a second, as a renderer would, so that window's own
+// paint shows each frame; it stops at Pause, at the end and on Dispose.
 using System;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Text;
+using System.Windows.Forms;
 
 namespace DalvoTro
 {
     public class CVideoGrabber : IDisposable
     {
         private readonly Stopwatch m_watch = new Stopwatch();
+        private readonly Timer m_timerFrame = new Timer { Interval = 40 };
+        private readonly IntPtr m_hWnd;
         private int m_nDuration;
         private int m_nWidth = 320;
         private int m_nHeight = 240;
@@ -21,10 +26,12 @@ namespace DalvoTro
         private bool m_bSizeFound;
 
         /// <summary>
-        /// hWnd is the window the decoder would render to; the stand-in draws only on ExportSample.
+        /// hWnd is the window the frames go to: it is repainted while playing.
         /// </summary>
         public CVideoGrabber(string strFile, IntPtr hWnd)
         {
+            m_hWnd = hWnd;
+            m_timerFrame.Tick += OnFrame;
             if (File.Exists(strFile))
             {
                 using (FileStream fs = File.OpenRead(strFile))
@@ -51,12 +58,26 @@ namespace DalvoTro
             {
                 m_watch.Restart();
             }
+            m_timerFrame.Start();
         }
 
         public void Pause()
         {
             m_nPos = GetCurPos();
             m_watch.Reset();
+            m_timerFrame.Stop();
+        }
+
+        /// <summary>
+        /// One frame while playing: the window is repainted; at the end the frames stop.
+        /// </summary>
+        private void OnFrame(object sender, EventArgs e)
+        {
+            if (GetCurPos() >= m_nDuration)
+            {
+                m_timerFrame.Stop();
+            }
+            Control.FromHandle(m_hWnd)?.Invalidate();
         }
 
         public void SeekPos(int nPos)
@@ -100,6 +121,7 @@ namespace DalvoTro
         public void Dispose()
         {
             m_watch.Reset();
+            m_timerFrame.Dispose();
         }
 
         /// <summary>
