@@ -75,6 +75,8 @@ namespace DalvoTro.Tests
             }
             finally
             {
+                FrmMain.ProjectDirty = false;
+                EditorTests.Call(media, "ExitBtn_Click"); // leaves theme editing, as Close Editor does
                 EditorTests.Stop();
                 Directory.Delete(ThemeInfo.CUSTOM_THEME_PATH, true);
                 ThemeInfo.CUSTOM_THEME_PATH = strOldCustom;
