@@ -131,6 +131,10 @@ namespace DalvoTro
                 {
                     if (m_bmpChromaKey == null || m_bmpChromaKey.Width != bmpSrc.Width || m_bmpChromaKey.Height != bmpSrc.Height)
                     {
+                        if (m_bmpChromaKey != null)
+                        {
+                            m_bmpChromaKey.Dispose();
+                        }
                         m_bmpChromaKey = new Bitmap(bmpSrc.Width, bmpSrc.Height, PixelFormat.Format32bppArgb);
                     }
 

@@ -192,7 +192,11 @@ namespace DalvoTro.Notes
                 {
                     // The key is computed into a buffer that is kept while the frame size stays.
                     if (m_bmpChromaKey == null || m_bmpChromaKey.Width != bmpSrc.Width || m_bmpChromaKey.Height != bmpSrc.Height)
+                    {
+                        if (m_bmpChromaKey != null)
+                            m_bmpChromaKey.Dispose();
                         m_bmpChromaKey = new Bitmap(bmpSrc.Width, bmpSrc.Height, PixelFormat.Format32bppArgb);
+                    }
                     BitmapData bdSrc = bmpSrc.LockBits(new Rectangle(0, 0, bmpSrc.Width, bmpSrc.Height), ImageLockMode.ReadOnly, bmpSrc.PixelFormat);
                     BitmapData bdDst = m_bmpChromaKey.LockBits(new Rectangle(0, 0, bmpSrc.Width, bmpSrc.Height), ImageLockMode.ReadWrite, m_bmpChromaKey.PixelFormat);
                     int nBitCount = bmpSrc.PixelFormat == PixelFormat.Format32bppArgb ? 32 : 24;
