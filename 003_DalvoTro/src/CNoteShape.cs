@@ -374,6 +374,7 @@ namespace DalvoTro.Notes
             StringFormat format = new StringFormat();
             format.Alignment     = m_ntNoteText.m_Alignment;
             format.LineAlignment = m_ntNoteText.m_LineAlignment;
+            bool bTextInfoShared = false;
 
             if (!rect2.IsEmpty)
             {
@@ -385,8 +386,16 @@ namespace DalvoTro.Notes
                     && LayerWnd.m_TextEditor != null && LayerWnd.m_TextEditor.IsOwned(this))
                 {
                     LayerWnd.m_TextEditor.InitTextInfo(font, rect2, format);
+                    bTextInfoShared = true;
                     LayerWnd.m_TextEditor.DrawSelectionText(g);
                 }
+            }
+            brush.Dispose();
+            // The text editor may keep the font and format it was given, so they are kept alive then.
+            if (!bTextInfoShared)
+            {
+                font.Dispose();
+                format.Dispose();
             }
             
             return;
