@@ -81,9 +81,9 @@ namespace DalvoTro
                 // Without fit width, text wraps at the shape width; empty text measures a space so
                 // the box keeps one line of height.
                 if (m_ntNoteText.m_strText.Length == 0)
-                    size = g.MeasureString(" ", font, rcShape.right - rcShape.left, format);
+                    size = g.MeasureString(" ", font, rcText.right - rcText.left, format);
                 else
-                    size = g.MeasureString(GetDrawString(), font, rcShape.right - rcShape.left, format);
+                    size = g.MeasureString(GetDrawString(), font, rcText.right - rcText.left, format);
             }
 
             switch (m_ntNoteText.m_LineAlignment)

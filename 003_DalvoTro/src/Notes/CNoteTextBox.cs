@@ -57,9 +57,9 @@ namespace DalvoTro.Notes
                 // Without width fitting, the text is wrapped to the current text-area width and
                 // only the height is adjusted.
                 if (m_ntNoteText.m_strText.Length == 0)
-                    requireSize  = returnGraphics.MeasureString(" ", fontText,(int)(shapeTextArea.right - shapeTextArea.left),format);
+                    requireSize  = returnGraphics.MeasureString(" ", fontText,(int)(shapeTextArea.right - shapeTextArea.left - m_ntNoteText.m_rcPadding.left - m_ntNoteText.m_rcPadding.right),format);
                 else
-                    requireSize = returnGraphics.MeasureString(GetDrawString(),fontText,(int)(shapeTextArea.right - shapeTextArea.left), format);
+                    requireSize = returnGraphics.MeasureString(GetDrawString(),fontText,(int)(shapeTextArea.right - shapeTextArea.left - m_ntNoteText.m_rcPadding.left - m_ntNoteText.m_rcPadding.right), format);
             }
 
             switch (m_ntNoteText.m_LineAlignment)
