@@ -86,6 +86,8 @@ namespace DalvoTro.Notes
                 CNoteVideoPlayer aNoteSrc = (CNoteVideoPlayer)noteSrc;
                 this.m_nVideoWidth = aNoteSrc.m_nVideoWidth;
                 this.m_nVideoHeight = aNoteSrc.m_nVideoHeight;
+                this.m_bmpThumbnail = aNoteSrc.m_bmpThumbnail;
+                this.m_pVideoGrabber = aNoteSrc.m_pVideoGrabber;
             }
         }
 
