@@ -665,10 +665,10 @@ namespace DalvoTro
             // Integer arithmetic multiplies before dividing and then truncates. Points outside the
             // channel are clamped to the range. With range 0 to 10000, channel Left 20 and Width
             // 900, x = 470 gives 10000 * 450 / 900 = 5000.
-            int nNewPos = nMinPosition + ((nMaxPosition - nMinPosition) * (nX - rectChannel.Left) / rectChannel.Width);
+            long nNewPos = nMinPosition + ((long)(nMaxPosition - nMinPosition) * (nX - rectChannel.Left) / rectChannel.Width);
             nNewPos = Math.Min(nNewPos, nMaxPosition);
             nNewPos = Math.Max(nNewPos, nMinPosition);
-            return nNewPos;
+            return (int)nNewPos;
         }
 
         private int PosToX(int nPos)
