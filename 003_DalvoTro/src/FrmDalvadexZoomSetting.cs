@@ -245,7 +245,8 @@ namespace DalvoTro
         /// </summary>
         private void ApplyZoomRatio()
         {
-            this.m_nZoomRatio = (this.txtZoomRatio.Text != "") ? Convert.ToInt32(this.txtZoomRatio.Text) : 0;
+            int nRatio;
+            this.m_nZoomRatio = int.TryParse(this.txtZoomRatio.Text, out nRatio) ? nRatio : 0;
             if (this.m_nZoomRatio > this.m_nMaxZoomRatio || this.m_nZoomRatio < this.m_nMinZoomRatio)
             {
                 this.m_nZoomRatio = Math.Min(this.m_nZoomRatio, this.m_nMaxZoomRatio);
@@ -264,7 +265,8 @@ namespace DalvoTro
         /// </summary>
         private void ApplyZoomWidth()
         {
-            int num = (this.txtWidth.Text != "") ? Convert.ToInt32(this.txtWidth.Text) : 0;
+            int num;
+            if (!int.TryParse(this.txtWidth.Text, out num)) num = 0;
             float num2 = ((float)num) / ((float)Global.nSlideCanvasWidth);
             this.m_nZoomRatio = (int)Math.Round((double)(num2 * 100f));
             if (this.m_nZoomRatio > this.m_nMaxZoomRatio || this.m_nZoomRatio < this.m_nMinZoomRatio)
@@ -283,7 +285,8 @@ namespace DalvoTro
         /// </summary>
         private void ApplyZoomHeight()
         {
-            int num = (this.txtHeight.Text != "") ? Convert.ToInt32(this.txtHeight.Text) : 0;
+            int num;
+            if (!int.TryParse(this.txtHeight.Text, out num)) num = 0;
             float num2 = ((float)num) / ((float)Global.nSlideCanvasHeight);
             this.m_nZoomRatio = (int)Math.Round((double)(num2 * 100f));
             if (this.m_nZoomRatio > this.m_nMaxZoomRatio || this.m_nZoomRatio < this.m_nMinZoomRatio)
