@@ -250,6 +250,7 @@ namespace DalvoTro
                 // Only a new animation gets defaults. In modify mode the existing values are shown
                 // as they are.
                 SetDefaultAniAttribute(m_Animation, m_AllowAniType);
+                m_PreChangeAniType = m_Animation.AniType;
             }
 
             InitialText();
