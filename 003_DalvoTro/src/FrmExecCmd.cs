@@ -85,7 +85,11 @@ namespace DalvoTro
                 _exeProcess.StartInfo.Arguments = _param;
                 _exeProcess.EnableRaisingEvents = true;
                 _exeProcess.Start();
-                _exeProcess.WaitForInputIdle();
+                try
+                {
+                    _exeProcess.WaitForInputIdle();
+                }
+                catch (InvalidOperationException) { }	// 無圖形介面的程式沒有訊息迴圈
                 // Polls every 200 ms and pumps messages in between, so this form keeps repainting
                 // and its Activated handler can run while waiting.
                 while (!_exeProcess.WaitForExit(200))	//判斷是否結束
