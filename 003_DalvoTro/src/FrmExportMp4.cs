@@ -199,10 +199,10 @@ namespace DalvoTro
         {
             RadioButton RdoSender = (RadioButton)sender;
             TxtCustomBitrate.Enabled = RdoSender.Checked;
-            if (TxtCustomBitrate.Text != "")
+            if (TxtCustomBitrate.Text != "" && int.TryParse(TxtCustomBitrate.Text, out int nParsed))
             {
                 // Normalises the number, for example "00500" becomes "500".
-                TxtCustomBitrate.Text = int.Parse(TxtCustomBitrate.Text).ToString();
+                TxtCustomBitrate.Text = nParsed.ToString();
             }
             LblBitrateUnit.Enabled = RdoSender.Checked;
         }

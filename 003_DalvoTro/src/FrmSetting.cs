@@ -120,11 +120,11 @@ namespace DalvoTro
         {
             RadioButton button = (RadioButton) sender;
             this.TxtCustomBitrate.Enabled = button.Checked;
-            if (this.TxtCustomBitrate.Text != "")
+            if (this.TxtCustomBitrate.Text != "" && int.TryParse(this.TxtCustomBitrate.Text, out int nParsed))
             {
                 // Re-parsing drops leading zeros, so "00500" becomes "500". This runs on both
                 // check and uncheck.
-                this.TxtCustomBitrate.Text = int.Parse(this.TxtCustomBitrate.Text).ToString();
+                this.TxtCustomBitrate.Text = nParsed.ToString();
             }
             this.LblBitrateUnit.Enabled = button.Checked;
         }
