@@ -308,10 +308,13 @@ namespace DalvoTro
                         else if (nAfterInsertPos == 0)
                         {
                             // Every slide already on the global track moves right by the imported
-                            // length. Imported slides still carry the extracted file name here, so
-                            // they keep their positions from 0, which matches the import being
-                            // placed first.
-                            if (sld.DalvoTroItem.mediaFileName == m_strGolbalFsFileName) // item2
+                            // length. Imported slides keep their positions from 0, which matches
+                            // the import being placed first, and are pointed at the global file.
+                            if (sld.DalvoTroItem.mediaFileName == path)
+                            {
+                                sld.DalvoTroItem.mediaFileName = m_strGolbalFsFileName;
+                            }
+                            else if (sld.DalvoTroItem.mediaFileName == m_strGolbalFsFileName) // item2
                             {
                                 item1.pos += mediaRight;
                                 item1.PosEnd += mediaRight;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using DalvoTro.Notes;
@@ -61,6 +62,24 @@ namespace DalvoTro.Tests
             Assert.Equal(TypeOfSlide.dalvotro, media.SlideList[1].SlideType);
             Assert.Equal(3000, media.SlideList[1].DalvoTroItem.pos);
             Assert.True(File.Exists(Global.strWorkingPath + "\\video\\fs\\media.fs"));
+            EditorTests.Stop();
+        }
+
+        // Imported again in front of the first recorded slide: the new slides take the start of the
+        // merged media, the old ones move behind them, and all play from the project's media file.
+        [Fact]
+        public void ImportBeforeFirstRecordedSlideUsesTheMergedMedia()
+        {
+            EditorTests.Start();
+            FrmMedia media = Global.mediaForm;
+            media.AddSlide(new Slide(new SlideMaster(1920, 1080)));
+            media.ImportDalvoTro(MakeRecording());
+            media.MediaSlideListView.SelectedItems.Clear();
+            media.MediaSlideListView.Items[0].Selected = true;
+            media.ImportDalvoTro(MakeRecording());
+            List<Slide> recorded = media.SlideList.FindAll(s => s.SlideType == TypeOfSlide.dalvotro);
+            Assert.Equal(new[] { 0, 3000, 5000, 8000 }, recorded.ConvertAll(s => s.DalvoTroItem.pos));
+            Assert.All(recorded, s => Assert.Equal(FrmMedia.m_strGolbalFsFileName, s.DalvoTroItem.mediaFileName));
             EditorTests.Stop();
         }
 
