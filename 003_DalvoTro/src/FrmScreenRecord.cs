@@ -164,7 +164,10 @@ namespace DalvoTro
             }
 
             Global.DelFolderRecursive(m_strProjectPath, true);
-            m_frmTargetForm.Visible = true;
+            if (m_frmTargetForm != null)
+            {
+                m_frmTargetForm.Visible = true;
+            }
         }
 
         /// <summary>
@@ -576,7 +579,7 @@ namespace DalvoTro
                 if (FsApi.EncoderState() == -1)
                 {
                     int waitCount = 0;
-                    while (FsApi.EncoderState() != -1)
+                    while (FsApi.EncoderState() == -1)
                     {
                         Thread.Sleep(100);
                         waitCount++;
