@@ -231,6 +231,12 @@ namespace DalvoTro
         {
             // The key frame list is rebuilt from BlocksList each time, so its order always follows
             // the capture order.
+            foreach (ListViewItem oldItem in keyFrameListView.Items)
+            {
+                Image oldImg = oldItem.Tag as Image;
+                if (oldImg != null)
+                    oldImg.Dispose();
+            }
             keyFrameListView.Clear();
             int keyFrameIdx = 0;
             foreach (CapturedBlock block in m_serialCapture.BlocksList)
