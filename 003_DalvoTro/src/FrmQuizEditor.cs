@@ -407,7 +407,16 @@ namespace DalvoTro {
             dlg.Title = Lang.GetResource("FrmMedia", "ImageToolDialogTitle", "");
             dlg.Filter = "Image File (*.png;*.bmp;*.jpg;*.jpeg)|*.png;*.bmp;*.jpg;*.jpeg";
 			if (dlg.ShowDialog() == DialogResult.OK) {
-                Bitmap bmpTemp = new Bitmap(dlg.FileName);
+                Bitmap bmpTemp;
+                try
+                {
+                    bmpTemp = new Bitmap(dlg.FileName);
+                }
+                catch (Exception ex) when (ex is ArgumentException || ex is OutOfMemoryException)
+                {
+                    MessageBox.Show(ex.Message);
+                    return;
+                }
 				if (bmpTemp != null) {
 					if (bmpTemp.Width > IMAGE_MAX_SIZE.Width || bmpTemp.Height > IMAGE_MAX_SIZE.Height) {
                         MessageBox.Show(Lang.GetResource(Name, "msgImgMax640x480", ""));

@@ -283,7 +283,16 @@ namespace DalvoTro
                 return;
             }
 
-            Bitmap bmpSrc = new Bitmap(OfdThemeThumb.FileName);
+            Bitmap bmpSrc;
+            try
+            {
+                bmpSrc = new Bitmap(OfdThemeThumb.FileName);
+            }
+            catch (Exception ex) when (ex is ArgumentException || ex is OutOfMemoryException)
+            {
+                MessageBox.Show(ex.Message);
+                return;
+            }
             Rectangle rc = GetFitRect(bmpSrc.Width, bmpSrc.Height, 240, 135);
 
             Bitmap bmpDst = new Bitmap(rc.Width, rc.Height);

@@ -589,14 +589,24 @@ namespace DalvoTro
                 if (dr != DialogResult.OK)
                     return;
 
-                // The undo state is checked in only after the user confirms a file, so a cancelled
-                // dialog leaves no empty undo step.
+                Bitmap img;
+                try
+                {
+                    img = new Bitmap(OpenImageDialog.FileName);
+                }
+                catch (Exception ex) when (ex is ArgumentException || ex is OutOfMemoryException)
+                {
+                    MessageBox.Show(ex.Message);
+                    return;
+                }
+
+                // The undo state is checked in only after the user confirms a file that loads, so
+                // a cancelled dialog or a broken file leaves no empty undo step.
                 if (m_curUndoMgr != null)
                 {
                     m_curUndoMgr.CheckInUndo(1, null);
                 }
 
-                Bitmap img = new Bitmap(OpenImageDialog.FileName);
                 Rectangle rcImg = new Rectangle(0, 0, img.Width, img.Height);
 
                 // The image is centred only when it is smaller than the source in both dimensions;
