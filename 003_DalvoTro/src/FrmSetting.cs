@@ -75,9 +75,13 @@ namespace DalvoTro
             }
             else if (this.RdoCustom.Checked)
             {
-                // Empty text counts as 0, so it fails the lower bound instead of throwing in
-                // int.Parse.
-                int num = (this.TxtCustomBitrate.Text == "") ? 0 : int.Parse(this.TxtCustomBitrate.Text);
+                // Empty or non-numeric text counts as 0, so it fails the lower bound instead of
+                // throwing.
+                int num;
+                if (!int.TryParse(this.TxtCustomBitrate.Text, out num))
+                {
+                    num = 0;
+                }
                 if (num < 300)
                 {
                     MessageBox.Show(Lang.GetResource("FrmExportMp4", "msgBitrateTooSmall", "").Replace("%d", 300.ToString()));
