@@ -15,6 +15,7 @@ namespace DalvoTro
         /// </summary>
         private int m_nRecordBeginFsTime;
         private AVDevice m_avCurVideoDevice, m_avCurAudioDevice;
+        private bool m_bRecording = false;
         internal event EventHandler OnRecordFinish;
         
 		public FrmSlideShow()
@@ -50,7 +51,7 @@ namespace DalvoTro
             ucStage.Refresh();
             // Recording starts on load only if SetStageMode(record) was called before Show.
             if (ucStage.Mode == StageMode.record)
-                StartRecord();
+                m_bRecording = StartRecord();
             if (ucStage.CurrSlide.SlideType == TypeOfSlide.video || ucStage.CurrSlide.SlideType == TypeOfSlide.dalvotro)
                 ucStage.Start();
         }
@@ -74,7 +75,7 @@ namespace DalvoTro
         private void StopSlideShow()
         {
             // StopRecord reads ucStage.CurrSlide, so it runs before Close.
-            if (ucStage.Mode == StageMode.record)
+            if (ucStage.Mode == StageMode.record && m_bRecording)
                 StopRecord();
             Close();
             CNoteObject.m_bAnimation = false;
