@@ -146,9 +146,10 @@ namespace DalvoTro
             // so only files up to 2147483647 bytes go on to upload.
             if (file.Length >= 2147483648)
             {
-                // The text stays Cancel on this path, so FormClosing cancels the Close call below
-                // and the dialog stays open.
+                // The text is reset to Exit on this path, so FormClosing allows the Close call
+                // below.
                 MessageBox.Show(Lang.GetResource(this.Name, "msg2GLimit", ""));
+                BtnExit.Text = m_strExit;
                 Close();
                 return;
             }
