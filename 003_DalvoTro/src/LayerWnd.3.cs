@@ -363,9 +363,16 @@ namespace DalvoTro
             }
             else if (m_handleType != TypeOfHandle.All)
             {
-                // Counts selected notes only, so it indexes m_listOriginalNote in parallel, which
-                // assumes the snapshot starts with these notes.
+                // Starts after the selected theme background objects and counts selected notes,
+                // so it indexes m_listOriginalNote in parallel.
                 int nCurSel = 0;
+                foreach (CNoteObject themeNote in m_listThemeBK)
+                {
+                    if (themeNote.m_bSelected)
+                    {
+                        nCurSel++;
+                    }
+                }
                 CNoteTextBox cntb;
                 foreach (CNoteObject note in m_listNote)
                 {
