@@ -633,8 +633,8 @@ namespace DalvoTro
                 }
 
                 // The parent form is disabled while the video is copied, and its previous enabled
-                // state is restored afterwards. If the copy throws, the form stays disabled and
-                // the status window stays open.
+                // state is restored afterwards. If the copy throws, the form is restored and the
+                // status window is closed before the exception goes on.
                 Form parent = this.ParentForm;
                 bool bPreEnable = parent.Enabled;
                 parent.Enabled = false;
@@ -673,7 +673,16 @@ namespace DalvoTro
                         strDestName + "(" + nCount.ToString() + ")" + Path.GetExtension(strSrcName);
                     ++nCount;
                 }
-                File.Copy(strSrcName, strDestPath);
+                try
+                {
+                    File.Copy(strSrcName, strDestPath);
+                }
+                catch
+                {
+                    parent.Enabled = bPreEnable;
+                    fStatus.Close();
+                    throw;
+                }
 
                 // Only the file name is stored. The full path is rebuilt from the reference path
                 // when the project loads.
