@@ -160,7 +160,8 @@ namespace DalvoTro
 
             // Load image directly(no matter if this is a base image)
             using (FileStream fs = System.IO.File.OpenRead(blocksList[index].ImgPath))
-                return (Bitmap)Image.FromStream(fs);
+            using (Image img = Image.FromStream(fs))
+                return new Bitmap(img);
         }
     }
 }
