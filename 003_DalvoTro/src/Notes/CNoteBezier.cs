@@ -59,7 +59,7 @@ namespace DalvoTro.Notes
                     pen.CustomEndCap = cap;
             }
 
-            if (m_Shadow.Visible)
+            if (m_Shadow.Visible && gp.PointCount > 0)
             {
                 // The shadow is rendered from the stroked path moved to a bitmap at the path's
                 // pen-inclusive bounds.
