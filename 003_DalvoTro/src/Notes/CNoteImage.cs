@@ -252,7 +252,7 @@ namespace DalvoTro.Notes
                             ptD[1].X = ptD[0].X + dstRcChlid.Width;
                             ptD[2].Y = ptD[2].Y + dstRcChlid.Height;
 
-                            thisGraphics.DrawImage(bmpDst, ptD, new Rectangle(0, 0, bmpDst.Width, bmpDst.Height), GraphicsUnit.Pixel, grascalingAttributes);
+                            thisGraphics.DrawImage(bmpDst, ptD, LayerWnd.m_DrawMode == NoteDrawMode.Draw_Thumbnail ? m_rcSavedCrop : new RectangleF(0, 0, bmpDst.Width, bmpDst.Height), GraphicsUnit.Pixel, grascalingAttributes);
                         }
 
                         if (m_nBorderWidth > 0)
@@ -342,6 +342,8 @@ namespace DalvoTro.Notes
                 m_nBorderWidth = noteImg.m_nBorderWidth;
                 m_clrBorderColor = noteImg.m_clrBorderColor;
                 m_BorderDashType = noteImg.m_BorderDashType;
+                m_arrayChromaKeyInfo = noteImg.m_arrayChromaKeyInfo == null ? null : (FsApi.ChromaKeyInfo[])noteImg.m_arrayChromaKeyInfo.Clone();
+                m_nChromaKeyColorSpaceType = noteImg.m_nChromaKeyColorSpaceType;
 
                 // Only the saved crop is copied; the working crop is rebuilt from it when the copy
                 // is drawn.
