@@ -80,10 +80,10 @@ namespace DalvoTro.Notes
 		{
 			rcResize.left = (int)Math.Floor((double)((float)nOffsetX + (float)rcSrc.X * fRatioX + 0.5f));
 			// Unlike the Area overload, right is built from the already-offset left plus the
-			// scaled width, so nOffsetX is added twice. Bottom does the same with nOffsetY.
-			rcResize.right = (int)Math.Floor((double)((float)nOffsetX + (float)rcResize.left + (float)rcSrc.Width * fRatioX + 0.5f));
+			// scaled width. Bottom does the same with the already-offset top.
+			rcResize.right = (int)Math.Floor((double)((float)rcResize.left + (float)rcSrc.Width * fRatioX + 0.5f));
 			rcResize.top = (int)Math.Floor((double)((float)nOffsetY + (float)rcSrc.Y * fRatioY + 0.5f));
-			rcResize.bottom = (int)Math.Floor((double)((float)nOffsetY + (float)rcResize.top + (float)rcSrc.Height * fRatioY + 0.5f));
+			rcResize.bottom = (int)Math.Floor((double)((float)rcResize.top + (float)rcSrc.Height * fRatioY + 0.5f));
 		}
 
 		public static Pen GiveMeAPen(Color clr, float fWidth, NotePenDashType nDashType)
