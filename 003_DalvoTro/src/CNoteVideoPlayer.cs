@@ -41,11 +41,12 @@ namespace DalvoTro.Notes
             else
             {
                 // The shared buffer is recreated whenever it is missing or its size differs from
-                // this video's size. The old bitmap is replaced without being disposed.
+                // this video's size. The old bitmap is disposed first.
                 if (m_bmpSrc == null ||                                     //视频的大小，和图片的大小不一样，这里必须要重新创建图片
                     m_bmpSrc.Width != m_nVideoWidth ||
                     m_bmpSrc.Height != m_nVideoHeight)
                 {
+                    if (m_bmpSrc != null) m_bmpSrc.Dispose();
                     m_bmpSrc = new Bitmap(m_nVideoWidth, m_nVideoHeight, PixelFormat.Format24bppRgb);
                 }
 

@@ -40,6 +40,7 @@ namespace DalvoTro.Notes
                 // source size changes.
                 if (m_bmpSrc == null || m_bmpSrc.Width != m_nSrcWidth || m_bmpSrc.Height != m_nSrcHeight)
                 {
+                    if (m_bmpSrc != null) m_bmpSrc.Dispose();
                     m_bmpSrc = new Bitmap(m_nSrcWidth, m_nSrcHeight, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
                 }
 
