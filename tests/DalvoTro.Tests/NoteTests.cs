@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Drawing;
 using DalvoTro.Notes;
 using Xunit;
@@ -80,6 +81,26 @@ namespace DalvoTro.Tests
                     note.DrawNote(g, 0, 0, 400, 300, 400, 300, t);
                     Assert.Equal(t == 1000 || t == 1999, bmp.GetPixel(35, 35).A == 255);
                 }
+            }
+        }
+
+        // A click without a drag leaves a pen stroke of one point, or a curve of fewer than four;
+        // with the shadow on, both still draw.
+        [Fact]
+        public void ShadowedStrokeWithoutSegmentDraws()
+        {
+            CNotePen pen = new CNotePen();
+            pen.m_listPoint.Add(new List<Point> { new Point(5, 5) });
+            CNoteBezier curve = new CNoteBezier();
+            curve.m_listBezierPoint.Add(new Point(5, 5));
+            foreach (CNoteObject note in new CNoteObject[] { pen, curve })
+            {
+                note.m_rcRect = new Area(10, 10, 60, 60);
+                note.m_nEndTime = 1000;
+                note.m_Shadow.Visible = true;
+                using (Bitmap bmp = new Bitmap(400, 300))
+                using (Graphics g = Graphics.FromImage(bmp))
+                    note.DrawNote(g, 0, 0, 400, 300, 400, 300, 500);
             }
         }
 

@@ -76,7 +76,7 @@ namespace DalvoTro.Notes
                     }
                     {
                         // Shadow
-                        if (m_Shadow.Visible)
+                        if (m_Shadow.Visible && pathPen.PointCount > 0)
                         {
                             // Bounds include the pen width, so the shadow bitmap holds the whole
                             // stroke; a zero-size bound would make the Bitmap constructor throw.
