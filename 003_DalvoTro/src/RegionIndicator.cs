@@ -49,6 +49,11 @@ namespace DalvoTro {
         }
 
         protected override void Dispose(bool disposing) {
+            if (breathTimer != null) {
+                breathTimer.Stop();
+                breathTimer.Dispose();
+                breathTimer = null;
+            }
             if (penForDrawing != null)
                 penForDrawing.Dispose();
             base.Dispose(disposing);
