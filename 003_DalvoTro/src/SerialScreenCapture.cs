@@ -193,7 +193,7 @@ namespace DalvoTro
                 // seconds.
                 if (FsApi.EncoderState() == -1)
                 {
-                    for (int i = 0; FsApi.EncoderState() != -1; i++)
+                    for (int i = 0; FsApi.EncoderState() == -1; i++)
                     {
                         System.Threading.Thread.Sleep(100);
 
@@ -565,7 +565,8 @@ namespace DalvoTro
                 if (IsBaseImage(blocksList[index]))
                 {
                     using (FileStream fs = System.IO.File.OpenRead(blocksList[index].ImgPath))
-                        return (Bitmap)Image.FromStream(fs);
+                    using (Image img = Image.FromStream(fs))
+                        return new Bitmap(img);
                 }
 
                 // A partial frame is rebuilt by recursing back to the nearest base image and
