@@ -528,6 +528,10 @@ namespace DalvoTro
                 m_ruler.GetVisibleRange(ref nVisibleBegin, ref nVisibleEnd);
                 if (nVisibleEnd > nEndPos)
                 {
+                    if (nVisibleBegin >= nEndPos)
+                    {
+                        nVisibleBegin = Math.Max(0, nEndPos - (nVisibleEnd - nVisibleBegin));
+                    }
                     m_ruler.SetVisibleRange(nVisibleBegin, nEndPos);
                 }
 
