@@ -180,6 +180,14 @@ namespace DalvoTro.TimeLineWndCtrl
                         m_nObjBeginPos = Math.Min(nPos, m_nObjEndPos - 100);
                         if (null != ObjPosChange)
                             ObjPosChange(this, new EventArgs());
+
+                        if (nCurPos < m_nObjBeginPos)
+                        {
+                            nCurPos = m_nObjBeginPos;
+                            m_pRuler.SetCurPos(nCurPos);
+                            if (null != ValueChange)
+                                ValueChange(this, new EventArgs());
+                        }
                         m_pParent.Invalidate();
 
                         break;
@@ -461,6 +469,14 @@ namespace DalvoTro.TimeLineWndCtrl
                         m_nObjBeginPos = Math.Max(m_nObjBeginPos, nHeadBound);
                         if (null != ObjPosChange)
                             ObjPosChange(this, new EventArgs());
+
+                        if (nCurPos < m_nObjBeginPos)
+                        {
+                            nCurPos = m_nObjBeginPos;
+                            m_pRuler.SetCurPos(nCurPos);
+                            if (null != ValueChange)
+                                ValueChange(this, new EventArgs());
+                        }
 
                         // Only the release raises MoveObjPosEndChange, marking the end of an edit
                         // after the ObjPosChange or MoveObjPos raised while dragging.
