@@ -253,7 +253,10 @@ namespace DalvoTro
 			switch (keyData)
 			{
 			case Keys.Delete:
-				this.m_bSkipTextChanged = true;
+				if (this.m_tboxFocused.SelectionLength > 0 || this.m_tboxFocused.SelectionStart < this.m_tboxFocused.Text.Length)
+				{
+					this.m_bSkipTextChanged = true;
+				}
 				break;
 			case Keys.Up:
 				// Up and Down step the focused box by ChangeUnit without wrapping. A step outside
@@ -282,9 +285,9 @@ namespace DalvoTro
 			{
 				e.Handled = true;
 			}
-			// Backspace, like Delete, sets the skip flag, so the TextChanged caused by deleting
-			// runs no range check and raises no ValueChange.
-			if (e.KeyChar == '\b')
+			// Backspace, like Delete, sets the skip flag when something will be deleted, so the
+			// TextChanged caused by deleting runs no range check and raises no ValueChange.
+			if (e.KeyChar == '\b' && (textBox.SelectionLength > 0 || textBox.SelectionStart > 0))
 			{
 				this.m_bSkipTextChanged = true;
 			}
@@ -317,6 +320,13 @@ namespace DalvoTro
 				return;
 			}
 			System.Windows.Forms.TextBox textBox = (System.Windows.Forms.TextBox)sender;
+			int nParsed;
+			if (textBox.Text != "" && !int.TryParse(textBox.Text, out nParsed))
+			{
+				this.m_bSkipTextChanged = true;
+				textBox.Text = this.m_strPreTimeText;
+				return;
+			}
 			int timespanInMs = this.GetTimespanInMs();
 			if (timespanInMs > this.m_nMaximum || timespanInMs < this.m_nMinimum)
 			{
