@@ -589,14 +589,24 @@ namespace DalvoTro
                 if (dr != DialogResult.OK)
                     return;
 
-                // The undo state is checked in only after the user confirms a file, so a cancelled
-                // dialog leaves no empty undo step.
+                Bitmap img;
+                try
+                {
+                    img = new Bitmap(OpenImageDialog.FileName);
+                }
+                catch (Exception ex) when (ex is ArgumentException || ex is OutOfMemoryException)
+                {
+                    MessageBox.Show(ex.Message);
+                    return;
+                }
+
+                // The undo state is checked in only after the user confirms a file that loads, so
+                // a cancelled dialog or a broken file leaves no empty undo step.
                 if (m_curUndoMgr != null)
                 {
                     m_curUndoMgr.CheckInUndo(1, null);
                 }
 
-                Bitmap img = new Bitmap(OpenImageDialog.FileName);
                 Rectangle rcImg = new Rectangle(0, 0, img.Width, img.Height);
 
                 // The image is centred only when it is smaller than the source in both dimensions;
@@ -623,8 +633,8 @@ namespace DalvoTro
                 }
 
                 // The parent form is disabled while the video is copied, and its previous enabled
-                // state is restored afterwards. If the copy throws, the form stays disabled and
-                // the status window stays open.
+                // state is restored afterwards. If the copy throws, the form is restored and the
+                // status window is closed before the exception goes on.
                 Form parent = this.ParentForm;
                 bool bPreEnable = parent.Enabled;
                 parent.Enabled = false;
@@ -663,7 +673,16 @@ namespace DalvoTro
                         strDestName + "(" + nCount.ToString() + ")" + Path.GetExtension(strSrcName);
                     ++nCount;
                 }
-                File.Copy(strSrcName, strDestPath);
+                try
+                {
+                    File.Copy(strSrcName, strDestPath);
+                }
+                catch
+                {
+                    parent.Enabled = bPreEnable;
+                    fStatus.Close();
+                    throw;
+                }
 
                 // Only the file name is stored. The full path is rebuilt from the reference path
                 // when the project loads.
