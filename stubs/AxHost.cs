@@ -1,6 +1,6 @@
 // Stand-in for the ActiveX hosting of System.Windows.Forms.AxHost, which Mono does not have (it
 // creates no COM object, throws on Visible, on showing and on ConnectionPointCookie). Axscip2
-// (001_AxFSSCIP2Lib) derives from this class instead, and its cookie is this class's
+// (AxFSSCIP2Lib) derives from this class instead, and its cookie is this class's
 // ConnectionPointCookie. What it does, as the Windows AxHost would:
 // - at EndInit, or when the handle is created, it creates the component named by the CLSID (the
 //   class in this assembly that carries that Guid), hands it to GetOcx, then calls

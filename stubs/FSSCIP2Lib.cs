@@ -1,5 +1,5 @@
 // Stand-in for the COM interfaces of the upload component (FSSCIP2Lib) that
-// 001_AxFSSCIP2Lib/src/Axscip2.cs wraps: only the members Axscip2 calls.
+// AxFSSCIP2Lib/src/Axscip2.cs wraps: only the members Axscip2 calls.
 namespace FSSCIP2Lib
 {
     public interface Iscip2
