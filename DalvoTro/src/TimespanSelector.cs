@@ -183,20 +183,20 @@ namespace DalvoTro
 		private void SetTimespanText(int value)
 		{
 			// Anything below 100 ms is dropped, e.g. 3723456 shows as 01:02:03.4.
-			int num = value / 3600000;
-			int num2 = value % 3600000 / 60000;
-			int num3 = value % 60000 / 1000;
-			int num4 = value % 1000 / 100;
+			int nHours = value / 3600000;
+			int nMinutes = value % 3600000 / 60000;
+			int nSeconds = value % 60000 / 1000;
+			int nTenths = value % 1000 / 100;
 			// The flag is set before every assignment so that each TextChanged skips the range
 			// check. Otherwise boxes only partly updated would be checked and could be reverted.
 			this.m_bSkipTextChanged = true;
-			this.TextBoxHours.Text = TimespanSelector.FillNumberString(num.ToString(), this.TextBoxHours.MaxLength);
+			this.TextBoxHours.Text = TimespanSelector.FillNumberString(nHours.ToString(), this.TextBoxHours.MaxLength);
 			this.m_bSkipTextChanged = true;
-			this.TextBoxMinutes.Text = TimespanSelector.FillNumberString(num2.ToString(), this.TextBoxMinutes.MaxLength);
+			this.TextBoxMinutes.Text = TimespanSelector.FillNumberString(nMinutes.ToString(), this.TextBoxMinutes.MaxLength);
 			this.m_bSkipTextChanged = true;
-			this.TextBoxSeconds.Text = TimespanSelector.FillNumberString(num3.ToString(), this.TextBoxSeconds.MaxLength);
+			this.TextBoxSeconds.Text = TimespanSelector.FillNumberString(nSeconds.ToString(), this.TextBoxSeconds.MaxLength);
 			this.m_bSkipTextChanged = true;
-			this.TextBoxDecimal.Text = TimespanSelector.FillNumberString(num4.ToString(), this.TextBoxDecimal.MaxLength);
+			this.TextBoxDecimal.Text = TimespanSelector.FillNumberString(nTenths.ToString(), this.TextBoxDecimal.MaxLength);
 			// Cleared here too, because an assignment that leaves the text unchanged raises no
 			// TextChanged to consume the flag.
 			this.m_bSkipTextChanged = false;
@@ -208,9 +208,9 @@ namespace DalvoTro
 			{
 				return;
 			}
-			int num = (this.m_tboxFocused.Text == "") ? 0 : Convert.ToInt32(this.m_tboxFocused.Text);
-			num += nChange;
-			this.m_tboxFocused.Text = TimespanSelector.FillNumberString(num.ToString(), this.m_tboxFocused.MaxLength);
+			int nValue = (this.m_tboxFocused.Text == "") ? 0 : Convert.ToInt32(this.m_tboxFocused.Text);
+			nValue += nChange;
+			this.m_tboxFocused.Text = TimespanSelector.FillNumberString(nValue.ToString(), this.m_tboxFocused.MaxLength);
 		}
 
 		private void GetTimeBoxRange(System.Windows.Forms.TextBox tbox, ref int nTimeBoxMinNum, ref int nTimeBoxMaxNum)
@@ -248,8 +248,8 @@ namespace DalvoTro
 
 		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
 		{
-			int num = (this.m_tboxFocused.Text == "") ? 0 : Convert.ToInt32(this.m_tboxFocused.Text);
-			int num2 = 0;
+			int nValue = (this.m_tboxFocused.Text == "") ? 0 : Convert.ToInt32(this.m_tboxFocused.Text);
+			int nNewValue = 0;
 			switch (keyData)
 			{
 			case Keys.Delete:
@@ -261,17 +261,17 @@ namespace DalvoTro
 			case Keys.Up:
 				// Up and Down step the focused box by ChangeUnit without wrapping. A step outside
 				// the box's range is ignored, and true is returned so the key goes no further.
-				num2 = num + this.m_nChangeUnit;
-				if (num2 >= this.m_nFocusBoxMinNum && num2 <= this.m_nFocusBoxMaxNum)
+				nNewValue = nValue + this.m_nChangeUnit;
+				if (nNewValue >= this.m_nFocusBoxMinNum && nNewValue <= this.m_nFocusBoxMaxNum)
 				{
-					this.m_tboxFocused.Text = TimespanSelector.FillNumberString(num2.ToString(), this.m_tboxFocused.MaxLength);
+					this.m_tboxFocused.Text = TimespanSelector.FillNumberString(nNewValue.ToString(), this.m_tboxFocused.MaxLength);
 				}
 				return true;
 			case Keys.Down:
-				num2 = num - this.m_nChangeUnit;
-				if (num2 >= this.m_nFocusBoxMinNum && num2 <= this.m_nFocusBoxMaxNum)
+				nNewValue = nValue - this.m_nChangeUnit;
+				if (nNewValue >= this.m_nFocusBoxMinNum && nNewValue <= this.m_nFocusBoxMaxNum)
 				{
-					this.m_tboxFocused.Text = TimespanSelector.FillNumberString(num2.ToString(), this.m_tboxFocused.MaxLength);
+					this.m_tboxFocused.Text = TimespanSelector.FillNumberString(nNewValue.ToString(), this.m_tboxFocused.MaxLength);
 				}
 				return true;
 			}
@@ -336,11 +336,11 @@ namespace DalvoTro
 				textBox.Text = this.m_strPreTimeText;
 				return;
 			}
-			int num = 0;
-			int num2 = 0;
-			this.GetTimeBoxRange(textBox, ref num, ref num2);
-			int num3 = (textBox.Text == "") ? 0 : Convert.ToInt32(textBox.Text);
-			if (num3 < num || num3 > num2)
+			int nBoxMin = 0;
+			int nBoxMax = 0;
+			this.GetTimeBoxRange(textBox, ref nBoxMin, ref nBoxMax);
+			int nValue = (textBox.Text == "") ? 0 : Convert.ToInt32(textBox.Text);
+			if (nValue < nBoxMin || nValue > nBoxMax)
 			{
 				this.m_bSkipTextChanged = true;
 				textBox.Text = this.m_strPreTimeText;
