@@ -176,9 +176,9 @@ namespace DalvoTro
             this.m_nMaxZoomRatio = nMaxZoomRatio;
             this.m_nMinZoomRatio = nMinZoomRatio;
             this.txtZoomRatio.Text = this.m_nZoomRatio.ToString();
-            float num = ((float)this.m_nZoomRatio) / 100f;
-            this.txtWidth.Text = Math.Round((double)(Global.nSlideCanvasWidth * num)).ToString();
-            this.txtHeight.Text = Math.Round((double)(Global.nSlideCanvasHeight * num)).ToString();
+            float fScale = ((float)this.m_nZoomRatio) / 100f;
+            this.txtWidth.Text = Math.Round((double)(Global.nSlideCanvasWidth * fScale)).ToString();
+            this.txtHeight.Text = Math.Round((double)(Global.nSlideCanvasHeight * fScale)).ToString();
         }
 
         private void InitialText()
@@ -253,9 +253,9 @@ namespace DalvoTro
                 this.m_nZoomRatio = Math.Max(this.m_nZoomRatio, this.m_nMinZoomRatio);
                 this.txtZoomRatio.Text = this.m_nZoomRatio.ToString();
             }
-            float num = ((float)this.m_nZoomRatio) / 100f;
-            this.txtWidth.Text = Math.Round((double)(Global.nSlideCanvasWidth * num)).ToString();
-            this.txtHeight.Text = Math.Round((double)(Global.nSlideCanvasHeight * num)).ToString();
+            float fScale = ((float)this.m_nZoomRatio) / 100f;
+            this.txtWidth.Text = Math.Round((double)(Global.nSlideCanvasWidth * fScale)).ToString();
+            this.txtHeight.Text = Math.Round((double)(Global.nSlideCanvasHeight * fScale)).ToString();
         }
 
         /// <summary>
@@ -265,19 +265,19 @@ namespace DalvoTro
         /// </summary>
         private void ApplyZoomWidth()
         {
-            int num;
-            if (!int.TryParse(this.txtWidth.Text, out num)) num = 0;
-            float num2 = ((float)num) / ((float)Global.nSlideCanvasWidth);
-            this.m_nZoomRatio = (int)Math.Round((double)(num2 * 100f));
+            int nWidth;
+            if (!int.TryParse(this.txtWidth.Text, out nWidth)) nWidth = 0;
+            float fScale = ((float)nWidth) / ((float)Global.nSlideCanvasWidth);
+            this.m_nZoomRatio = (int)Math.Round((double)(fScale * 100f));
             if (this.m_nZoomRatio > this.m_nMaxZoomRatio || this.m_nZoomRatio < this.m_nMinZoomRatio)
             {
                 this.m_nZoomRatio = Math.Min(this.m_nZoomRatio, this.m_nMaxZoomRatio);
                 this.m_nZoomRatio = Math.Max(this.m_nZoomRatio, this.m_nMinZoomRatio);
-                num2 = ((float)this.m_nZoomRatio) / 100f;
-                this.txtWidth.Text = Math.Round((double)(Global.nSlideCanvasWidth * num2)).ToString();
+                fScale = ((float)this.m_nZoomRatio) / 100f;
+                this.txtWidth.Text = Math.Round((double)(Global.nSlideCanvasWidth * fScale)).ToString();
             }
             this.txtZoomRatio.Text = this.m_nZoomRatio.ToString();
-            this.txtHeight.Text = Math.Round((double)(Global.nSlideCanvasHeight * num2)).ToString();
+            this.txtHeight.Text = Math.Round((double)(Global.nSlideCanvasHeight * fScale)).ToString();
         }
 
         /// <summary>
@@ -285,19 +285,19 @@ namespace DalvoTro
         /// </summary>
         private void ApplyZoomHeight()
         {
-            int num;
-            if (!int.TryParse(this.txtHeight.Text, out num)) num = 0;
-            float num2 = ((float)num) / ((float)Global.nSlideCanvasHeight);
-            this.m_nZoomRatio = (int)Math.Round((double)(num2 * 100f));
+            int nHeight;
+            if (!int.TryParse(this.txtHeight.Text, out nHeight)) nHeight = 0;
+            float fScale = ((float)nHeight) / ((float)Global.nSlideCanvasHeight);
+            this.m_nZoomRatio = (int)Math.Round((double)(fScale * 100f));
             if (this.m_nZoomRatio > this.m_nMaxZoomRatio || this.m_nZoomRatio < this.m_nMinZoomRatio)
             {
                 this.m_nZoomRatio = Math.Min(this.m_nZoomRatio, this.m_nMaxZoomRatio);
                 this.m_nZoomRatio = Math.Max(this.m_nZoomRatio, this.m_nMinZoomRatio);
-                num2 = ((float)this.m_nZoomRatio) / 100f;
-                this.txtHeight.Text = Math.Round((double)(Global.nSlideCanvasHeight * num2)).ToString();
+                fScale = ((float)this.m_nZoomRatio) / 100f;
+                this.txtHeight.Text = Math.Round((double)(Global.nSlideCanvasHeight * fScale)).ToString();
             }
             this.txtZoomRatio.Text = this.m_nZoomRatio.ToString();
-            this.txtWidth.Text = Math.Round((double)(Global.nSlideCanvasWidth * num2)).ToString();
+            this.txtWidth.Text = Math.Round((double)(Global.nSlideCanvasWidth * fScale)).ToString();
         }
 
         /// <summary>
