@@ -62,8 +62,8 @@ namespace DalvoTro
             this.TxtCustomBitrate.Enabled = true;
             this.LblBitrateUnit.Enabled = true;
             int result = -1;
-            // Text that does not parse shows 300, the lowest value BtnOK_Click accepts.
-            this.TxtCustomBitrate.Text = int.TryParse(userConfig, out result) ? result.ToString() : 300.ToString();
+            // Text that does not parse shows the lowest value BtnOK_Click accepts.
+            this.TxtCustomBitrate.Text = int.TryParse(userConfig, out result) ? result.ToString() : FrmExportMp4.CUSTOM_BITRATE_MIN.ToString();
         }
 
         private void BtnOK_Click(object sender, EventArgs e)
@@ -82,15 +82,15 @@ namespace DalvoTro
                 {
                     num = 0;
                 }
-                if (num < 300)
+                if (num < FrmExportMp4.CUSTOM_BITRATE_MIN)
                 {
-                    MessageBox.Show(Lang.GetResource("FrmExportMp4", "msgBitrateTooSmall", "").Replace("%d", 300.ToString()));
+                    MessageBox.Show(Lang.GetResource("FrmExportMp4", "msgBitrateTooSmall", "").Replace("%d", FrmExportMp4.CUSTOM_BITRATE_MIN.ToString()));
                     return;
                 }
-                // 0x2ee0 is 12000, so the accepted range is 300 to 12000 inclusive.
-                if (num > 0x2ee0)
+                // The accepted range is 300 to 12000 inclusive.
+                if (num > FrmExportMp4.CUSTOM_BITRATE_MAX)
                 {
-                    MessageBox.Show(Lang.GetResource("FrmExportMp4", "msgBitrateTooBig", "").Replace("%d", 0x2ee0.ToString()));
+                    MessageBox.Show(Lang.GetResource("FrmExportMp4", "msgBitrateTooBig", "").Replace("%d", FrmExportMp4.CUSTOM_BITRATE_MAX.ToString()));
                     return;
                 }
                 // The text is saved as typed; InitSetting reads it back with int.TryParse.
