@@ -123,24 +123,24 @@ namespace DalvoTro.Notes
 		/// </summary>
 		protected void BasicGenerateResizeHandle(Rectangle rect, List<Rectangle> listRect)
 		{
-			Rectangle item = new Rectangle(rect.Left - 3, rect.Top - 3, 7, 7);
-			Rectangle item2 = new Rectangle(rect.Right - 3, rect.Top - 3, 7, 7);
-			Rectangle item3 = new Rectangle(rect.Right - 3, rect.Bottom - 3, 7, 7);
-			Rectangle item4 = new Rectangle(rect.Left - 3, rect.Bottom - 3, 7, 7);
-			int num = (rect.Left + rect.Right) / 2;
-			int num2 = (rect.Top + rect.Bottom) / 2;
-			Rectangle item5 = new Rectangle(num - 3, rect.Top - 3, 7, 7);
-			Rectangle item6 = new Rectangle(rect.Right - 3, num2 - 3, 7, 7);
-			Rectangle item7 = new Rectangle(num - 3, rect.Bottom - 3, 7, 7);
-			Rectangle item8 = new Rectangle(rect.Left - 3, num2 - 3, 7, 7);
-			listRect.Add(item);
-			listRect.Add(item5);
-			listRect.Add(item2);
-			listRect.Add(item6);
-			listRect.Add(item3);
-			listRect.Add(item7);
-			listRect.Add(item4);
-			listRect.Add(item8);
+			Rectangle rcTopLeft = new Rectangle(rect.Left - 3, rect.Top - 3, 7, 7);
+			Rectangle rcTopRight = new Rectangle(rect.Right - 3, rect.Top - 3, 7, 7);
+			Rectangle rcBottomRight = new Rectangle(rect.Right - 3, rect.Bottom - 3, 7, 7);
+			Rectangle rcBottomLeft = new Rectangle(rect.Left - 3, rect.Bottom - 3, 7, 7);
+			int nCenterX = (rect.Left + rect.Right) / 2;
+			int nCenterY = (rect.Top + rect.Bottom) / 2;
+			Rectangle rcTop = new Rectangle(nCenterX - 3, rect.Top - 3, 7, 7);
+			Rectangle rcRight = new Rectangle(rect.Right - 3, nCenterY - 3, 7, 7);
+			Rectangle rcBottom = new Rectangle(nCenterX - 3, rect.Bottom - 3, 7, 7);
+			Rectangle rcLeft = new Rectangle(rect.Left - 3, nCenterY - 3, 7, 7);
+			listRect.Add(rcTopLeft);
+			listRect.Add(rcTop);
+			listRect.Add(rcTopRight);
+			listRect.Add(rcRight);
+			listRect.Add(rcBottomRight);
+			listRect.Add(rcBottom);
+			listRect.Add(rcBottomLeft);
+			listRect.Add(rcLeft);
 		}
 
 		protected virtual bool PtInObject(Point pt, int nOffsetX, int nOffsetY, float fRatioX, float fRatioY, int nCurPos)
@@ -253,14 +253,14 @@ namespace DalvoTro.Notes
 				GenerateResizeHandle(rectangle, list);
 				// Handles are tested before the body, so a handle overlapping the note wins over
 				// TypeOfHandle.All.
-				int num = 1;
+				int nHandle = 1;
 				foreach (Rectangle current in list)
 				{
 					if (current.Contains(pt))
 					{
-						return (TypeOfHandle)num;
+						return (TypeOfHandle)nHandle;
 					}
-					num++;
+					nHandle++;
 				}
 			}
 			if (PtInObject(pt, nOffsetX, nOffsetY, nRatioX, nRatioY, nCurPos))
@@ -394,8 +394,8 @@ namespace DalvoTro.Notes
 				{
 					// Fade-out falls linearly and is clamped at 0 once past the duration. Example:
 					// Duration 500, 250 ms in gives 255 - 127 = 128.
-					int num = 255 - 255 * (nCurTime - list[i].startTime) / list[i].aniItem.Duration;
-					result = Math.Max(0, num);
+					int nAlpha = 255 - 255 * (nCurTime - list[i].startTime) / list[i].aniItem.Duration;
+					result = Math.Max(0, nAlpha);
 				}
 				else if (list[i].aniItem.AniType == TypeOfAni.appear)
 				{
@@ -403,8 +403,8 @@ namespace DalvoTro.Notes
 				}
 				else if (list[i].aniItem.AniType == TypeOfAni.fadeIn)
 				{
-					int num2 = 255 * (nCurTime - list[i].startTime) / list[i].aniItem.Duration;
-					result = Math.Min(255, num2);
+					int nAlpha = 255 * (nCurTime - list[i].startTime) / list[i].aniItem.Duration;
+					result = Math.Min(255, nAlpha);
 				}
 				else
 				{
@@ -443,80 +443,80 @@ namespace DalvoTro.Notes
 			// effect, so overlapping start and end windows show the start effect.
 			if (m_StartAni == TypeOfNoteAni.Fly && m_nStartTime <= lCurTime && lCurTime < m_nStartTime + m_nStartAniDuration)
 			{
-				int num = 0;
-				int num2 = 0;
+				int nFlyX = 0;
+				int nFlyY = 0;
 				switch (m_nStartAniOption)
 				{
 				case 0:
-					num2 = rcResize.bottom;
+					nFlyY = rcResize.bottom;
 					break;
 				case 1:
-					num = rcResize.left - nWidth;
+					nFlyX = rcResize.left - nWidth;
 					break;
 				case 2:
-					num2 = rcResize.top - nHeight;
+					nFlyY = rcResize.top - nHeight;
 					break;
 				case 3:
-					num = rcResize.right;
+					nFlyX = rcResize.right;
 					break;
 				}
 				// Fly-in offset shrinks linearly to zero over the start animation. Example:
-				// duration 700 and 350 into it moves the note back by half of num or num2. With
+				// duration 700 and 350 into it moves the note back by half of nFlyX or nFlyY. With
 				// option 0 that puts it rcResize.bottom pixels lower at the start. Integer math
 				// divides before the float cast, so the step is whole pixels.
-				g.TranslateTransform((float)(-num * (m_nStartAniDuration + m_nStartTime - lCurTime) / m_nStartAniDuration), (float)(-num2 * (m_nStartAniDuration + m_nStartTime - lCurTime) / m_nStartAniDuration));
+				g.TranslateTransform((float)(-nFlyX * (m_nStartAniDuration + m_nStartTime - lCurTime) / m_nStartAniDuration), (float)(-nFlyY * (m_nStartAniDuration + m_nStartTime - lCurTime) / m_nStartAniDuration));
 				return;
 			}
 			if (m_EndAni == TypeOfNoteAni.Fly && m_nEndTime - m_nEndAniDuration <= lCurTime && lCurTime < m_nEndTime)
 			{
-				int num3 = 0;
-				int num4 = 0;
+				int nFlyX = 0;
+				int nFlyY = 0;
 				switch (m_nEndAniOption)
 				{
 				case 0:
-					num4 = rcResize.bottom;
+					nFlyY = rcResize.bottom;
 					break;
 				case 1:
-					num3 = rcResize.left - nWidth;
+					nFlyX = rcResize.left - nWidth;
 					break;
 				case 2:
-					num4 = rcResize.top - nHeight;
+					nFlyY = rcResize.top - nHeight;
 					break;
 				case 3:
-					num3 = rcResize.right;
+					nFlyX = rcResize.right;
 					break;
 				}
 				// Fly-out offset grows linearly from zero at m_nEndTime - m_nEndAniDuration to the
-				// full num3 or num4 at m_nEndTime.
-				g.TranslateTransform((float)(-num3 * (lCurTime - (m_nEndTime - m_nEndAniDuration)) / m_nEndAniDuration), (float)(-num4 * (lCurTime - (m_nEndTime - m_nEndAniDuration)) / m_nEndAniDuration));
+				// full nFlyX or nFlyY at m_nEndTime.
+				g.TranslateTransform((float)(-nFlyX * (lCurTime - (m_nEndTime - m_nEndAniDuration)) / m_nEndAniDuration), (float)(-nFlyY * (lCurTime - (m_nEndTime - m_nEndAniDuration)) / m_nEndAniDuration));
 				return;
 			}
 			if (m_StartAni == TypeOfNoteAni.Zoom && m_nStartTime <= lCurTime && lCurTime < m_nStartTime + m_nStartAniDuration)
 			{
-				float num5 = (float)(lCurTime - m_nStartTime) / (float)m_nStartAniDuration;
+				float fScale = (float)(lCurTime - m_nStartTime) / (float)m_nStartAniDuration;
 				// A zero scale factor would collapse the transform, so the first frame is drawn at
 				// 1% size instead.
-				if (num5 == 0f)
+				if (fScale == 0f)
 				{
-					num5 = 0.01f;
+					fScale = 0.01f;
 				}
 				// Scale about the note's center: translate the center to the origin, scale, then
 				// translate back. The order is required because each call prepends to the current
 				// transform.
 				g.TranslateTransform((float)((rcResize.left + rcResize.right) / 2), (float)((rcResize.top + rcResize.bottom) / 2));
-				g.ScaleTransform(num5, num5);
+				g.ScaleTransform(fScale, fScale);
 				g.TranslateTransform((float)(-(float)((rcResize.left + rcResize.right) / 2)), (float)(-(float)((rcResize.top + rcResize.bottom) / 2)));
 				return;
 			}
 			if (m_EndAni == TypeOfNoteAni.Zoom && m_nEndTime - m_nEndAniDuration <= lCurTime && lCurTime < m_nEndTime)
 			{
-				float num6 = (float)(m_nEndTime - lCurTime) / (float)m_nEndAniDuration;
-				if (num6 == 0f)
+				float fScale = (float)(m_nEndTime - lCurTime) / (float)m_nEndAniDuration;
+				if (fScale == 0f)
 				{
-					num6 = 0.01f;
+					fScale = 0.01f;
 				}
 				g.TranslateTransform((float)((rcResize.left + rcResize.right) / 2), (float)((rcResize.top + rcResize.bottom) / 2));
-				g.ScaleTransform(num6, num6);
+				g.ScaleTransform(fScale, fScale);
 				g.TranslateTransform((float)(-(float)((rcResize.left + rcResize.right) / 2)), (float)(-(float)((rcResize.top + rcResize.bottom) / 2)));
 			}
 		}
