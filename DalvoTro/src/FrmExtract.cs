@@ -117,42 +117,40 @@ namespace DalvoTro
         private void CreateSplitTxt()
         {
             this.m_listSplitPos.Clear();
-            int num = 0;
-            bool flag = false;
-            bool flag2 = false;
-            int num2 = -1;
+            bool bKeptSeen = false;
+            bool bFirstKept = false;
+            int nIndex = -1;
             foreach (CItemIndex index in this.m_listItemIndex)
             {
-                num2++;
-                if ((index.Url == null) || !(index.Url != ""))
+                nIndex++;
+                if (string.IsNullOrEmpty(index.Url))
                 {
                     this.m_listMergedFiles.Add(index.pos.ToString() + ".fs");
-                    num += index.PosEnd - index.pos;
                     if (this.m_bOptimizeSplitPoint)
                     {
-                        // flag2 is true only for the first kept item.
-                        if (!flag)
+                        // bFirstKept is true only for the first kept item.
+                        if (!bKeptSeen)
                         {
-                            flag = true;
-                            flag2 = true;
+                            bKeptSeen = true;
+                            bFirstKept = true;
                         }
                         else
                         {
-                            flag2 = false;
+                            bFirstKept = false;
                         }
                         // With optimization, a kept item's start is cut only if it is not a
                         // keyframe or does not follow the previous kept item directly. Its end is
                         // cut only if the next item does not start there, so adjacent kept items
                         // stay in one piece.
-                        if (!modMediaFs.IsKeyframe(index.pos, flag2, this.m_strSrcFolder))
+                        if (!modMediaFs.IsKeyframe(index.pos, bFirstKept, this.m_strSrcFolder))
                         {
                             this.SplitPos_Add(index.pos);
                         }
-                        if (index.pos != Global.PrevFsPosEnd(num2, this.m_listItemIndex))
+                        if (index.pos != Global.PrevFsPosEnd(nIndex, this.m_listItemIndex))
                         {
                             this.SplitPos_Add(index.pos);
                         }
-                        if (index.PosEnd != Global.NextFsPos(num2, this.m_listItemIndex))
+                        if (index.PosEnd != Global.NextFsPos(nIndex, this.m_listItemIndex))
                         {
                             this.SplitPos_Add(index.PosEnd);
                         }
@@ -184,13 +182,13 @@ namespace DalvoTro
         private void SplitPos_Add(int nAddPos)
         {
             int index = 0;
-            foreach (int num2 in this.m_listSplitPos)
+            foreach (int nPos in this.m_listSplitPos)
             {
-                if (num2 == nAddPos)
+                if (nPos == nAddPos)
                 {
                     return;
                 }
-                if (num2 > nAddPos)
+                if (nPos > nAddPos)
                 {
                     this.m_listSplitPos.Insert(index, nAddPos);
                     return;
@@ -202,31 +200,31 @@ namespace DalvoTro
 
         private void MergeFile()
         {
-            string resource = Lang.GetResource("frmEditor", "msgMerging", "") + " ";
-            this.labelStatus.Text = resource;
-            int num = -1;
+            string strMerging = Lang.GetResource("frmEditor", "msgMerging", "") + " ";
+            this.labelStatus.Text = strMerging;
+            int nDone = -1;
             string strOriFile = null;
-            foreach (string str3 in this.m_listMergedFiles)
+            foreach (string strName in this.m_listMergedFiles)
             {
-                num++;
-                string str4 = this.m_strDstFolder + @"\tmp\" + str3;
+                nDone++;
+                string strPath = this.m_strDstFolder + @"\tmp\" + strName;
                 // A queued name with no file is skipped, e.g. a start that was not cut because it
                 // joins the previous piece.
-                if (File.Exists(str4))
+                if (File.Exists(strPath))
                 {
                     if (strOriFile == null)
                     {
                         strOriFile = this.m_strDstFolder + @"\tmp\media.fs";
-                        Global.fsMoveFile(str4, strOriFile, true);
+                        Global.fsMoveFile(strPath, strOriFile, true);
                     }
                     else
                     {
-                        this.AppendFile(strOriFile, str4);
+                        this.AppendFile(strOriFile, strPath);
                     }
                 }
                 // Counts files done before this one, so four files show 0, 25, 50 and 75 percent.
-                this.ProgressBar1.Value = (num * 100) / this.m_listMergedFiles.Count;
-                this.labelStatus.Text = resource + this.ProgressBar1.Value.ToString() + "%";
+                this.ProgressBar1.Value = (nDone * 100) / this.m_listMergedFiles.Count;
+                this.labelStatus.Text = strMerging + this.ProgressBar1.Value.ToString() + "%";
                 Application.DoEvents();
             }
         }
