@@ -391,7 +391,8 @@ namespace DalvoTro.Notes
                 }
             }
             brush.Dispose();
-            // The text editor may keep the font and format it was given, so they are kept alive then.
+            // The text editor may keep the font and format it was given, so they are kept alive
+            // then.
             if (!bTextInfoShared)
             {
                 font.Dispose();

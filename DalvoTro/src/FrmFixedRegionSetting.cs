@@ -27,8 +27,8 @@ namespace DalvoTro
             fixedRegionWidth.Maximum = Screen.PrimaryScreen.Bounds.Width;
             fixedRegionHeight.Maximum = Screen.PrimaryScreen.Bounds.Height;
             FixedRegionSize = fixedRegionSize;
-            // A width or height outside 1 to the screen size is clamped here. Examples are a zero size
-            // or one taken from a larger secondary monitor.
+            // A width or height outside 1 to the screen size is clamped here. Examples are a zero
+            // size or one taken from a larger secondary monitor.
             fixedRegionWidth.Value = Math.Max(fixedRegionWidth.Minimum, Math.Min(fixedRegionWidth.Maximum, FixedRegionSize.Width));
             fixedRegionHeight.Value = Math.Max(fixedRegionHeight.Minimum, Math.Min(fixedRegionHeight.Maximum, FixedRegionSize.Height));
         }
