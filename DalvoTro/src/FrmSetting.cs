@@ -68,35 +68,35 @@ namespace DalvoTro
 
         private void BtnOK_Click(object sender, EventArgs e)
         {
-            string str = "Default";
+            string strVideoQuality = "Default";
             if (this.RdoHighQuality.Checked)
             {
-                str = "HighQuality";
+                strVideoQuality = "HighQuality";
             }
             else if (this.RdoCustom.Checked)
             {
                 // Empty or non-numeric text counts as 0, so it fails the lower bound instead of
                 // throwing.
-                int num;
-                if (!int.TryParse(this.TxtCustomBitrate.Text, out num))
+                int nBitrate;
+                if (!int.TryParse(this.TxtCustomBitrate.Text, out nBitrate))
                 {
-                    num = 0;
+                    nBitrate = 0;
                 }
-                if (num < FrmExportMp4.CUSTOM_BITRATE_MIN)
+                if (nBitrate < FrmExportMp4.CUSTOM_BITRATE_MIN)
                 {
                     MessageBox.Show(Lang.GetResource("FrmExportMp4", "msgBitrateTooSmall", "").Replace("%d", FrmExportMp4.CUSTOM_BITRATE_MIN.ToString()));
                     return;
                 }
                 // The accepted range is 300 to 12000 inclusive.
-                if (num > FrmExportMp4.CUSTOM_BITRATE_MAX)
+                if (nBitrate > FrmExportMp4.CUSTOM_BITRATE_MAX)
                 {
                     MessageBox.Show(Lang.GetResource("FrmExportMp4", "msgBitrateTooBig", "").Replace("%d", FrmExportMp4.CUSTOM_BITRATE_MAX.ToString()));
                     return;
                 }
                 // The text is saved as typed; InitSetting reads it back with int.TryParse.
-                str = this.TxtCustomBitrate.Text;
+                strVideoQuality = this.TxtCustomBitrate.Text;
             }
-            PointConfig.SaveUserConfig("VideoQuality", str);
+            PointConfig.SaveUserConfig("VideoQuality", strVideoQuality);
             // Only this path sets DialogResult to OK; Cancel closes without saving.
             base.DialogResult = DialogResult.OK;
             base.Close();
