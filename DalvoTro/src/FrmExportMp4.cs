@@ -199,7 +199,7 @@ namespace DalvoTro
         {
             RadioButton RdoSender = (RadioButton)sender;
             TxtCustomBitrate.Enabled = RdoSender.Checked;
-            if (TxtCustomBitrate.Text != "" && int.TryParse(TxtCustomBitrate.Text, out int nParsed))
+            if (int.TryParse(TxtCustomBitrate.Text, out int nParsed))
             {
                 // Normalises the number, for example "00500" becomes "500".
                 TxtCustomBitrate.Text = nParsed.ToString();

@@ -124,7 +124,7 @@ namespace DalvoTro
         {
             RadioButton button = (RadioButton) sender;
             this.TxtCustomBitrate.Enabled = button.Checked;
-            if (this.TxtCustomBitrate.Text != "" && int.TryParse(this.TxtCustomBitrate.Text, out int nParsed))
+            if (int.TryParse(this.TxtCustomBitrate.Text, out int nParsed))
             {
                 // Re-parsing drops leading zeros, so "00500" becomes "500". This runs on both
                 // check and uncheck.
