@@ -315,6 +315,14 @@ namespace DalvoTro
                         nObjBeginPos = System.Math.Min(nNewPos, nObjEndPos - 100);
                         if (ObjPosChange != null)
                             ObjPosChange(this, new EventArgs());
+                        // A begin moved past the playhead takes the playhead along, so the note
+                        // stays shown at the current time.
+                        if (nCurPosition < nObjBeginPos)
+                        {
+                            nCurPosition = nObjBeginPos;
+                            if (ValueChange != null)
+                                ValueChange(this, new EventArgs());
+                        }
                         this.Invalidate();
                     }
                     break;
@@ -588,6 +596,12 @@ namespace DalvoTro
                         this.nObjBeginPos = System.Math.Max(this.nObjBeginPos, nMinPos);
                         if (ObjPosChange != null)
                             ObjPosChange(this, new EventArgs());
+                        if (nCurPosition < nObjBeginPos)
+                        {
+                            nCurPosition = nObjBeginPos;
+                            if (ValueChange != null)
+                                ValueChange(this, new EventArgs());
+                        }
                         this.Invalidate();
                         break;
 

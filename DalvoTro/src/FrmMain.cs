@@ -281,6 +281,7 @@ namespace DalvoTro
             m_strProjectPath = strPath;
             mediaForm.Text = Path.GetFileNameWithoutExtension(strPath) + " - DalvoTro Point";
             ProjectDirty = false;
+            Global.FrmMediaUndoMgr.Reset();
             return true;
         }
 

@@ -3,7 +3,7 @@
  * and audio recorder, A/V devices, .fs file facts, thumbnails, frame extraction), fsOptimize.dll
  * (.fs/.ept to mp4), fsAdvEdit.dll (audio re-encode), WaveGenEngine.dll (waveform), ChromaKey.dll,
  * 3DRotate.dll and mp4GetKeyframe.dll. Built by stubs/Stubs.csproj into libfsstub.so; the dllmap
- * lines in 003_DalvoTro/App.config map every DLL name to it. A plain stand-in: it captures no
+ * lines in DalvoTro/App.config map every DLL name to it. A plain stand-in: it captures no
  * pixels and no sound, it offers one video device (the screen) and one silent audio device.
  *
  * The .fs file written and read here (all fields little-endian int32):

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using DalvoTro.Notes;
 using Xunit;
@@ -153,6 +154,41 @@ namespace DalvoTro.Tests
             Assert.True(main.LoadProject(strEpt));
             Assert.True(File.Exists(Path.Combine(Global.strWorkingPath, "video", "theme", "themeinfo.xml")));
             Assert.True(Global.m_ThemeMgr.m_CurrThemeInfo.m_bThemeInProject);
+            EditorTests.Stop();
+            File.Delete(strEpt);
+        }
+
+        // After an edit and a save, Import DalvoTro with the first slide selected inserts the
+        // recording behind it: the save ends the edit that the insert asks to be saved.
+        [Fact]
+        public void ImportInsertedMidListAfterEditAndSave()
+        {
+            FrmMain main = EditorTests.Start();
+            FrmMedia media = Global.mediaForm;
+            string strEpt = SaveNotedProject(main);
+            media.MediaSlideListView.SelectedItems.Clear();
+            media.MediaSlideListView.Items[0].Selected = true;
+            EditorTests.Call(media, "SlideListView_AfterLabelEdit", new LabelEditEventArgs(0, "Intro"));
+            Assert.True(main.SaveProject(false));
+
+            string strFsp = MakeRecording();
+            OpenFileDialog dlgOpenProj = (OpenFileDialog)typeof(FrmMedia).GetField("dlgOpenProj", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(media);
+            string strSeen = ExportUploadTests.CloseDialogsWhile(() => EditorTests.Call(media, "ImportDalvoTroBtn_Click"), f =>
+            {
+                if (f is FrmImportFsp)
+                {
+                    foreach (ListViewItem item in ((ListView)f.Controls.Find("listView1", true)[0]).Items)
+                        item.Selected = true;
+                    ((Button)f.Controls.Find("btnImport", true)[0]).PerformClick();
+                }
+                else if (!(f is FrmExtract))
+                {
+                    dlgOpenProj.FileName = strFsp;
+                    f.Close();
+                }
+            });
+            Assert.DoesNotContain("Please save", strSeen);
+            Assert.Equal(new[] { "Intro", "intro", "part", "part" }, media.SlideList.ConvertAll(s => s.Title));
             EditorTests.Stop();
             File.Delete(strEpt);
         }
