@@ -49,6 +49,17 @@ namespace DalvoTro
             m_UndoHandler.UpdateUndoRedoBtnStatus();
         }
 
+        /// <summary>
+        /// Takes back the last check-in whose change did not go through: Undo restores the state
+        /// before it, and nothing is left to redo.
+        /// </summary>
+        public void CancelCheckIn()
+        {
+            Undo();
+            m_RedoStack.Clear();
+            m_UndoHandler.UpdateUndoRedoBtnStatus();
+        }
+
         public void Reset()
         {
             m_UndoStack.Clear();

@@ -476,6 +476,7 @@ namespace DalvoTro
                     if (!Global.CheckMediaSize(frmExtr.GetOutputFsPath()))
                     {
                         MessageBox.Show(Lang.GetResource("FrmMedia", "msgMaxFsSize"));
+                        Global.FrmMediaUndoMgr.CancelCheckIn();
                         return;
                     }
 
@@ -525,6 +526,7 @@ namespace DalvoTro
 							if (!AudioReEncode(ConvertFs, tmp_f.DirectoryName + @"\media_reencode.fs", nFsAudioBitRate))
 							{
 								MessageBox.Show("AudioReEncodeFail");
+								Global.FrmMediaUndoMgr.CancelCheckIn();
 								return;
 							}
 
@@ -585,6 +587,7 @@ namespace DalvoTro
                     if (!Global.CheckMediaSize(frmExtr.GetOutputFsPath()))
                     {
                         MessageBox.Show(Lang.GetResource("FrmMedia", "msgMaxFsSize"));
+                        Global.FrmMediaUndoMgr.CancelCheckIn();
                         return;
                     }
 

@@ -390,7 +390,7 @@ namespace DalvoTro
 
                     if (fbSelectFolder.ShowDialog() == DialogResult.OK)
                     {
-                        File.Copy(m_strProjectPath+ "\\media.fs", fbSelectFolder.SelectedPath + "\\media.fs");
+                        File.Copy(m_strProjectPath+ "\\media.fs", fbSelectFolder.SelectedPath + "\\media.fs", true);
                         Global.QueueToTxt(mouseClickTime, fbSelectFolder.SelectedPath + "\\mouseclick.txt");
                     }
                 }

@@ -59,5 +59,24 @@ namespace DalvoTro.Tests
             Assert.Equal(note.m_nStartTime, typeof(LayerWnd).GetField("m_nCurPos", flags).GetValue(wnd));
             EditorTests.Stop();
         }
+
+        // The time line's ruler ends each change it begins, also when the release is where the
+        // last drag left the time, or where a plain click set it.
+        [Fact]
+        public void RulerReleaseEndsTheChange()
+        {
+            TimeLineWndCtrl.CRulerCtrl ruler = new TimeLineWndCtrl.CRulerCtrl(new Control());
+            ruler.MoveCtrl(0, 0, 1000, 26);
+            int nBegun = 0, nEnded = 0;
+            ruler.BeginValueChange += (s, e) => nBegun++;
+            ruler.EndValueChange += (s, e) => nEnded++;
+            ruler.OnLButtonDown(new Point(100, 5));
+            ruler.OnMouseMove(new Point(300, 5));
+            ruler.OnLButtonUp(new Point(300, 5));
+            ruler.OnLButtonDown(new Point(500, 5));
+            ruler.OnLButtonUp(new Point(500, 5));
+            Assert.Equal(2, nBegun);
+            Assert.Equal(2, nEnded);
+        }
     }
 }

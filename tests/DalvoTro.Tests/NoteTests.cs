@@ -104,6 +104,34 @@ namespace DalvoTro.Tests
             }
         }
 
+        // While an image is being cropped, the other images stay drawn.
+        [Fact]
+        public void UnselectedImageDrawnWhileCropping()
+        {
+            CNoteImage note = new CNoteImage("");
+            note.m_bmpSrc = new Bitmap(20, 20);
+            using (Graphics g = Graphics.FromImage(note.m_bmpSrc))
+                g.Clear(Color.Red);
+            note.SetSavedCrop(0, 0, 20, 20);
+            note.m_rcRect = new Area(10, 10, 60, 60);
+            note.m_nEndTime = 1000;
+            NoteDrawMode oldDrawMode = LayerWnd.m_DrawMode;
+            LayerWnd.m_DrawMode = NoteDrawMode.Draw_CropImage;
+            try
+            {
+                using (Bitmap bmp = new Bitmap(400, 300))
+                using (Graphics g = Graphics.FromImage(bmp))
+                {
+                    note.DrawNote(g, 0, 0, 400, 300, 400, 300, 500);
+                    Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(35, 35).ToArgb());
+                }
+            }
+            finally
+            {
+                LayerWnd.m_DrawMode = oldDrawMode;
+            }
+        }
+
         [Fact]
         public void MultiPosPositionAtTime()
         {

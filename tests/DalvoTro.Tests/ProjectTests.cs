@@ -73,7 +73,9 @@ namespace DalvoTro.Tests
         {
             EditorTests.Start();
             FrmMedia media = Global.mediaForm;
-            media.AddSlide(new Slide(new SlideMaster(1920, 1080)));
+            Slide slide = new Slide(new SlideMaster(1920, 1080));
+            slide.DalvoTroItem.PosEnd = 5000;
+            media.AddSlide(slide);
             media.ImportDalvoTro(MakeRecording());
             media.MediaSlideListView.SelectedItems.Clear();
             media.MediaSlideListView.Items[0].Selected = true;

@@ -262,10 +262,10 @@ namespace DalvoTro.Notes
                             pNote.Dispose();
                         }
 
-                        if (LayerWnd.m_DrawMode != NoteDrawMode.Draw_CropImage)
+                        if (LayerWnd.m_DrawMode != NoteDrawMode.Draw_CropImage || !m_bSelected)
                         {
-                            // The shadow and the composed image are drawn only outside crop mode;
-                            // the shadow goes first so that it sits underneath.
+                            // The shadow and the composed image are drawn unless this image is the
+                            // one being cropped; the shadow goes first so that it sits underneath.
                             if (m_Shadow.Visible)
                             {
                                 PointF ptShadow = m_Shadow.GetShadowPosition(dstRc, fRatioX, fRatioY);

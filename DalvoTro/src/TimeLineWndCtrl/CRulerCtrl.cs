@@ -107,12 +107,12 @@ namespace DalvoTro.TimeLineWndCtrl
                     m_nCurPos = nPos;
                     if (ValueChange != null)
                         ValueChange(this, new EventArgs());
-                    // EndValueChange only fires when the release point differs from the last drag
-                    // position.
-                    if (EndValueChange != null)
-                        EndValueChange(this, new EventArgs());
                     m_pParent.Invalidate();
                 }
+                // EndValueChange closes the BeginValueChange raised on press, even when the
+                // release point is the last drag position.
+                if (EndValueChange != null)
+                    EndValueChange(this, new EventArgs());
             }
 
             // The base handler runs last so the shared mouse-down flag is still set while the
